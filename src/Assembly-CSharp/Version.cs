@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Version 
+{
+	public const int ENGINE_VERSION = 54097;
+}

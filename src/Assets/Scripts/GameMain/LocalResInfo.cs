@@ -1,0 +1,6 @@
+public class LocalResInfo
+{
+    public uint md5;
+    public int version;
+    public int size;
+}

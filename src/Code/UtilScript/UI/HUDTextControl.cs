@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HUDTextControl : MonoBehaviour
+{
+    void LateUpdate()
+    {
+        HUDText.UpdateHudText();
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ImageEffectBase : MonoBehaviour {
+    protected Material material;
+    public Shader shader {
+        set {
+            if (value != null && material == null) {
+                material = new Material(value);
+                material.hideFlags = HideFlags.HideAndDontSave;
+            }   
+        }
+        get {
+            return material != null ? material.shader : null;
+        }
+    }
+}

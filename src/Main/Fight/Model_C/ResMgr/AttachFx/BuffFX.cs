@@ -1,0 +1,14 @@
+public class BuffFX {
+    public BuffFX() {
+        
+    }
+
+}
+
+public class BuffFXList {
+    public BuffFXList() {
+        
+    }
+
+
+}

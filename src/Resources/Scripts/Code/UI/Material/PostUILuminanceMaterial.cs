@@ -1,0 +1,55 @@
+using UnityEngine;
+
+namespace UI
+{
+    [AddComponentMenu("[ExUI]/材质/PostUILuminanceMaterial")]
+    public class PostUILuminanceMaterial : BasePostUIMaterial
+    {
+        [Header("亮度")] [Range(0, 5f)] public float luminance = 1f;
+
+        private static Shader m_shader;
+        private static Material m_materal;
+
+        protected override string ShaderName
+        {
+            get { return "UI/DefaultLuminance"; }
+        }
+
+        protected override Shader Shader
+        {
+            get
+            {
+                if (!m_shader)
+                {
+                    m_shader = GetShader(ShaderName);
+                }
+
+                return m_shader;
+            }
+        }
+
+        protected override Material Material
+        {
+            get
+            {
+                if (!m_materal)
+                {
+                    m_materal = CreateMaterial(Shader);
+
+                    m_materal.SetFloat(UIShaderConst.Luminance, luminance);
+                }
+
+                return m_materal;
+            }
+        }
+		private void OnValidate()
+		{
+			if (!m_materal)
+			{
+                return;
+			}
+
+			m_materal.SetFloat(UIShaderConst.Luminance, luminance);
+		}
+	}
+}

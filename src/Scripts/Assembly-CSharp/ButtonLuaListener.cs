@@ -1,0 +1,131 @@
+using LuaInterface;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace UI
+{
+    [AddComponentMenu("[ExUI]/监听/ButtonLuaListener")]
+    public class ButtonLuaListener : MonoBehaviour, IPointerEnterHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IPointerExitHandler
+    {
+        public LuaFunction onPointerEnter = null;
+        public LuaFunction onPointerExit = null;
+        public LuaFunction onClickDown = null;
+        public LuaFunction onClickUp = null;
+        public LuaFunction onClick = null;
+        public LuaFunction onDblClick = null;
+        public LuaFunction onLongPress = null;
+        public LuaFunction onLongPressUp = null;
+
+        [HideInInspector]
+        public float longPressDuration = 1f; // 长按触发时间（秒）
+        private bool isPointerDown = false; // 标记是否按下
+        private bool isLongPressTriggered = false; // 标记是否触发了长按
+        private float pointerDownTime = 0f; // 记录按下的时间
+
+        public static ButtonLuaListener Get(GameObject go)
+        {
+            ButtonLuaListener listener = go.GetComponent<ButtonLuaListener>();
+
+            if (listener == null)
+                listener = go.AddComponent<ButtonLuaListener>();
+
+            return listener;
+        }
+
+        public static ButtonLuaListener Get(Component component)
+        {
+            return Get(component.gameObject);
+        }
+
+        private void Update()
+        {
+            if (isPointerDown && !isLongPressTriggered && Time.time - pointerDownTime >= longPressDuration)
+            {
+                isLongPressTriggered = true; // 标记为已触发长按
+                if (onLongPress != null)
+                    onLongPress.Call(gameObject);
+            }
+        }
+
+        void InvokeOnClick(PointerEventData data)
+        {
+            if (onClick != null)
+                onClick.Call(data);
+        }
+
+        public void OnPointerClick(PointerEventData data)
+        {
+            // 检查双击事件：行为语义应在系统语义前触发
+            if (onDblClick != null)
+            {
+                if (data.clickCount == 2)
+                    onDblClick.Call(data);
+            }
+
+            if (onLongPress != null)
+            {
+                if (!isLongPressTriggered)
+                    InvokeOnClick(data);
+            }
+            else
+            {
+                InvokeOnClick(data);
+            }
+        }
+
+        public void OnPointerDown(PointerEventData data)
+        {
+            if (onClickDown != null) onClickDown.Call(data);
+
+            isPointerDown = true;
+            isLongPressTriggered = false;
+            pointerDownTime = Time.time;
+        }
+
+        public void OnPointerUp(PointerEventData data)
+        {
+            if (onClickUp != null)
+                onClickUp.Call(data);
+
+            isPointerDown = false;
+
+            if (isLongPressTriggered && onLongPressUp != null)
+                onLongPressUp.Call(data);
+        }
+
+        public void OnPointerEnter(PointerEventData data)
+        {
+            if (onPointerEnter != null)
+                onPointerEnter.Call(data);
+        }
+
+        public void OnPointerExit(PointerEventData data)
+        {
+            if (onPointerExit != null)
+                onPointerExit.Call(data);
+
+            isPointerDown = false;
+        }
+
+        void OnDestroy()
+        {
+            DisposeLuaFunc(onPointerEnter);
+            DisposeLuaFunc(onPointerExit);
+            DisposeLuaFunc(onClickDown);
+            DisposeLuaFunc(onClickUp);
+            DisposeLuaFunc(onClick);
+            DisposeLuaFunc(onDblClick);
+            DisposeLuaFunc(onLongPress);
+            DisposeLuaFunc(onLongPressUp);
+        }
+
+        private void DisposeLuaFunc(LuaFunction luaFunc)
+        {
+            if (luaFunc != null)
+            {
+                luaFunc.Dispose();
+                luaFunc = null;
+            }
+        }
+    }
+}
