@@ -57,7 +57,6 @@ public class MyAvatar
     private void InitCommon()
     {
         mAtlasGameObject = null;
-        mIsCloneObj = false;
         mCurPlayAnimName = string.Empty;
     }
 
@@ -276,7 +275,7 @@ public class MyAvatar
         }
         if (mEntity != null)
         {
-            mEntity.SetAnimation(aniName, mode);
+            mEntity.SetAnimation(aniName, mode, EAnimCrossFadeType.Default, 0f);
         }
         else
         {

@@ -136,7 +136,7 @@ public class InputEventManager : Singleton<InputEventManager>
         Singleton<LuaScriptMgr>.GetInstance().CallLuaFunction("PrintLuaGloabTable");
         var pool = LuaScriptMgr._translator.objects;
         Dictionary<string, int> typeCount = new Dictionary<string, int>(); 
-        for (int i = 0, iMax = pool.Count; i <= iMax; ++i)
+        for (int i = 0, iMax = pool.Count; i < iMax; ++i)
         {
             var obj = pool[i];
             if(obj != null)

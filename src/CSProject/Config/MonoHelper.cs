@@ -188,7 +188,7 @@ public class MonoHelper : MonoBehaviour
             if (OnBecameVisibleCall != null)
                 OnBecameVisibleCall();
 
-            if (SmoothModule.GetInstance().GetSmoothLevel() == (int)SmoothModule.QualityLevel.LOW)
+            if (SmoothModule.GetInstance().GetSmoothLevel() == (int)SmoothModule.SmoothLevel.SLow)
             {
                 if (OnBecameInvisibleDelete != null)
                 {

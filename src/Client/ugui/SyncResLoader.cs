@@ -10,7 +10,7 @@ public class SyncResLoader
         var status = Singleton<ResService>.Instance.GetLocalResourceStatus(filePath);
         string fileName = Singleton<ResService>.Instance.GetFilePathWithVersion(filePath, status);
         AssetBundle assetBundle = null;
-        if (status == LocalResourceStatus.RESOURCE_EXIST_READWRITE_PATH)
+        if (status == LocalResourceStatus.READ_STREAMINGASSETS)
         {
             byte[] bytes = File.ReadAllBytes(fileName);
             AssetBundleConfig.DecryptDataRaw(ref bytes);

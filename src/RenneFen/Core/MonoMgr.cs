@@ -7,8 +7,8 @@ using UnityEngine;
 ///全局UnityProxy
 public class CommonProxy
 {
-    public delegate void TypeAddBatchDownload( string[] downloadList, int size, DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile );
-    public delegate void TypeAddBatchDownload2( DiffFileList downloadList, DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile );
+    public delegate void TypeAddBatchDownload( string[] downloadList, int size, DownloadManager.DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile );
+    public delegate void TypeAddBatchDownload2( DiffFileList downloadList, DownloadManager.DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile );
     public delegate void TypeBoolNull( bool flag );
     public delegate void TypeDoubleNull( double time );
     public delegate GameObject TypeGetChild( GameObject go, string name, bool includeSelf = false );
@@ -567,7 +567,7 @@ public class CommonProxy
     }
 
     public static TypeAddBatchDownload AddBatchDownloadFun = null;
-    public static void AddBatchDownload(string[] downloadList, int size, DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile)
+    public static void AddBatchDownload(string[] downloadList, int size, DownloadManager.DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile)
     {
         if (CommonProxy.AddBatchDownloadFun != null)
         {
@@ -667,7 +667,7 @@ public class CommonProxy
     }
 
     public static TypeAddBatchDownload2 AddBatchDownload2Fun = null;
-    public static void AddBatchDownload(DiffFileList downloadList, DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile)
+    public static void AddBatchDownload(DiffFileList downloadList, DownloadManager.DownloadAllComplete allCallback, FileType fileType = FileType.NormalFile)
     {
         if (CommonProxy.AddBatchDownload2Fun != null)
         {

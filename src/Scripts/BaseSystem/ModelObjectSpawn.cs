@@ -483,7 +483,7 @@ public class ModelObjectSpawn
                     QLog.LogError("_LoadAnimAsset Fail, controller not exists {0}",  animName);
                     return;
                 }
-                ModelResourceManager.GetInstance().SetResCache(objs, ModelResourceManager.ResCacheType.AnimationType, mAnimName, mEntityType, true);
+                ModelResourceManager.GetInstance().SetResCache(objs, ModelResourceManager.ResCacheType.AnimationType, animName, mEntityType, true);
             }
 
             if (mGameObject != null)

@@ -986,7 +986,7 @@ namespace UI
             batchLoader.SetBatchName(AssetUrl);
 
             CommonConst.StringBuffer.Length = 0;
-            CommonConst.StringBuffer.AppendFormat("/assetbundle/{0}/ugui/{1}", ClientInfo.GetOsType(), AssetUrl);
+            CommonConst.StringBuffer.AppendFormat("assetbundle/{0}/ugui/{1}", ClientInfo.GetOsType(), AssetUrl);
             var dependLoaderQueue = BatchManager.instance.AddDependentLoaderToBatch(batchLoader, CommonConst.StringBuffer.ToString(), null, null, assetPRIType, false);
             dependLoaderQueue.MainLoader.assetParams.Add(AssetUrl);
             batchLoader.CmpInsertElementToBatch();

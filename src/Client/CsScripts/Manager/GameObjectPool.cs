@@ -54,7 +54,7 @@ public class GameObjectPool
                 return;
 
             mInitPool = true;
-            mPool.Initialize(typeof(CachedObjectInfo), null);
+            mPool.Initialize(typeof(CachedObjectInfo), null, 20, 64);
         }
 
 

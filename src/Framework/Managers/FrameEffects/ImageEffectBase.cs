@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class ImageEffectBase : MonoBehaviour {
     protected Material material;
+    protected virtual void Start() { }
     public Shader shader {
         set {
             if (value != null && material == null) {

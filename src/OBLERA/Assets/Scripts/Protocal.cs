@@ -288,7 +288,6 @@ public class Protocal {
         System.Array.Copy(g_read_msg, g_read_msg_length, buf, 0, file_len);
         g_read_msg_length += file_len;
         FileHelperEx.WriteFile( buf, path );
-        g_read_msg_length += file_len ;
         return file_name;
     }
 
@@ -383,7 +382,6 @@ public class Protocal {
         System.Array.Copy(g_read_msg, g_read_msg_length, buf, 0, file_len);
         g_read_msg_length += file_len;
         FileHelperEx.WriteFile( buf, path );
-        g_read_msg_length += file_len ;
         LuaScriptMgr.Push(L, file_name);
         return 1;
     }

@@ -502,7 +502,7 @@ public class soundManager : Singleton<soundManager>
         string filePath = Util.GetAssetPath(CommonConst.StringBuffer.ToString());
 
         WWWLoaderBatch.BatchComplete _delegate = SoundCompleted;
-        WWWLoaderBatch batchLoader = BatchManager.instance.CreateBatchLoader(_delegate, filePath);
+        WWWLoaderBatch batchLoader = BatchManager.instance.CreateBatchLoader(_delegate, filePath, null);
         DependentWWWAssetLoader dependentLoader = BatchManager.instance.AddDependentLoaderToBatch(batchLoader, filePath, null, null, AssetPRI.DownloadPRI_Superlative_Sync);
         dependentLoader.MainLoader.assetParams.Clear();
         dependentLoader.MainLoader.assetParams.Add(audioname);

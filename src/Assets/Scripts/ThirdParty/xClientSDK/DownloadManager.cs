@@ -292,7 +292,7 @@ public class DownloadManager : Singleton<DownloadManager>
             Reset();
         }
 
-        _downloadList.file_type = FileType.NormalFile;
+        _downloadList.file_type = fileType;
         _needDownloadCount += MergeDiffList(_downloadList, downloadList);
 
         _downloadAllCallback.Add(allCallback);

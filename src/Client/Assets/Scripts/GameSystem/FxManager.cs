@@ -798,7 +798,7 @@ public class ParticleInstance : Instance,IPooledObjSupporter
     }
 #endregion
 #region lighting
-    public void SetLightningEffect(Vector3 dstPos, Transform targetTra, Vector3 offset, Color clr, float startWidth, float endWidth, int segmentFac, float noiseFac)
+    public void SetLightningEffect(Vector3 dstPos, Transform targetTra, Vector3 offset, Color clr = default(Color), float startWidth = 0, float endWidth = 0, int segmentFac = 0, float noiseFac = 0)
     {
         if (!IsCreateComplete || mObject == null || mIsUsingFakeObject)
         {

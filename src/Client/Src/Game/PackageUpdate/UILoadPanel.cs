@@ -241,7 +241,7 @@ public class UILoadPanel : MonoBehaviour
         UIManager.Instance.GetUICanvasScaler().referenceResolution = UIDefine.StandardResolution;
 
         this.gameObject.transform.SetParent(uiLayerRoot.transform, false);
-        this.gameObject.AddComponent<RectTransform>().SetFullScreenAnchors();
+        UI.UIRtfUtil.SetFullScreenAnchors(this.gameObject.AddComponent<RectTransform>());
 
         uiObj.transform.SetParent(this.gameObject.transform, false);
         uiObj.SetActive(false);

@@ -201,7 +201,7 @@ public class WWWDownloader
             {
                 if (FileHelperEx.WriteFile(buffer, this.m_down_info.OutputPath))
                 {
-                    if (this.m_down_info.FileType == DownloadFileType.RESOUCE)
+                    if (this.m_down_info.FileType == FileType.NormalFile)
                     {
                         Singleton<ResService>.GetInstance().UpdateRes(this.m_down_info.Path, this.m_down_info.version, this.m_down_info.md5);
                     }

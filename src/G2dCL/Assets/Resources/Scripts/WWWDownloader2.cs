@@ -319,7 +319,7 @@ public class WWWDownloader2
             {
                 if (FileHelperEx.WriteFile(buffer, download_result.OutputPath))
                 {
-                    if (download_result.FileType == DownloadFileType.RESOUCE)
+                    if (download_result.FileType == FileType.NormalFile)
                     {
                         Singleton<ResService>.GetInstance().UpdateRes(download_result.Path, download_result.version, download_result.md5);
                     }

@@ -815,7 +815,7 @@ public class ModelObject : IPooledObjSupporter
     {
         if (time == AnimCBTime.AnimStart)
         {
-            return RegisterAnimCallback(anim_name, callback, mode, 0, removeOldEvent);
+            return RegisterAnimCallback(anim_name, callback, mode, 0f, removeOldEvent);
         }
         else if (time == AnimCBTime.AnimEnd)
         {

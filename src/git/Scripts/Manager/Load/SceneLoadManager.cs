@@ -64,7 +64,7 @@ public class SceneLoadManager : Singleton<SceneLoadManager>
         if (mSceneBatch != null)
             WWWLoaderBatch.ClearBatch(mSceneBatch);
         WWWLoaderBatch.BatchComplete batchCom = new WWWLoaderBatch.BatchComplete(LoadSceneAssetComplete);
-        mSceneBatch = BatchManager.instance.CreateBatchLoader(batchCom, notFoundCallBack: _AssetNotFoundHandle);
+        mSceneBatch = BatchManager.instance.CreateBatchLoader(batchCom, fun2: _AssetNotFoundHandle);
         mSceneBatch.SetBatchName("LoadSceneAsset");
 
         string sceneBundleName = Util.GetAssetPath(TerrainHelper.GetInstance().GetSceneFileBundle(sceneName));

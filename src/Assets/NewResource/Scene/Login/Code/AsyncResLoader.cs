@@ -77,7 +77,7 @@ public class AsyncResLoader
 			return;
 
 		int iCount = batch.batchParams.Count;
-		if (iCount <= 1) 
+		if (iCount <= 2) 
 		{
 			--batch.BatchRefCount;
 			QLog.LogWarning("AssetLoadingCommTexComplete: Invalid param count !!!");

@@ -203,7 +203,7 @@ public class Unity3DHelper
 			System.Random ran = new System.Random ();
 			// 随机选取 kiPhone4, kiPhone5, kiPad2, kiPadmini, kgalaxys2 之一
 			s_test_device_type = (TestDeviceType)(ran.Next () % 5 + 1);
-			QLog.Log ("test device type is %s", s_test_device_type == TestDeviceType.kiPhone4 ? "kiPhone4" : s_test_device_type == TestDeviceType.kiPhone5 ? "kiPhone5"
+			QLog.Log ("test device type is {0}", s_test_device_type == TestDeviceType.kiPhone4 ? "kiPhone4" : s_test_device_type == TestDeviceType.kiPhone5 ? "kiPhone5"
 				: s_test_device_type == TestDeviceType.kiPad2 ? "kiPad2" : s_test_device_type == TestDeviceType.kiPad4 ? "kiPad4"
 				: s_test_device_type == TestDeviceType.kiPadmini ? "kiPadmini" : s_test_device_type == TestDeviceType.kgalaxys2 ? "kgalaxys2" 
 				: s_test_device_type == TestDeviceType.kgalaxys4 ? "kgalaxys4" : "unknown type");

@@ -237,7 +237,7 @@ internal class BatchManager : MonoBehaviour
     }
 
     /***************  添加loader到任务里 ***************/
-    public DependentWWWAssetLoader AddDependentLoaderToBatch(WWWLoaderBatch batch, string assetUrl, List<string> dependes, WWWLoader.LoadCompleteCallBack_UpLayer WWWLoaderCmpCBFun = null, AssetPRI assetPRIType = AssetPRI.DownloadPRI_Common, bool loadAllAfterSelfComplete = false)
+    public DependentWWWAssetLoader AddDependentLoaderToBatch(WWWLoaderBatch batch, string assetUrl, List<string> dependes = null, WWWLoader.LoadCompleteCallBack_UpLayer WWWLoaderCmpCBFun = null, AssetPRI priority = AssetPRI.DownloadPRI_Common, bool loadAllAfterSelfComplete = false)
     {
         if (batch == null || string.IsNullOrEmpty(assetUrl) || dependes != null)
         {
@@ -253,7 +253,7 @@ internal class BatchManager : MonoBehaviour
             if (dp == null)
             {
                 //创建加载任务
-                asset = LoadResources(batch, assetUrl, WWWLoaderCmpCBFun, WWWLoader.AssetType.AssetType_AssetBundle, batch.BatchNotFoundHandle, assetPRIType, loadAllAfterSelfComplete);
+                asset = LoadResources(batch, assetUrl, WWWLoaderCmpCBFun, WWWLoader.AssetType.AssetType_AssetBundle, batch.BatchNotFoundHandle, priority, loadAllAfterSelfComplete);
                 dependentLoader = batch.AddLoaderToDependQueue(asset);
                 mWWWAssetLoaderQueue_TotalDict.Add(assetUrl, asset);
             }

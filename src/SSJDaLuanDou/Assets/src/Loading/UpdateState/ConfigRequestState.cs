@@ -6,7 +6,7 @@ using LitJson;
 using StateMachine;
 using UnityEngine;
 
-public class ConfigRequestState : GameStatePredependency.IGameStateListner
+public class ConfigRequestState : StateMachine.GameStatePredependency.IGameStateListner
 {
     private string _tipsConfig = string.Empty;
     private bool _bConfigResponsed;
@@ -185,7 +185,7 @@ public class ConfigRequestState : GameStatePredependency.IGameStateListner
         QLog.Log("key-path>> MobileConfigCallBack nCode: {0}", result.Status);
         QLog.Log("key-path>> MobileConfigCallBack error: {0}", result.Error);
 
-        if (result.Status == HttpStatus.OK) //200
+        if (result.Status == System.Net.HttpStatusCode.OK) //200
         {
             string response = result.Content;
             QLog.Log("key-path>> MobileConfigCallBack response: {0}", response);
@@ -354,7 +354,7 @@ public class ConfigRequestState : GameStatePredependency.IGameStateListner
                 }
             }
         }
-        else if (result.Status == HttpStatus.NOT_FOUND) //404
+        else if (result.Status == System.Net.HttpStatusCode.NotFound) //404
         {
             _bConfigResponseFailedTimes++;
             if (_bConfigResponseFailedTimes >= 4)
