@@ -294,7 +294,6 @@ public class LuaScriptMgr : Singleton<LuaScriptMgr>
     public static void Push(IntPtr L, ulong n) { ++getLuaObjectCount; LuaDLL.tolua_pushuint64(L, n); }
     public static void Push(IntPtr L, float n) { ++getLuaObjectCount; LuaDLL.lua_pushnumber(L, n); }
     public static void Push(IntPtr L, double n) { ++getLuaObjectCount; LuaDLL.lua_pushnumber(L, n); }
-    public static void Push(IntPtr L, bool b) { ++getLuaObjectCount; LuaDLL.lua_pushboolean(L, b); }
     public static void Push(IntPtr L, string s) { ++getLuaObjectCount; LuaDLL.lua_pushstring(L, s); }
 
     // The first len bytes of buf as a Lua string.
@@ -302,12 +301,6 @@ public class LuaScriptMgr : Singleton<LuaScriptMgr>
     {
         ++getLuaObjectCount;
         LuaDLL.lua_pushlstring(L, buf, len);
-    }
-
-    public static void Push(IntPtr L, object o)
-    {
-        ++getLuaObjectCount;
-        ToLua.Push(L, o);
     }
 
     public static void CheckArgsCount(IntPtr L, int count)

@@ -12,23 +12,17 @@ public static class QLog
     public const int LEVEL_PERFORMANCE = 5;
 
     private static int s_level = LEVEL_LOG;
-    private static bool s_quit = false;
-
-    public static int Level
-    {
-        get { return s_level; }
-    }
 
     public static void OpenLog(int level)
     {
         s_level = level;
-        s_quit = false;
     }
 
+    // The game quits: from now on only errors are logged.
     public static void QuitGame()
     {
-        Log("QLog: quit game, log closed");
-        s_quit = true;
+        Log("QLog: quit game, only errors are logged from now on");
+        s_level = LEVEL_ERROR;
     }
 
     internal static string Format(string fmt, object[] args)
@@ -53,15 +47,7 @@ public static class QLog
 
     private static bool Enabled(int level)
     {
-        return !s_quit && s_level >= level;
-    }
-
-    public static void Log(object message)
-    {
-        if (Enabled(LEVEL_LOG))
-        {
-            Debug.Log(message);
-        }
+        return s_level >= level;
     }
 
     public static void Log(string fmt, params object[] args)
@@ -88,27 +74,11 @@ public static class QLog
         }
     }
 
-    public static void LogWarning(object message)
-    {
-        if (Enabled(LEVEL_WARNING))
-        {
-            Debug.LogWarning(message);
-        }
-    }
-
     public static void LogWarning(string fmt, params object[] args)
     {
         if (Enabled(LEVEL_WARNING))
         {
             Debug.LogWarning(Format(fmt, args));
-        }
-    }
-
-    public static void LogError(object message)
-    {
-        if (Enabled(LEVEL_ERROR))
-        {
-            Debug.LogError(message);
         }
     }
 

@@ -29,11 +29,6 @@ public class Singleton<T> where T : class, new()
         }
     }
 
-    public static bool HasInstance()
-    {
-        return s_instance != null;
-    }
-
     public static void DestroyInstance()
     {
         lock (s_lock)

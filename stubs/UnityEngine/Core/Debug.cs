@@ -174,7 +174,7 @@ namespace UnityEngine
             string label = type == LogType.Log ? "Log" : type.ToString();
             string stack = string.Empty;
             if (exception != null)
-                stack = exception.StackTrace ?? string.Empty;
+                stack = Trim(exception.StackTrace);
             else if (Application.HasLogHandlers)
                 stack = new StackTrace(skipFrames, type == LogType.Error || type == LogType.Assert).ToString();
             lock (s_Lock)
@@ -182,7 +182,7 @@ namespace UnityEngine
                 if (type == LogType.Log || type == LogType.Warning)
                     Console.Out.WriteLine("[" + label + "] " + message);
                 else
-                    Console.Error.WriteLine("[" + label + "] " + (exception != null ? exception.ToString() : message));
+                    Console.Error.WriteLine("[" + label + "] " + (exception != null ? Trim(exception.ToString()) : message));
             }
             Application.RaiseLog(message, stack, type, false);
             if (PlayerLoop.IsMainThread)
@@ -194,6 +194,21 @@ namespace UnityEngine
                 lock (s_Queued)
                     s_Queued.Add(new object[] { message, stack, type });
             }
+        }
+
+        // Drops the reflection frames through which the player loop called the message.
+        static string Trim(string trace)
+        {
+            if (string.IsNullOrEmpty(trace))
+                return string.Empty;
+            List<string> kept = new List<string>();
+            foreach (string line in trace.Split('\n'))
+            {
+                if (line.Contains("System.Reflection.RuntimeMethodInfo.") || line.Contains("System.Reflection.MonoMethod.") || line.Contains("System.RuntimeMethodHandle.InvokeMethod"))
+                    continue;
+                kept.Add(line.TrimEnd('\r'));
+            }
+            return string.Join(Environment.NewLine, kept.ToArray());
         }
 
         // Raises on the main thread the log events of logs written on other threads.

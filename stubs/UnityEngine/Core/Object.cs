@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: the object model (Object, Component, Behaviour, MonoBehaviour, GameObject, Transform).
-// Plain C#; the player loop in this folder calls the MonoBehaviour messages as Unity does.
+// Stand-in for the Unity engine: Object, the root of the object model (identity, the "destroyed equals null" rule,
+// Instantiate, Destroy at the end of the frame, DontDestroyOnLoad, FindObjectOfType).
 using System;
 using System.Collections.Generic;
 

@@ -302,6 +302,9 @@ namespace UnityEngine
                 }
             }
             copy.name = original.name + "(Clone)";
+            ScriptableObject so = copy as ScriptableObject;
+            if (so != null)
+                MonoBehaviourLike.SendCreated(so);
             return copy;
         }
     }

@@ -24,6 +24,8 @@ namespace UnityEngine
         public static int Run(int maxFrames)
         {
             int frames = 0;
+            s_Quitting = false;
+            s_QuitMessageSent = false;
             while (maxFrames <= 0 || frames < maxFrames)
             {
                 Step();

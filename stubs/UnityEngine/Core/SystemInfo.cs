@@ -77,7 +77,10 @@ namespace UnityEngine
             get
             {
                 if (s_ProcessorType == null)
-                    s_ProcessorType = CpuInfo("model name") ?? CpuInfo("Processor") ?? Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") ?? unsupportedIdentifier;
+                {
+                    string arm = CpuInfo("CPU implementer") != null ? "ARMv" + CpuInfo("CPU architecture") + " implementer " + CpuInfo("CPU implementer") + " part " + CpuInfo("CPU part") : null;
+                    s_ProcessorType = CpuInfo("model name") ?? CpuInfo("Processor") ?? arm ?? Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") ?? unsupportedIdentifier;
+                }
                 return s_ProcessorType;
             }
         }

@@ -56,9 +56,11 @@ namespace UnityEngine
         }
 
         // Seconds to wait before the next frame: vSync (QualitySettings.vSyncCount, on a 60 Hz display) paces the frames,
-        // else Application.targetFrameRate when set; with neither, frames run as fast as they can.
+        // else Application.targetFrameRate when set; with neither, or with a capture frame time, frames run as fast as they can.
         internal static float FrameWait()
         {
+            if (captureDeltaTime > 0f || captureFramerate > 0)
+                return 0f;
             int vsync = QualitySettings.vSyncCount;
             int fps = vsync > 0 ? Math.Max(1, 60 / vsync) : Application.targetFrameRate;
             if (fps <= 0 || s_LastFrameReal < 0.0)
@@ -121,6 +123,8 @@ namespace UnityEngine
             s_TimeScale = 1f;
             fixedDeltaTime = 0.02f;
             maximumDeltaTime = 1f / 3f;
+            captureDeltaTime = 0f;
+            captureFramerate = 0;
             s_SmoothDelta = 0.02f;
         }
     }
