@@ -268,6 +268,7 @@ public class LuaLoader : Singleton<LuaLoader>
         Bind(AoiWrap.Register);
         Bind(AsyncResLoaderWrap.Register);
         Bind(AStarPointWrap.Register);
+        Bind(MapInstanceWrap.Register);
         Bind(LocationServiceWrap.Register);
         Bind(LevelZipManagerWrap.Register);
 

@@ -1,4 +1,5 @@
-// The program's own log front: levelled, formatted messages handed to UnityEngine.Debug.
+// The program's own log front: levelled, formatted messages handed to the engine's log handler, so that switching the
+// engine's own logger off (AssetBundleConfig.Init does) does not silence the program's log.
 using System;
 using UnityEngine;
 
@@ -45,6 +46,11 @@ public static class QLog
         }
     }
 
+    private static void Write(LogType type, string text)
+    {
+        Debug.unityLogger.logHandler.LogFormat(type, null, "{0}", text);
+    }
+
     private static bool Enabled(int level)
     {
         return s_level >= level;
@@ -54,7 +60,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_LOG))
         {
-            Debug.Log(Format(fmt, args));
+            Write(LogType.Log, Format(fmt, args));
         }
     }
 
@@ -62,7 +68,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_DEBUG))
         {
-            Debug.Log(Format(fmt, args));
+            Write(LogType.Log, Format(fmt, args));
         }
     }
 
@@ -70,7 +76,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_PERFORMANCE))
         {
-            Debug.Log(Format(fmt, args));
+            Write(LogType.Log, Format(fmt, args));
         }
     }
 
@@ -78,7 +84,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_WARNING))
         {
-            Debug.LogWarning(Format(fmt, args));
+            Write(LogType.Warning, Format(fmt, args));
         }
     }
 
@@ -86,7 +92,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_ERROR))
         {
-            Debug.LogError(Format(fmt, args));
+            Write(LogType.Error, Format(fmt, args));
         }
     }
 
@@ -94,7 +100,7 @@ public static class QLog
     {
         if (Enabled(LEVEL_ERROR))
         {
-            Debug.LogException(e);
+            Debug.unityLogger.logHandler.LogException(e, null);
         }
     }
 

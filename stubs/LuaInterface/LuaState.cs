@@ -107,7 +107,7 @@ local function setvalue(t, obj, key, value)
         if s then
             local f = rawget(s, key)
             if f then
-                local r, e = f(obj, value, value)
+                local r, e = f(obj, value)
                 if rawequal(r, MARK) then error(e, 3) end
                 return true
             end

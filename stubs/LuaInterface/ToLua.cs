@@ -41,7 +41,7 @@ namespace LuaInterface
                 case LuaTypes.LUA_TSTRING:
                     return LuaDLL.lua_tostring(L, stackPos);
                 case LuaTypes.LUA_TTABLE:
-                    return ToLuaTable(L, stackPos);
+                    return ValueTableType(L, stackPos) ?? ToLuaTable(L, stackPos);
                 case LuaTypes.LUA_TFUNCTION:
                     return ToLuaFunction(L, stackPos);
                 case LuaTypes.LUA_TLIGHTUSERDATA:
@@ -54,6 +54,37 @@ namespace LuaInterface
                         return translator != null ? translator.GetObject(index) : null;
                     }
                     return null;
+            }
+            return null;
+        }
+
+        // A table whose metatable is the Lua class Vector2/Vector3/Vector4/Quaternion/Color is that value, as ToLua's value types are.
+        private static object ValueTableType(IntPtr L, int stackPos)
+        {
+            if (!LuaDLL.lua_getmetatable(L, stackPos))
+            {
+                return null;
+            }
+            int top = LuaDLL.lua_gettop(L);
+            string[] names = { "Vector3", "Vector2", "Vector4", "Quaternion", "Color" };
+            string found = null;
+            for (int i = 0; i < names.Length && found == null; i++)
+            {
+                LuaDLL.lua_getglobal(L, names[i]);
+                if (LuaDLL.lua_istable(L, -1) && LuaDLL.lua_rawequal(L, -1, top))
+                {
+                    found = names[i];
+                }
+                LuaDLL.lua_pop(L, 1);
+            }
+            LuaDLL.lua_pop(L, 1);
+            switch (found)
+            {
+                case "Vector3": return ToVector3(L, stackPos);
+                case "Vector2": return ToVector2(L, stackPos);
+                case "Vector4": return ToVector4(L, stackPos);
+                case "Quaternion": return ToQuaternion(L, stackPos);
+                case "Color": return ToColor(L, stackPos);
             }
             return null;
         }

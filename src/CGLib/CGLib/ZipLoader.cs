@@ -69,12 +69,12 @@ public class ZipLoader : Singleton<ZipLoader>
 
     public int UnzipFile(string[] fileList, Action<UnzipResult> callback)
     {
+        _threadStartFlag = true;
         if (_zipThread == null)
         {
             _zipThread = new Thread(HandleZipRequest, ClientInfo.threadStackSize);
             _zipThread.Start();
         }
-        _threadStartFlag = true;
 
         _stopUnzipFlag = false;
 

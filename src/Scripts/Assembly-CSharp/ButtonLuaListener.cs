@@ -109,17 +109,17 @@ namespace UI
 
         void OnDestroy()
         {
-            DisposeLuaFunc(onPointerEnter);
-            DisposeLuaFunc(onPointerExit);
-            DisposeLuaFunc(onClickDown);
-            DisposeLuaFunc(onClickUp);
-            DisposeLuaFunc(onClick);
-            DisposeLuaFunc(onDblClick);
-            DisposeLuaFunc(onLongPress);
-            DisposeLuaFunc(onLongPressUp);
+            DisposeLuaFunc(ref onPointerEnter);
+            DisposeLuaFunc(ref onPointerExit);
+            DisposeLuaFunc(ref onClickDown);
+            DisposeLuaFunc(ref onClickUp);
+            DisposeLuaFunc(ref onClick);
+            DisposeLuaFunc(ref onDblClick);
+            DisposeLuaFunc(ref onLongPress);
+            DisposeLuaFunc(ref onLongPressUp);
         }
 
-        private void DisposeLuaFunc(LuaFunction luaFunc)
+        private void DisposeLuaFunc(ref LuaFunction luaFunc)
         {
             if (luaFunc != null)
             {

@@ -65,12 +65,12 @@ namespace UI
 
         void OnDestroy()
         {
-            DisposeLuaFunc(onBeginDrag);
-            DisposeLuaFunc(onDrag);
-            DisposeLuaFunc(onEndDrag);
+            DisposeLuaFunc(ref onBeginDrag);
+            DisposeLuaFunc(ref onDrag);
+            DisposeLuaFunc(ref onEndDrag);
         }
 
-        private void DisposeLuaFunc(LuaFunction luaFunc)
+        private void DisposeLuaFunc(ref LuaFunction luaFunc)
         {
             if (luaFunc != null)
             {

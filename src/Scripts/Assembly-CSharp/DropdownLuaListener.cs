@@ -31,6 +31,7 @@ namespace UI
         public void SetDropdown()
         {
             dropdown = GetComponent<Dropdown>();
+            dropdown.onValueChanged.RemoveListener(OnValueChanged);
             dropdown.onValueChanged.AddListener(OnValueChanged);
         }
 

@@ -44,6 +44,7 @@ public class ProtocalWrap
 		L.RegFunction("pset_gs_id", pset_gs_id);
 		L.RegFunction("pcur_msg_to_hex_string", pcur_msg_to_hex_string);
 		L.RegFunction("New", _CreateProtocal);
+		L.RegFunction("GetClassType", GetClassType);
 		L.RegVar("g_read_msg_type", get_g_read_msg_type, set_g_read_msg_type);
 		L.RegVar("g_read_msg_length", get_g_read_msg_length, set_g_read_msg_length);
 		L.RegVar("g_read_msg", get_g_read_msg, set_g_read_msg);
@@ -195,105 +196,105 @@ public class ProtocalWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_read_msg_type(IntPtr L)
 	{
-		Protocal.g_read_msg_type = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_read_msg_type = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_read_msg_length(IntPtr L)
 	{
-		Protocal.g_read_msg_length = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_read_msg_length = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_read_msg(IntPtr L)
 	{
-		Protocal.g_read_msg = LuaScriptMgr.GetNetObject<System.Byte[]>(L, 3);
+		Protocal.g_read_msg = LuaScriptMgr.GetNetObject<System.Byte[]>(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_cur_read_length(IntPtr L)
 	{
-		Protocal.g_cur_read_length = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_cur_read_length = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_write_msg(IntPtr L)
 	{
-		Protocal.g_write_msg = LuaScriptMgr.GetNetObject<System.Byte[]>(L, 3);
+		Protocal.g_write_msg = LuaScriptMgr.GetNetObject<System.Byte[]>(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_write_msg_type(IntPtr L)
 	{
-		Protocal.g_write_msg_type = (System.UInt32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_write_msg_type = (System.UInt32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_cur_write_length(IntPtr L)
 	{
-		Protocal.g_cur_write_length = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_cur_write_length = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_write_msg_length(IntPtr L)
 	{
-		Protocal.g_write_msg_length = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_write_msg_length = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_m_reader_SByte(IntPtr L)
 	{
-		Protocal.m_reader_SByte = (System.SByte)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.m_reader_SByte = (System.SByte)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_m_reader_byte(IntPtr L)
 	{
-		Protocal.m_reader_byte = (System.Byte)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.m_reader_byte = (System.Byte)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_m_reader_Int16(IntPtr L)
 	{
-		Protocal.m_reader_Int16 = (System.Int16)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.m_reader_Int16 = (System.Int16)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_m_reader_UInt16(IntPtr L)
 	{
-		Protocal.m_reader_UInt16 = (System.UInt16)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.m_reader_UInt16 = (System.UInt16)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_gs_id(IntPtr L)
 	{
-		Protocal.g_gs_id = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+		Protocal.g_gs_id = (System.Int32)LuaScriptMgr.GetNumber(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_cur_savefile_path(IntPtr L)
 	{
-		Protocal.g_cur_savefile_path = LuaScriptMgr.GetString(L, 3);
+		Protocal.g_cur_savefile_path = LuaScriptMgr.GetString(L, 2);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int set_g_cur_savefile_format(IntPtr L)
 	{
-		Protocal.g_cur_savefile_format = LuaScriptMgr.GetString(L, 3);
+		Protocal.g_cur_savefile_format = LuaScriptMgr.GetString(L, 2);
 		return 0;
 	}
 
@@ -331,9 +332,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadChar(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -355,9 +356,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadUchar(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -379,9 +380,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadShort(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -403,9 +404,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadUshort(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -427,9 +428,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadInt(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -451,9 +452,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadUint(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -475,9 +476,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadLong(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -499,9 +500,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadUlong(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -523,9 +524,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadFloat(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -547,9 +548,9 @@ public class ProtocalWrap
 		}
 		else if (count == 1)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			Protocal.ReadDouble(arg0);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -572,10 +573,10 @@ public class ProtocalWrap
 		}
 		else if (count == 2)
 		{
-			IntPtr arg0 = new IntPtr((long)LuaScriptMgr.GetNumber(L, 1));
+			IntPtr arg0 = L;
 			System.Int32 arg1 = (int)LuaScriptMgr.GetNumber(L, 2);
 			Protocal.ReadString(arg0, arg1);
-			return 0;
+			return 1;
 		}
 		else
 		{
@@ -645,7 +646,7 @@ public class ProtocalWrap
 	static int WriteChar(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteChar(L);
+		int o = Protocal.WriteChar((System.SByte)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -654,7 +655,7 @@ public class ProtocalWrap
 	static int WriteUchar(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteUchar(L);
+		int o = Protocal.WriteUchar((System.Byte)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -663,7 +664,7 @@ public class ProtocalWrap
 	static int WriteShort(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteShort(L);
+		int o = Protocal.WriteShort((System.Int16)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -672,7 +673,7 @@ public class ProtocalWrap
 	static int WriteUshort(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteUshort(L);
+		int o = Protocal.WriteUshort((System.UInt16)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -681,7 +682,7 @@ public class ProtocalWrap
 	static int WriteInt(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteInt(L);
+		int o = Protocal.WriteInt((System.Int32)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -690,7 +691,7 @@ public class ProtocalWrap
 	static int WriteUint(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteUint(L);
+		int o = Protocal.WriteUint((System.UInt32)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -699,7 +700,7 @@ public class ProtocalWrap
 	static int WriteLong(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteLong(L);
+		int o = Protocal.WriteLong((System.Int64)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -708,7 +709,7 @@ public class ProtocalWrap
 	static int WriteUlong(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteUlong(L);
+		int o = Protocal.WriteUlong((System.UInt64)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -717,7 +718,7 @@ public class ProtocalWrap
 	static int WriteFloat(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteFloat(L);
+		int o = Protocal.WriteFloat((System.Single)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -726,7 +727,7 @@ public class ProtocalWrap
 	static int WriteDouble(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int o = Protocal.WriteDouble(L);
+		int o = Protocal.WriteDouble((System.Double)LuaScriptMgr.GetNumber(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
@@ -736,7 +737,7 @@ public class ProtocalWrap
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		System.Int32 arg1 = (int)LuaScriptMgr.GetNumber(L, 2);
-		int o = Protocal.WriteString(L,arg1);
+		int o = Protocal.WriteString(LuaScriptMgr.GetLuaString(L, 1),arg1);
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}

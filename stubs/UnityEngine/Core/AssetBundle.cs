@@ -10,8 +10,10 @@
 // - Scene<TAB>assets/scenes/x.unity: the bundle is a scene bundle holding that scene path.
 // - Any other UnityEngine.Object type (Texture2D, Material, Shader, AudioClip, Font, a ScriptableObject class ...): a blank
 //   placeholder made by reflection from the type name, named assetName (given the bytes through LoadImage(byte[]) if it has it).
+//   A RuntimeAnimatorController's bytes are UTF-8 lines "clipName<TAB>length[<TAB>loop]": its animation clips (states).
 // - AssetBundleManifest<TAB>name, followed by lines "dep<TAB>bundle<TAB>dep1,dep2[<TAB>hash]" (one per bundle, deps may be empty).
-// Asset names match case-insensitively, as the full name or as the file name without extension.
+// Asset names match case-insensitively, as the full name or as the file name without extension. A Shader keeps the full
+// name given (its shader name, e.g. "T1/Default"); other assets are named after the file name without extension.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -277,7 +279,7 @@ namespace UnityEngine
                     return null;
             }
             if (e.TypeName != "GameObject")
-                o.name = Path.GetFileNameWithoutExtension(e.Name);
+                o.name = o is Shader ? e.Name : Path.GetFileNameWithoutExtension(e.Name); // a shader's name is its own ("T1/Default")
             e.Instance = AssetRegistry.Track(o);
             return o;
         }

@@ -248,7 +248,12 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(o) && !list.Contains(o))
                     list.Add(o);
             }
-            return list.ToArray();
+            if (!typeof(Object).IsAssignableFrom(type))
+                return list.ToArray();
+            // as Unity: an array of the type asked for, so that (Texture[])FindObjectsOfTypeAll(typeof(Texture)) holds
+            Object[] typed = (Object[])Array.CreateInstance(type, list.Count);
+            list.CopyTo(typed);
+            return typed;
         }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
@@ -430,6 +435,8 @@ namespace UnityEngine
             o.name = name;
             if (bytes != null && bytes.Length > 0)
             {
+                if (o is Audio.AudioMixer)
+                    ((Audio.AudioMixer)o).LoadStandInData(bytes);
                 System.Reflection.MethodInfo load = type.GetMethod("LoadImage", new[] { typeof(byte[]) });
                 if (load != null)
                 {
@@ -441,6 +448,9 @@ namespace UnityEngine
                     {
                     }
                 }
+                RuntimeAnimatorController controller = o as RuntimeAnimatorController;
+                if (controller != null)
+                    controller.ReadClips(bytes);
             }
             return AssetRegistry.Track(o);
         }

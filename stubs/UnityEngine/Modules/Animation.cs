@@ -359,6 +359,25 @@ namespace UnityEngine
     public partial class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+
+        // From a bundle entry: its bytes are UTF-8 lines "clipName<TAB>length[<TAB>loop]", one clip (state) a line.
+        internal void ReadClips(byte[] bytes)
+        {
+            List<AnimationClip> clips = new List<AnimationClip>();
+            foreach (string raw in System.Text.Encoding.UTF8.GetString(bytes).Split('\n'))
+            {
+                string[] parts = raw.TrimEnd('\r').Split('\t');
+                if (parts[0].Length == 0 || parts[0][0] == '#')
+                    continue;
+                AnimationClip clip = new AnimationClip();
+                clip.name = parts[0];
+                float length;
+                clip.length = parts.Length > 1 && float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out length) ? length : 1f;
+                clip.isLooping = parts.Length > 2 && parts[2].Trim() == "loop";
+                clips.Add(clip);
+            }
+            animationClips = clips.ToArray();
+        }
     }
 
     public partial class AnimatorOverrideController : RuntimeAnimatorController

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioSource (keeps its state; plays nothing, isPlaying ends after the clip's length), AudioClip, AudioListener and UnityEngine.Audio's mixer (keeps its values).
+// Stand-in for the Unity engine: AudioSource (keeps its state; plays nothing, isPlaying ends after the clip's length), AudioClip, AudioListener and UnityEngine.Audio's mixer (keeps its values; its groups, snapshots and exposed parameters come from its asset file, see LoadStandInData).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Audio;
@@ -263,6 +263,37 @@ namespace UnityEngine.Audio
             outputAudioMixerGroup = null;
         }
 
+        // A mixer asset file (Resources/<name>.mixer) in the stand-in's plain text: one line each "group<TAB>Master/SFX",
+        // "snapshot<TAB>Name" (the first one is where the mixer starts) and "exposed<TAB>BGM_VOLUME<TAB>0" (a parameter
+        // with its value in dB; once a mixer names its exposed parameters, SetFloat/GetFloat of another name fail, as in Unity).
+        internal void LoadStandInData(byte[] bytes)
+        {
+            List<AudioMixerSnapshot> snapshots = new List<AudioMixerSnapshot>();
+            foreach (string raw in System.Text.Encoding.UTF8.GetString(bytes).Split('\n'))
+            {
+                string[] f = raw.Trim().Split('\t');
+                if (f.Length < 2 || f[0].StartsWith("#")) continue;
+                if (f[0] == "group") m_Groups.Add(new AudioMixerGroup(this, f[1].Substring(f[1].LastIndexOf('/') + 1), f[1]));
+                else if (f[0] == "snapshot") snapshots.Add(new AudioMixerSnapshot(this, f[1]));
+                else if (f[0] == "exposed")
+                {
+                    float v = 0f;
+                    if (f.Length > 2) float.TryParse(f[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v);
+                    if (m_Exposed == null) m_Exposed = new HashSet<string>();
+                    m_Exposed.Add(f[1]);
+                    m_Values[f[1]] = v;
+                }
+            }
+            if (snapshots.Count > 0)
+            {
+                m_Snapshots.Clear();
+                m_Snapshots.AddRange(snapshots);
+                currentSnapshot = snapshots[0];
+            }
+        }
+
+        HashSet<string> m_Exposed;
+
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public AudioMixerUpdateMode updateMode { get; set; }
 
@@ -285,7 +316,7 @@ namespace UnityEngine.Audio
 
         public bool SetFloat(string name, float value)
         {
-            if (string.IsNullOrEmpty(name)) return false;
+            if (string.IsNullOrEmpty(name) || (m_Exposed != null && !m_Exposed.Contains(name))) return false;
             m_Values[name] = value;
             return true;
         }

@@ -20,7 +20,7 @@ public class SceneConfigLoadManager : Singleton<SceneConfigLoadManager>
         if (loadUIScene)
         {
             QLog.Log(String.Format("[key-path] [LoadUIScene] Load Scene Config {0}, Time:{1}", sceneName, Time.realtimeSinceStartup));
-            if (TerrainHelper.GetInstance().UISceneConfigFile.ContainsKey(sceneName))
+            if (TerrainHelper.GetInstance().UISceneConfigFile.ContainsKey(mapDataName))
             {
                 OnUISceneConfigLoad();
                 return;

@@ -1,4 +1,4 @@
-// Min-heap used by ResService to order background downloads (the smallest item is at the front).
+// Min-heap (the smallest item is at the front): the open list of the grid A* and the order of ResService's background downloads.
 using System;
 using System.Collections.Generic;
 

@@ -74,7 +74,7 @@ public class ResService : Singleton<ResService>
     public bool BPHPResReadOutSide = false;
     public bool BResReadOutSide = false;
     public bool BOpenDatabaseWithSyncOff = true;
-    public bool BCheckMd5 = false;
+    public bool BCheckMd5 = true;
 
     public delegate void ResNotFoundDelegate();
 

@@ -1,4 +1,5 @@
-// Grid A* of MapInstance over the scene's zone mask (8 directions, no corner cutting); the path comes back as inflection points, end first.
+// Grid A* of MapInstance over the scene's zone mask (8 directions, no corner cutting), one PointInfo a cell and OpenItem entries in the
+// open list; the path comes back as inflection points, end first.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -19,8 +20,7 @@ public class AStarFindPath
     private bool m_obstruction_open_block;
 
     private readonly object m_search_locker = new object();
-    private int[] m_g;
-    private int[] m_parent;
+    private PointInfo[] m_points;
     private int[] m_stamp;
     private int m_cur_stamp;
     private readonly BinaryHeap<OpenItem> m_open = new BinaryHeap<OpenItem>();
@@ -62,17 +62,18 @@ public class AStarFindPath
         }
     }
 
-    // Out of the map counts as blocked.
+    // Out of the map counts as blocked (bounds taken from the mask itself: the jump planner's thread may read while a new map comes in).
     public byte GetZoneInfo(int x, int y, bool useOriginal)
     {
         byte[][] mask = useOriginal ? m_v_original : m_v;
-        if (mask == null || x < 0 || y < 0 || x >= m_mask_width || y >= m_mask_height)
+        if (mask == null || x < 0 || y < 0 || x >= mask.Length || y >= mask[x].Length)
         {
             return SceneConfig.ZONE_TYPE_BLOCK;
         }
         return mask[x][y];
     }
 
+    // Blocks a cell, or gives it back the block state it had in the loaded map.
     public bool SetBlock(int x, int y, bool block)
     {
         if (m_v == null || x < 0 || y < 0 || x >= m_mask_width || y >= m_mask_height)
@@ -85,7 +86,7 @@ public class AStarFindPath
         }
         else
         {
-            m_v[x][y] &= (byte)~SceneConfig.ZONE_TYPE_BLOCK;
+            m_v[x][y] = (byte)((m_v[x][y] & ~SceneConfig.ZONE_TYPE_BLOCK) | (m_v_original[x][y] & SceneConfig.ZONE_TYPE_BLOCK));
         }
         return true;
     }
@@ -105,18 +106,18 @@ public class AStarFindPath
         List<AStarPoint> path = m_last_path.Value;
         path.Clear();
         m_last_use_original.Value = useOriginal;
-        if (m_v == null || start.x < 0 || start.y < 0 || start.x >= m_mask_width || start.y >= m_mask_height || !IsPassable(end.x, end.y, useOriginal))
-        {
-            return false;
-        }
-        if (start.x == end.x && start.y == end.y)
-        {
-            path.Add(start);
-            return true;
-        }
-
         lock (m_search_locker)
         {
+            if (m_v == null || start.x < 0 || start.y < 0 || start.x >= m_mask_width || start.y >= m_mask_height || !IsPassable(end.x, end.y, useOriginal))
+            {
+                return false;
+            }
+            if (start.x == end.x && start.y == end.y)
+            {
+                path.Add(start);
+                return true;
+            }
+
             int width = m_mask_width;
             EnsureBuffers(width * m_mask_height);
             m_cur_stamp++;
@@ -127,9 +128,8 @@ public class AStarFindPath
 
             int startIndex = start.x * m_mask_height + start.y;
             int endIndex = end.x * m_mask_height + end.y;
-            m_stamp[startIndex] = m_cur_stamp;
-            m_g[startIndex] = 0;
-            m_parent[startIndex] = -1;
+            PointInfo startPoint = Touch(startIndex, end);
+            startPoint.g = 0;
             OpenItem item = new OpenItem(start.x, start.y, Heuristic(start.x, start.y, end));
             m_open.Add(ref item);
 
@@ -144,8 +144,9 @@ public class AStarFindPath
                     found = true;
                     break;
                 }
-                int curG = m_g[curIndex];
-                if (cur.f > curG + Heuristic(cur.x, cur.y, end))
+                PointInfo curPoint = m_points[curIndex];
+                int curG = curPoint.g;
+                if (cur.f > curG + curPoint.h)
                 {
                     continue;
                 }
@@ -164,14 +165,15 @@ public class AStarFindPath
                     }
                     int nIndex = nx * m_mask_height + ny;
                     int g = curG + (diagonal ? DIAGONAL_COST : STRAIGHT_COST);
-                    if (m_stamp[nIndex] == m_cur_stamp && m_g[nIndex] <= g)
+                    if (m_stamp[nIndex] == m_cur_stamp && m_points[nIndex].g <= g)
                     {
                         continue;
                     }
-                    m_stamp[nIndex] = m_cur_stamp;
-                    m_g[nIndex] = g;
-                    m_parent[nIndex] = curIndex;
-                    OpenItem next = new OpenItem(nx, ny, g + Heuristic(nx, ny, end));
+                    PointInfo nextPoint = Touch(nIndex, end);
+                    nextPoint.g = g;
+                    nextPoint.dir = (byte)d;
+                    nextPoint.Parent = curPoint;
+                    OpenItem next = new OpenItem(nx, ny, g + nextPoint.h);
                     m_open.Add(ref next);
                 }
             }
@@ -181,9 +183,9 @@ public class AStarFindPath
             }
 
             // from the end back to the start
-            for (int index = endIndex; index >= 0; index = m_parent[index])
+            for (PointInfo p = m_points[endIndex]; p != null; p = p.Parent)
             {
-                path.Add(new AStarPoint(index / m_mask_height, index % m_mask_height));
+                path.Add(new AStarPoint(p.x, p.y));
             }
         }
         return true;
@@ -302,14 +304,36 @@ public class AStarFindPath
         return STRAIGHT_COST * (dx + dy) + (DIAGONAL_COST - 2 * STRAIGHT_COST) * Math.Min(dx, dy);
     }
 
+    // The cell's node, made fresh for this search the first time the search reaches it.
+    private PointInfo Touch(int index, AStarPoint end)
+    {
+        PointInfo p = m_points[index];
+        if (p == null)
+        {
+            p = new PointInfo(index / m_mask_height, index % m_mask_height);
+            m_points[index] = p;
+        }
+        if (m_stamp[index] != m_cur_stamp)
+        {
+            m_stamp[index] = m_cur_stamp;
+            p.reset();
+            p.x = index / m_mask_height;
+            p.y = index % m_mask_height;
+            p.h = Heuristic(p.x, p.y, end);
+        }
+        return p;
+    }
+
     private void EnsureBuffers(int size)
     {
-        if (m_g == null || m_g.Length < size)
+        if (m_stamp == null || m_stamp.Length < size)
         {
-            m_g = new int[size];
-            m_parent = new int[size];
             m_stamp = new int[size];
             m_cur_stamp = 0;
+        }
+        if (m_points == null || m_points.Length < size)
+        {
+            m_points = new PointInfo[size];
         }
     }
 }

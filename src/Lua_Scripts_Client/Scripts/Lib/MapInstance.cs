@@ -97,7 +97,6 @@ public class MapInstance : Singleton<MapInstance>
         }
 
 
-        if (m_area_no_info == null || m_area_no_info.Length < mask_width || (mask_width > 0 && m_area_no_info[0].Length < mask_height)) AllocNewArray(mask_width, mask_height);
         if (m_area_no_info != null)
         {
             for (int i = 0; i < mask_width; i++)
@@ -296,7 +295,7 @@ public class MapInstance : Singleton<MapInstance>
         {
             if (flag == false)
             {
-                flag = (m_v_original[(int)pos.x][(int)pos.y] & SceneConfig.ZONE_TYPE_BLOCK) != 0;
+                flag = m_v_original[(int)pos.x][(int)pos.y] == 1;
             }
             ret = m_find_way.SetBlock((int)pos.x, (int)pos.y, flag);
         }
@@ -322,7 +321,7 @@ public class MapInstance : Singleton<MapInstance>
         {
             if (flag == false)
             {
-                flag = (m_v_original[(int)pos.x][(int)pos.y] & SceneConfig.ZONE_TYPE_BLOCK) != 0;
+                flag = m_v_original[(int)pos.x][(int)pos.y] == 1;
             }
             ret = m_find_way.SetBlock((int)pos.x, (int)pos.y, flag);
         }

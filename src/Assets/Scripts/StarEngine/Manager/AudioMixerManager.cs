@@ -367,6 +367,7 @@ public class AudioMixerManager : Singleton<AudioMixerManager> {
             
             // 设置混音参数
             SetFloat(BGM_VOLUME, bgmLerpedVolume_dB);
+            SetFloat(SFX_VOLUME, sfxLerpedVolume_dB);
             
             yield return null;
         }

@@ -67,9 +67,9 @@ public class ExportFileState : StateMachine.GameStatePredependency.IGameStateLis
                 || kvp.Key.Contains("/assetbundle/windows") || kvp.Key.Contains("/scriptspak/windows"))
             {
                 FileHelperEx.Instance.ExportDecryptFile(kvp.Value, kvp.Key);
-                var version = Singleton<ResService>.GetInstance().GetRemoteResVersion(kvp.Key);
-                var md5 = Singleton<ResService>.GetInstance().GetRemoteResMd5(kvp.Key);
-                Singleton<ResService>.Instance.UpdateRes(kvp.Key, version, md5);
+                var version = Singleton<ResService>.GetInstance().GetRemoteResVersion(Util.NormalizePath(kvp.Key));
+                var md5 = Singleton<ResService>.GetInstance().GetRemoteResMd5(Util.NormalizePath(kvp.Key));
+                Singleton<ResService>.Instance.UpdateRes(Util.NormalizePath(kvp.Key), version, md5);
                 QLog.Log("export file {0} => {1}(ver:{2}, md5:{3})", kvp.Value, kvp.Key, version, md5);
                 var processStr = GetExportProcessStr(exportNum++, totalNum);
                 UILoadPanel.Instance.ShowTips(mTipsConfig + processStr);

@@ -362,11 +362,11 @@ namespace UI
         {
             isInitAssetsReady = true;
             m_initResReqIndex = -1;
-            if (!showUIThenLoadPrefabRes && m_visible)
+            CallLua("OnAssetsReady");
+            if (!showUIThenLoadPrefabRes && m_visible && !m_closed)
             {
                 OnVisible();
             }
-            CallLua("OnAssetsReady");
         }
 
         private void OnSubUiAssetsReady(int index, SubUiLoadInfo info)

@@ -426,8 +426,66 @@ namespace UI
         }
 
         //解析富文本
+        // 标签格式: <text txt="..." color=#RRGGBBAA size=20 b=1 i=1 underline=1 oColor=.. oWidth=.. sColor=.. sX=.. sY=.. />
+        //          <image atlas=.. sprite=a,b,c sWidth=.. sHeight=.. />  <newline />; 其他标签交给specHandleFunc
         private void ParseRichText(string content, System.Action<string, Dictionary<string, string>> specHandleFunc = null)
         {
+            _richElements.Clear();
+            if (string.IsNullOrEmpty(content))
+            {
+                return;
+            }
+
+            // 元素名与属性之间以换行分隔(ParseRichElemString的约定)
+            content = System.Text.RegularExpressions.Regex.Replace(content, @"<\s*(\w+)\s+", m => "<" + m.Groups[1].Value + System.Environment.NewLine);
+
+            ParseRichElemString(content, (elemName, attrs) =>
+            {
+                string val;
+                switch (elemName.Trim())
+                {
+                    case C_text:
+                        {
+                            Color color = GetColor(attrs.TryGetValue(C_color, out val) ? val : defaultTextColor);
+                            string txt = attrs.TryGetValue(C_txt, out val) ? val : string.Empty;
+                            int size = attrs.TryGetValue(C_size, out val) ? int.Parse(val) : defaultTextSize;
+                            bool outline = attrs.TryGetValue(C_oColor, out val);
+                            Color oColor = outline ? GetColor(val) : Color.black;
+                            int oWidth = attrs.TryGetValue(C_oWidth, out val) ? int.Parse(val) : 1;
+                            bool shadow = attrs.TryGetValue(C_sColor, out val);
+                            Color sColor = shadow ? GetColor(val) : Color.black;
+                            float sX = attrs.TryGetValue(C_sX, out val) ? float.Parse(val) : 1f;
+                            float sY = attrs.TryGetValue(C_sY, out val) ? float.Parse(val) : -1f;
+                            InsertElementText(color, txt, size, IsTrue(attrs, C_b), IsTrue(attrs, C_i), IsTrue(attrs, C_underline), outline, shadow, false,
+                                oColor, oWidth, sColor, sX, sY, Color.white, Color.white);
+                        }
+                        break;
+                    case C_image:
+                        {
+                            string atlas = attrs.TryGetValue(C_atlas, out val) ? val : DEFAULT_IMAGE_ATLAS;
+                            string[] sprites = (attrs.TryGetValue(C_sprite, out val) ? val : DEFAULT_IMAGE_SPRITE).Split(',');
+                            int sWidth = attrs.TryGetValue(C_sWidth, out val) ? int.Parse(val) : 0;
+                            int sHeight = attrs.TryGetValue(C_sHeight, out val) ? int.Parse(val) : 0;
+                            InsertElementImage(atlas, sprites, null, sWidth, sHeight);
+                        }
+                        break;
+                    case C_newline:
+                        InsertElementNewline();
+                        break;
+                    default:
+                        if (specHandleFunc != null)
+                        {
+                            specHandleFunc(elemName.Trim(), attrs);
+                        }
+                        break;
+                }
+            });
+        }
+
+        private static bool IsTrue(Dictionary<string, string> attrs, string key)
+        {
+            string val;
+            return attrs.TryGetValue(key, out val) && val != "0" && val.ToLower() != "false";
         }
 
         public void InsertElementText(Color color, string txt, int size,bool b, bool i, bool underline,bool outline,bool shadow,bool gradient, Color oColor, int oWidth, Color sColor, float sX, float sY,Color gColorTop,Color gColorBottom, string font = null, LuaFunction onClick=null)

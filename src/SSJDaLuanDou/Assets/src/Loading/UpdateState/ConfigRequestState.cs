@@ -493,7 +493,7 @@ public class ConfigRequestState : StateMachine.GameStatePredependency.IGameState
                 table.diff_file_list = new DiffFileList();
             }
 
-            string url = "/version/remote/" + ClientInfo.GetOsType() + "_remote_file.zip";
+            string url = "version/remote/" + ClientInfo.GetOsType() + "_remote_file.zip";
             if (!table.diff_file_list.list.ContainsKey(url))
             {
                 DataInfo d = new DataInfo();

@@ -230,15 +230,37 @@ public static class NetManaInterface
             }
             bindAddress = addresses[0];
         }
-        TcpListener listener = new TcpListener(bindAddress, port);
-        try
+        TcpListener listener = null;
+        if (string.IsNullOrEmpty(ip_bind) && Socket.OSSupportsIPv6)
         {
-            listener.Start(backlog > 0 ? backlog : 16);
+            // No address given: listen on every IPv4 and IPv6 address, so a host name that resolves to either reaches it.
+            try
+            {
+                listener = new TcpListener(IPAddress.IPv6Any, port);
+                listener.Server.DualMode = true;
+                listener.Start(backlog > 0 ? backlog : 16);
+            }
+            catch (Exception)
+            {
+                if (listener != null)
+                {
+                    listener.Stop();
+                }
+                listener = null;
+            }
         }
-        catch (SocketException e)
+        if (listener == null)
         {
-            QLog.LogError("NetworkManager_Listen {0}:{1} failed: {2}", bindAddress, port, e.Message);
-            return false;
+            listener = new TcpListener(bindAddress, port);
+            try
+            {
+                listener.Start(backlog > 0 ? backlog : 16);
+            }
+            catch (SocketException e)
+            {
+                QLog.LogError("NetworkManager_Listen {0}:{1} failed: {2}", bindAddress, port, e.Message);
+                return false;
+            }
         }
         lock (mgr.locker)
         {
@@ -454,7 +476,8 @@ public static class NetManaInterface
         socket.NoDelay = true;
         Connection conn = new Connection();
         conn.socket = socket;
-        conn.peerName = socket.RemoteEndPoint != null ? socket.RemoteEndPoint.ToString() : string.Empty;
+        IPEndPoint remote = socket.RemoteEndPoint as IPEndPoint;
+        conn.peerName = remote == null ? string.Empty : new IPEndPoint(remote.Address.IsIPv4MappedToIPv6 ? remote.Address.MapToIPv4() : remote.Address, remote.Port).ToString();
         lock (mgr.locker)
         {
             if (!s_managers.ContainsKey(mgr.id))

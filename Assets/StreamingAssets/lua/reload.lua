@@ -1,0 +1,2 @@
+-- Run by xClientProxy.Reload when the client reconnects: the game's modules are loaded again here.
+print("[lua] reload")

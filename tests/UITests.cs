@@ -1,0 +1,330 @@
+// UI: views from Lua through UIResManager, Lua listeners and penetrating eventers, the virtual list, rich text and UI tweens.
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using LuaInterface;
+using UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class UITests : System.IDisposable
+{
+    // Writes bundles of the engine stand-in's plain format under StreamingAssets, lists them in the shipped local_res.json
+    // and starts the game's proxy, whose Awake has ResService read that list.
+    static void ShipBundles(Dictionary<string, string> bundles)
+    {
+        StringBuilder json = new StringBuilder("{");
+        foreach (KeyValuePair<string, string> b in bundles)
+        {
+            string path = Util.GetAssetPath(b.Key);
+            string file = Path.Combine(TestWorld.StreamingAssets, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "UnityStandInBundle\n" + b.Value);
+            json.AppendFormat("{0}\"{1}\":{{\"version\":1,\"md5\":\"m\"}}", json.Length > 1 ? "," : "", path);
+        }
+        string list = Path.Combine(TestWorld.StreamingAssets, "pack/rawpack/local_res.json");
+        Directory.CreateDirectory(Path.GetDirectoryName(list));
+        File.WriteAllText(list, json.Append("}").ToString());
+        File.WriteAllText(Path.Combine(TestWorld.StreamingAssets, "infox"), "{\"offset\":\"0\",\"t\":\"1\",\"size\":\"0\"}");
+        ResService.ResourceStatusCacheDict.Clear();
+        // the game's proxy (its Awake sets up paths, UI managers and ResService), with its per-frame start left out
+        xClientProxy.Pause();
+        new GameObject("Main Camera").AddComponent<xClientProxy>();
+    }
+
+    public UITests()
+    {
+        TestWorld.Reset();
+    }
+
+    public void Dispose()
+    {
+        xClientProxy.Resume();
+    }
+
+    static string Prefab(string name, params string[] nodes)
+    {
+        return "GameObject\t" + name + "\t" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("\n", nodes))) + "\n";
+    }
+
+    // One frame as xClientProxy runs it for UI loads: the engine loop, then BatchManager's late tick (internal: by name).
+    static void Frame(int count)
+    {
+        System.Type bm = typeof(WWWLoaderBatch).Assembly.GetType("BatchManager");
+        for (int i = 0; i < count; i++)
+        {
+            TestWorld.Frames(1);
+            bm.GetMethod("OnLateUpdate").Invoke(bm.GetProperty("instance").GetValue(null), null);
+        }
+    }
+
+    static object Lua(string chunk)
+    {
+        object[] r = TestWorld.Lua().lua.DoString(chunk);
+        return r != null && r.Length > 0 ? r[0] : null;
+    }
+
+    [Fact]
+    public void ViewOpensFromLuaOnItsLayerShowsHidesAndCloses()
+    {
+        ShipBundles(new Dictionary<string, string>
+        {
+            { "ugui/uiprefab/login/loginview", Prefab("loginview", ".\tUnityEngine.RectTransform", "btn\tUnityEngine.RectTransform,UILib.Image") },
+        });
+        Lua(@"
+            ui_calls = {}
+            function make_view(tag)
+                local t = {}
+                for _, n in ipairs({'OnPrefabReady', 'OnAssetsReady', 'OnShow', 'OnHide', 'OnClose'}) do
+                    t[n] = function(self) assert(self == t) table.insert(ui_calls, tag .. ':' .. n) end
+                end
+                local v = UI.UIView.New(t)
+                v.assetPath = 'login/loginview'
+                v.isRootUI = true
+                v.uiLayer = 5
+                v:LoadUIViewPrefab()
+                return v
+            end
+            view_a = make_view('a')");
+        Frame(3);
+        Lua("view_b = make_view('b')");
+
+        Assert.Equal("a:OnPrefabReady a:OnAssetsReady a:OnShow b:OnPrefabReady b:OnAssetsReady b:OnShow", Lua("return table.concat(ui_calls, ' ')"));
+        UIView a = (UIView)Lua("return view_a");
+        UIView b = (UIView)Lua("return view_b");
+        Assert.Same(UIManager.Instance.GetUILayerParentNode(UILayer.Popup).transform, a.gameObject.transform.parent);
+        Assert.True(a.gameObject.activeSelf);
+        Assert.Equal("UIPopup", a.uiCanvas.sortingLayerName);
+        Assert.True(b.GetSortingOder() > a.GetSortingOder(), "the later view sorts above");
+
+        Lua("ui_calls = {} view_a:OnInvisible() view_a:CloseUI()");
+        Assert.Equal("a:OnHide a:OnClose", Lua("return table.concat(ui_calls, ' ')"));
+        Assert.Null(a.gameObject);
+        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil");
+    }
+
+    static PointerEventData Pointer(int clickCount = 1)
+    {
+        PointerEventData data = new PointerEventData(EventSystem.current);
+        data.clickCount = clickCount;
+        return data;
+    }
+
+    static void Send<T>(GameObject go, ExecuteEvents.EventFunction<T> handler, PointerEventData data = null) where T : IEventSystemHandler
+    {
+        ExecuteEvents.Execute(go, data ?? Pointer(), handler);
+    }
+
+    [Fact]
+    public void LuaListenersCallTheirLuaFunctionsForEachEvent()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject btn = new GameObject("btn");
+        GameObject drag = new GameObject("drag");
+        GameObject evt = new GameObject("evt");
+        GameObject drop = new GameObject("drop");
+        LuaState lua = TestWorld.Lua().lua;
+        lua["ui_btn"] = btn;
+        lua["ui_drag"] = drag;
+        lua["ui_evt"] = evt;
+        Lua(@"
+            ui_calls = {}
+            local function rec(name) return function() table.insert(ui_calls, name) end end
+            local b = UI.ButtonLuaListener.Get(ui_btn)
+            b.onPointerEnter = rec('enter') b.onPointerExit = rec('exit')
+            b.onClickDown = rec('down') b.onClickUp = rec('up') b.onClick = rec('click') b.onDblClick = rec('dbl')
+            b.onLongPress = function(go) table.insert(ui_calls, 'long:' .. go.name) end
+            b.onLongPressUp = rec('longup')
+            local d = UI.DragLuaListener.Get(ui_drag)
+            d.onBeginDrag = rec('begin') d.onDrag = rec('drag') d.onEndDrag = rec('end')
+            local e = UI.EventLuaListener.Get(ui_evt)
+            e.onClick = rec('eclick') e.onScroll = rec('scroll') e.onSelect = rec('select')
+            function ui_take() local s = table.concat(ui_calls, ' ') ui_calls = {} return s end");
+
+        Send(btn, ExecuteEvents.pointerEnterHandler);
+        Send(btn, ExecuteEvents.pointerDownHandler);
+        Send(btn, ExecuteEvents.pointerUpHandler);
+        Send(btn, ExecuteEvents.pointerClickHandler);
+        Send(btn, ExecuteEvents.pointerClickHandler, Pointer(2));
+        Assert.Equal("enter down up click dbl click", Lua("return ui_take()"));
+
+        Send(btn, ExecuteEvents.pointerDownHandler);
+        TestWorld.Frames(5);
+        Assert.Equal("down", Lua("return ui_take()"));
+        TestWorld.Frames(6);
+        Send(btn, ExecuteEvents.pointerUpHandler);
+        Send(btn, ExecuteEvents.pointerClickHandler);
+        Send(btn, ExecuteEvents.pointerExitHandler);
+        Assert.Equal("long:btn up longup exit", Lua("return ui_take()"));
+
+        Send(drag, ExecuteEvents.beginDragHandler);
+        Send(drag, ExecuteEvents.dragHandler);
+        Send(drag, ExecuteEvents.endDragHandler);
+        Send(evt, ExecuteEvents.pointerClickHandler);
+        Send(evt, ExecuteEvents.scrollHandler);
+        ExecuteEvents.Execute(evt, new BaseEventData(EventSystem.current), ExecuteEvents.selectHandler);
+        Assert.Equal("begin drag end eclick scroll select", Lua("return ui_take()"));
+
+        // the dropdown listener is fetched twice and still calls Lua once per change
+        UILib.Dropdown dropdown = drop.AddComponent<UILib.Dropdown>();
+        for (int i = 0; i < 3; i++)
+            dropdown.options.Add(new UnityEngine.UI.Dropdown.OptionData(i.ToString()));
+        DropdownLuaListener.Get(drop);
+        DropdownLuaListener.Get(drop).onValueChanged = (LuaFunction)Lua("return function(i) table.insert(ui_calls, 'value:' .. i) end");
+        dropdown.value = 2;
+        Assert.Equal("value:2", Lua("return ui_take()"));
+
+        Object.DestroyImmediate(btn);
+        Lua("ui_calls = nil ui_take = nil ui_btn = nil ui_drag = nil ui_evt = nil");
+    }
+
+    // The stand-in has no graphics to hit: this raycaster answers the objects under the pointer, top first.
+    class HitList : BaseRaycaster
+    {
+        public List<GameObject> hits = new List<GameObject>();
+        public override Camera eventCamera { get { return null; } }
+        public override void Raycast(PointerEventData eventData, List<RaycastResult> results)
+        {
+            foreach (GameObject go in hits)
+                results.Add(new RaycastResult { gameObject = go, module = this });
+        }
+    }
+
+    [Fact]
+    public void PenetrateEventersPassEventsToTheUIBelow()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject top = new GameObject("top");
+        GameObject below = new GameObject("below");
+        GameObject bottom = new GameObject("bottom");
+        PenetratePointerEventer penetrate = top.AddComponent<PenetratePointerEventer>();
+        HitList raycaster = new GameObject("raycaster").AddComponent<HitList>();
+        raycaster.hits.AddRange(new[] { top, below, bottom });
+        LuaState lua = TestWorld.Lua().lua;
+        lua["ui_below"] = below;
+        lua["ui_bottom"] = bottom;
+        lua["ui_penetrate"] = penetrate;
+        Lua(@"
+            ui_calls = {}
+            UI.ClickLuaListener.Get(ui_below).onClick = function() table.insert(ui_calls, 'below') end
+            UI.ClickLuaListener.Get(ui_bottom).onClick = function() table.insert(ui_calls, 'bottom') end
+            UI.ClickLuaListener.Get(ui_bottom).onClickDown = function() table.insert(ui_calls, 'bottomdown') end");
+
+        PointerEventData data = Pointer();
+        data.pointerCurrentRaycast = new RaycastResult { gameObject = top, module = raycaster };
+        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerClickHandler);
+        Assert.Equal("below", Lua("return table.concat(ui_calls, ' ')"));
+
+        Lua("ui_calls = {} ui_penetrate.isPenetrateOnce = false");
+        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerDownHandler);
+        Assert.Equal("below bottom bottomdown", Lua("return table.concat(ui_calls, ' ')"));
+
+        // drags on a penetrating cover move the scroll view it names
+        UILib.ScrollRect scroll = new GameObject("scroll").AddComponent<UILib.ScrollRect>();
+        PenetrateScrollRectEventer cover = new GameObject("cover").AddComponent<PenetrateScrollRectEventer>();
+        cover.scrollRect = scroll;
+        scroll.content = new GameObject("content").AddComponent<RectTransform>();
+        scroll.content.SetParent(scroll.transform, false);
+        ExecuteEvents.Execute(cover.gameObject, Pointer(), ExecuteEvents.beginDragHandler);
+        Assert.True(scroll.IsDraging);
+        ExecuteEvents.Execute(cover.gameObject, Pointer(), ExecuteEvents.endDragHandler);
+        Assert.False(scroll.IsDraging);
+        Lua("ui_calls = nil ui_below = nil ui_bottom = nil ui_penetrate = nil");
+    }
+
+    [Fact]
+    public void VirtualListMakesVisibleRowsOnlyRecyclesThemWhileScrollingAndJumps()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        // the list prefab: a 200x300 scroll view with its content and an item template
+        GameObject root = new GameObject("list");
+        root.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 300);
+        UIVirtualList list = root.AddComponent<UIVirtualList>();
+        list.scrollRect = root.AddComponent<UILib.ScrollRect>();
+        list.content = new GameObject("content").AddComponent<RectTransform>();
+        list.content.SetParent(root.transform, false);
+        list.content.pivot = new Vector2(0, 1);
+        list.scrollRect.content = list.content;
+        list.scrollRect.scrollSensitivity = 100;
+        list.goItemPrefab = new GameObject("item");
+        list.goItemPrefab.AddComponent<RectTransform>();
+        list.arrangement = UIVirtualList.Arrangement.Vertical;
+        list.cellWidth = 200;
+        list.cellHeight = 100;
+        list.displayLine = 3;
+        list.cacheLine = 1;
+        TestWorld.Lua().lua["ui_list"] = list;
+        Lua(@"
+            ui_calls = {}
+            local function rec(name) return function(a, b) table.insert(ui_calls, name .. math.floor(type(a) == 'number' and a or b)) end end
+            ui_list.onInitializeItem = rec('init')
+            ui_list.onDisposeItem = rec('free')
+            ui_list.onMoveEndCallback = rec('end')
+            ui_list.onClickItem = function(i, go, prev) table.insert(ui_calls, 'click' .. math.floor(i) .. '/' .. math.floor(prev)) end
+            ui_list:Init(20)
+            function ui_take() local s = table.concat(ui_calls, ' ') ui_calls = {} return s end");
+        Assert.Equal("init0 init1 init2 init3", Lua("return ui_take()"));
+        Assert.Equal(4, list.content.childCount);
+        Assert.Equal(new Vector3(0, -300, 0), list.content.Find("03").localPosition);
+
+        // a wheel scroll of 2.5 rows: rows 0 and 1 leave and their items come back as rows 4 and 5
+        PointerEventData wheel = Pointer();
+        wheel.scrollDelta = new Vector2(0, -2.5f);
+        ExecuteEvents.Execute(root, wheel, ExecuteEvents.scrollHandler);
+        TestWorld.Frames(1);
+        Assert.Equal("free1 free0 init4 init5", Lua("return ui_take()"));
+        Assert.Equal(4, list.content.childCount);
+
+        Lua("ui_list:TargetJump(15, true)");
+        Assert.Equal("end15 free5 free4 free3 free2 init15 init16 init17 init18", Lua("return ui_take()"));
+
+        ExecuteEvents.Execute(list.content.Find("16").gameObject, Pointer(), ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(list.content.Find("17").gameObject, Pointer(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal("click16/-1 click17/16", Lua("return ui_take()"));
+        Lua("ui_calls = nil ui_take = nil ui_list = nil");
+    }
+
+    [Fact]
+    public void RichTextParsesItsTagsAndLaysThemOutInAlignedLines()
+    {
+        ShipBundles(new Dictionary<string, string>
+        {
+            { "ugui/dynamicfont/mainfont", "Font\tmainfont\n" },
+            { "ugui/uiatlas/icons", "UILib.UIAtlasHolder\ticons\n" },
+        });
+        GameObject go = new GameObject("rich");
+        go.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 0);
+        UIRichText rich = go.AddComponent<UIRichText>();
+        rich.hAlignType = UIRichText.HAlignType.Center;
+        rich.onRenderEnd = (LuaFunction)Lua("return function() ui_rendered = true end");
+        // 20-point latin characters are 10 wide here: ten to a line, broken after the last comma
+        rich.text = "<text txt=\"Hello,world,again\" color=#FF0000FF /><image atlas=icons sprite=coin sWidth=30 sHeight=24 />"
+            + "<newline /><text txt=ok size=40 b=1 />";
+        rich.RendererData();
+
+        List<string> lines = new List<string>();
+        foreach (Transform line in go.transform)
+        {
+            if (!line.gameObject.activeSelf || line.GetComponent<UnityEngine.UI.HorizontalLayoutGroup>() == null)
+                continue;
+            Assert.Equal(TextAnchor.UpperCenter, line.GetComponent<UnityEngine.UI.HorizontalLayoutGroup>().childAlignment);
+            List<string> parts = new List<string>();
+            foreach (Transform elem in line)
+            {
+                UILib.Text text = elem.GetComponent<UILib.Text>();
+                parts.Add(text != null ? "[" + text.text + "]" : "img" + ((RectTransform)elem).sizeDelta.x);
+            }
+            lines.Add(string.Join("", parts) + ((RectTransform)line).sizeDelta.x);
+        }
+        Assert.Equal(new[] { "[Hello,]60", "[world,]60", "[again]img30[]80", "[ok]40" }, lines);
+        Transform ok = go.transform.GetChild(go.transform.childCount - 1).GetChild(0);
+        Assert.Equal(40, ok.GetComponent<UILib.Text>().fontSize);
+        Assert.NotNull(ok.GetComponent<UILib.TextBoldEffect>());
+        Assert.Equal(Color.red, go.GetComponentInChildren<UILib.Text>().color);
+        Assert.Equal(80, rich.realRectWidth);
+        Assert.Equal(true, Lua("return ui_rendered"));
+        Lua("ui_rendered = nil");
+    }
+}
