@@ -49,6 +49,7 @@ public class LuaBindingTests
             names[i + 1] = Wrapped[i].FullName;
         }
         mgr.lua["__binding_names"] = names;
+        names.Dispose();
         // The class table at the dotted path gives back its C# type (GetClassType), or, for a wrap without it, makes one.
         object[] r = Run(@"
             local bad = {}
@@ -103,7 +104,7 @@ public class LuaBindingTests
         object[] r = Run(@"
             local go = __go
             __go = nil
-            -- SetMaterialEnable is registered by UI.BasePostUIMaterial, two classes up from PostUIGrayMaterial
+            -- SetMaterialEnable is registered only by the base class UI.BasePostUIMaterial
             local gray = go:AddComponent(UI.PostUIGrayMaterial.GetClassType())
             gray.luminance = 0.25
             gray:SetMaterialEnable(false)

@@ -29,15 +29,18 @@ public class ModelTests
         bundles["model/hero"] = "GameObject\thero\t" + B64(".\tUnityEngine.BoxCollider\nbody\tUnityEngine.SkinnedMeshRenderer\n"
             + "Bip_Spine1_g/Bip_Prop1\t\nride\t\nhero\t\n");
         bundles["model/hero_anim"] = "RuntimeAnimatorController\thero_anim\t" + B64("idle\t1\tloop\nattack\t2\nrun\t1\tloop");
+        bundles["misc/textures/fadeout.png"] = "png";
+        bundles["model/other/circleshadow/circleshadow"] = "GameObject\tcircleshadow\t" + B64(".\tUnityEngine.MeshRenderer");
         bundles["model/dissolve"] = "Material\tdissolve";
         bundles["model/mount"] = "GameObject\tmount\t" + B64(".\tUnityEngine.BoxCollider\nbody\tUnityEngine.SkinnedMeshRenderer\nride\t\n");
         StringBuilder list = new StringBuilder("{");
         foreach (KeyValuePair<string, string> b in bundles)
         {
-            string path = "assetbundle/" + os + "/" + b.Key;
+            bool bundle = !b.Key.StartsWith("misc/");
+            string path = bundle ? "assetbundle/" + os + "/" + b.Key : b.Key;
             string file = Path.Combine(TestWorld.StreamingAssets, path);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "UnityStandInBundle\n" + b.Value + "\n");
+            File.WriteAllText(file, bundle ? "UnityStandInBundle\n" + b.Value + "\n" : b.Value);
             list.AppendFormat("{0}\"{1}\":{{\"version\":1,\"md5\":\"0\"}}", list.Length > 1 ? "," : "", path);
         }
         string listFile = Path.Combine(TestWorld.StreamingAssets, "pack/rawpack/local_res.json");
@@ -47,7 +50,11 @@ public class ModelTests
         // xClientProxy.Awake sets the delegates and restarts the resource service; its own ticks stay off (Tick does them).
         ResService.ResourceStatusCacheDict.Clear();
         Singleton<ResService>.DestroyInstance();
-        new GameObject("Main Camera").AddComponent<xClientProxy>().enabled = false;
+        GameObject main = new GameObject("Main Camera");
+        main.tag = "MainCamera";
+        main.AddComponent<Camera>();
+        main.AddComponent<xClientProxy>().enabled = false;
+        Singleton<ModelHierarchyManager>.DestroyInstance();
         Assert.True(ModelObjectManager.GetInstance().ReadModelManifest());
     }
 
@@ -67,30 +74,7 @@ public class ModelTests
         }
     }
 
-    [Fact]
-    public void LuaSpawnsAModelFromItsBundlesAndTheManagerPicksIt()
-    {
-        SetUpModels();
-        LuaScriptMgr lua = TestWorld.Lua();
-        lua.DoString(@"
-            spawned = nil
-            model = ModelObjectManager.GetInstance():CreateModelObject(77, 3, 'hero', function(m) spawned = m end)");
-        Tick(5);
-        object[] r = lua.lua.DoString("return spawned == model, spawned:GetId(), spawned:GetSceneKey()");
-        Assert.Equal(true, r[0]);
-        ModelObject model = ModelObjectManager.GetInstance().GetModelObject(Convert.ToInt32(r[1]));
-        GameObject go = model.GetInstanceObj();
-        Assert.NotNull(go);
-        Assert.NotNull(model.GetBoneByName("Bip_Prop1"));
-        Assert.Equal(CommonConst.MonsterLayer, go.layer);
-        Assert.Equal("hero_anim", go.GetComponentInChildren<Animator>().runtimeAnimatorController.name);
-        int sceneKey;
-        Assert.True(ModelObjectManager.GetInstance().GetSceneKeyByObject(go, out sceneKey));
-        Assert.Equal(77, sceneKey);
-        lua.DoString("spawned = nil model = nil");
-    }
-
-    // Creates a model from Lua as the game does and waits for its success callback.
+    // Creates a model from Lua as the game does (global `name`) and waits for its success callback.
     static ModelObject Spawn(LuaScriptMgr lua, string name, string res, int entityType, int sceneKey)
     {
         lua.DoString(name + " = nil ModelObjectManager.GetInstance():CreateModelObject(" + sceneKey + ", " + entityType + ", '" + res
@@ -99,6 +83,35 @@ public class ModelTests
         ModelObject model = lua.lua.DoString("return " + name)[0] as ModelObject;
         Assert.NotNull(model);
         return model;
+    }
+
+    [Fact]
+    public void LuaSpawnsAModelFromItsBundlesAndTheManagerPicksIt()
+    {
+        SetUpModels();
+        LuaScriptMgr lua = TestWorld.Lua();
+        ModelObject model = Spawn(lua, "spawned", "hero", 3, 77);
+        GameObject go = model.GetInstanceObj();
+        Assert.Same(model, ModelObjectManager.GetInstance().GetModelObject(Convert.ToInt32(lua.lua.DoString("return spawned:GetId()")[0])));
+        Assert.NotNull(model.GetBoneByName("Bip_Prop1"));
+        Assert.Equal(CommonConst.MonsterLayer, go.layer);
+        Assert.Equal("hero_anim", go.GetComponentInChildren<Animator>().runtimeAnimatorController.name);
+        int sceneKey;
+        Assert.True(ModelObjectManager.GetInstance().GetSceneKeyByObject(go, out sceneKey));
+        Assert.Equal(77, sceneKey);
+
+        // Picking: the model straight ahead of the main camera is hit at the screen's centre, unless its layer is left out.
+        model.SetPosition(0, 0, 5);
+        Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        Assert.Equal(new[] { 77 }, ModelObjectManager.GetInstance().GetHitEntitysByScreenPos(centre, new int[0]));
+        Assert.Empty(ModelObjectManager.GetInstance().GetHitEntitysByScreenPos(centre, new[] { CommonConst.MonsterLayer }));
+
+        // A dummy (the stand-in shown while a model's own resource is downloading) comes from the circle shadow bundle.
+        lua.DoString("dummy = nil ModelObjectManager.GetInstance():CreateDummy(function(m) dummy = m end)");
+        ModelObject dummy = lua.lua.DoString("return dummy")[0] as ModelObject;
+        Assert.True(dummy.IsUsingDummy());
+        Assert.NotNull(dummy.GetInstance().InstanceObject.GetComponent<MeshRenderer>());
+        lua.DoString("spawned:Destroy() dummy:Destroy() spawned = nil dummy = nil");
     }
 
     [Fact]
@@ -138,16 +151,16 @@ public class ModelTests
         Assert.Equal(1L, Convert.ToInt64(lua.lua.DoString("return #hits")[0]));
         // An unknown clip is refused; a looping one cross-fades in and leaves the loop flag on.
         Assert.Null(lua.lua.DoString("return spawned:RegisterAnimCallback('fly', function() end, 1, 0.5, false)")[0]);
-        Assert.True(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f), "run");
+        Assert.True(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
         Assert.False(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
-        Assert.True(hero.GetInstanceObj().GetComponentInChildren<Animator>().GetBool("loopPlay"), "loop");
+        Assert.True(hero.GetInstanceObj().GetComponentInChildren<Animator>().GetBool("loopPlay"));
 
         // Material effects: blink, flash, fade out (with its Lua callback), dissolve.
         hero.SetBlinkEffect(1f, 1f, 6f);
         Material mat = hero.GetCurrentMaterials()[0];
         Assert.NotSame(art, mat);
         Tick(2);
-        Assert.True(mat.GetFloat(ShaderManager.IntensityId) > 1f, "blink " + mat.shader);
+        Assert.True(mat.GetFloat(ShaderManager.IntensityId) > 1f);
         hero.StopBlinkEffect();
         Assert.Equal(1f, mat.GetFloat(ShaderManager.IntensityId));
         hero.OpenFlashEffect(Color.white, Color.red, 2f);
@@ -251,5 +264,227 @@ public class ModelTests
         Assert.Null(avatar.GetCamera());
         Assert.NotNull(hero.GetInstanceObj());
         lua.DoString("hero:Destroy() hero = nil");
+    }
+
+    public class PooledThing : IPooledObjSupporter
+    {
+        public static int Resets;
+        public void Reset() { Resets++; }
+    }
+
+    public class PooledLoader : MonoBehaviour, IPooledObjSupporter
+    {
+        public int resets;
+        public void Reset() { resets++; }
+    }
+
+    [Fact]
+    public void PoolsLendTakeBackResetShrinkAndReleaseTheirObjects()
+    {
+        TestWorld.Reset();
+        // ObjectPool<T>: made with its minimum, watched by the monitor, resets what comes back and shrinks past its point.
+        ObjectPool<PooledThing> pool = new ObjectPool<PooledThing>();
+        Assert.True(pool.Initialize(typeof(PooledThing), null, 2, 4));
+        Assert.False(pool.Initialize(typeof(PooledThing), null, 2, 4));
+        Assert.Equal(2, pool.IdleObjCount);
+        Assert.StartsWith("最小池大小2", PoolMonitor.GetInstance().GetPoolInfo("PooledThing"));
+        List<object> lent = new List<object>();
+        for (int i = 0; i < 6; i++)
+        {
+            lent.Add(pool.RentObject());
+        }
+        Assert.Equal(6, pool.TotalObjCount);
+        Assert.Equal(0, pool.IdleObjCount);
+        PooledThing.Resets = 0;
+        foreach (object o in lent)
+        {
+            pool.GiveBackObject(o.GetHashCode());
+        }
+        pool.GiveBackObject(lent[5].GetHashCode());
+        Assert.Equal(6, PooledThing.Resets);
+        Assert.Equal(2, pool.TotalObjCount);
+        Assert.Equal(2, pool.IdleObjCount);
+
+        // MonoBehaviourPool: components on hidden objects under a parent, shown while lent.
+        GameObject parent = new GameObject("Loaders");
+        MonoBehaviourPool behaviours = new MonoBehaviourPool();
+        int shrinks = 0;
+        behaviours.PoolShrinked += () => shrinks++;
+        Assert.True(behaviours.Initialize(typeof(PooledLoader), 1, 2, parent, "Asset"));
+        PooledLoader[] loaders = { (PooledLoader)behaviours.RentObject(), (PooledLoader)behaviours.RentObject(), (PooledLoader)behaviours.RentObject() };
+        Assert.Equal(3, parent.transform.childCount);
+        Assert.True(loaders[1].gameObject.activeSelf);
+        Assert.Equal("Asset", loaders[2].name);
+        foreach (PooledLoader l in loaders)
+        {
+            behaviours.GiveBackObject(l.GetHashCode());
+        }
+        Assert.Equal(1, loaders[0].resets);
+        Assert.False(loaders[0].gameObject.activeSelf);
+        Assert.Equal(1, shrinks);
+        Assert.True(behaviours.idleObjCount < 3);
+
+        // GameObjectPool: keyed caches; when full every key drops a third; a key's cache is released on request.
+        List<GameObject> released = new List<GameObject>();
+        GameObjectPool cache = new GameObjectPool(go => released.Add(go), 6);
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.True(cache.AddCache("a", new GameObject("a" + i)));
+        }
+        GameObject b0 = new GameObject("b0");
+        Assert.True(cache.AddCache("b", b0));
+        Assert.False(cache.AddCache("b", b0));
+        cache.AddCache("b", new GameObject("b1"));
+        cache.AddCache("b", new GameObject("b2"));
+        Assert.Single(released);
+        Assert.Equal(3, cache.GetCacheCountByKey("a"));
+        Assert.StartsWith("a", cache.TryHitCache("a").name);
+        Assert.Equal(2, cache.GetCacheCountByKey("a"));
+        Assert.Null(cache.TryHitCache("c"));
+        cache.ClearCacheByKey("b");
+        Assert.Equal(4, released.Count);
+        Assert.Equal(2, cache.GetAllCacheCount());
+
+        // BetterList: grows, inserts, removes, pops and trims to an array.
+        BetterList<int> list = new BetterList<int>();
+        for (int i = 0; i < 40; i++)
+        {
+            list.Add(i);
+        }
+        list.Insert(0, -1);
+        Assert.True(list.Remove(10));
+        Assert.Equal(39, list.Pop());
+        Assert.Equal(39, list.size);
+        Assert.Equal(-1, list[0]);
+        Assert.Equal(11, list.IndexOf(11));
+        Assert.Equal(39, list.ToArray().Length);
+    }
+
+    [Fact]
+    public void PreviewRigShadowsAndGhostTrailsFollowTheModel()
+    {
+        SetUpModels();
+        LuaScriptMgr lua = TestWorld.Lua();
+        ModelObject hero = Spawn(lua, "hero", "hero", 1, 5);
+        // The art's material, on the template and its instance.
+        foreach (SkinnedMeshRenderer skin in GameObject.Find("ModelTemplatePool").GetComponentsInChildren<SkinnedMeshRenderer>(true))
+        {
+            skin.sharedMaterial = new Material(Shader.Find("T1/Role"));
+        }
+        foreach (SkinnedMeshRenderer skin in hero.GetInstanceObj().GetComponentsInChildren<SkinnedMeshRenderer>(true))
+        {
+            skin.sharedMaterial = new Material(Shader.Find("T1/Role"));
+        }
+        hero.SetPosition(0, 0, 0);
+
+        // The preview rig (added by Lua to a UI object) takes the model under its model root with drag-to-rotate.
+        ModelPreview preview = new GameObject("preview").AddComponent<ModelPreview>();
+        lua.lua["preview"] = preview;
+        lua.lua.DoString("preview:AddModel(hero) preview:SetModelRotate(true, 5, true)");
+        ModelDragRotate rotate = hero.GetInstanceObj().GetComponent<ModelDragRotate>();
+        Assert.Same(preview.GetModelRoot().transform, hero.GetTransform().parent);
+        Assert.Equal(5f, rotate.rotationSpeed);
+        Assert.True(rotate.isRotateYAxis);
+        Assert.NotNull(preview.GetModelRoot().transform.Find("ModelCamera").GetComponent<ModelCameraBloom>());
+        lua.lua.DoString("preview:SetModelRotate(false, 5, true)");
+        Assert.Null(hero.GetInstanceObj().GetComponent<ModelDragRotate>());
+
+        // Projector shadow: its camera stands over the target, at the light offset.
+        CharacterShadow shadow = CharacterShadow.CreateProjectShadow();
+        shadow.OpenShadow(hero);
+        Tick(1);
+        shadow.SetLightInfo(new Vector3(0, 5, 0), Color.black);
+        hero.SetPosition(2, 0, 3);
+        Tick(1);
+        Transform projector = shadow.transform.Find("ChildCamProjector");
+        Assert.Equal(2f, projector.localPosition.x, 3);
+        Assert.Equal(3f, projector.localPosition.z, 3);
+        Assert.True(projector.GetComponent<Camera>().targetTexture != null);
+        shadow.CloseShadow();
+        Assert.False(projector.gameObject.activeSelf);
+
+        // Plane shadow: a camera copied from the main camera draws the model's layer with the shadow shader.
+        Assert.True(CharacterPlaneShadow.CreatePlaneShadow().OpenPlaneShadow(true, Color.black, new Vector4(1, 1, 0, 0), 1 << CommonConst.UserLayer, hero));
+        Camera planeCam = CharacterPlaneShadow.GetPlaneShadowCamera();
+        Assert.Equal(1 << CommonConst.UserLayer, planeCam.cullingMask);
+        Assert.True(CharacterPlaneShadow.GetOpenPlaneShadow());
+        CharacterPlaneShadow.CreatePlaneShadow().OpenPlaneShadow(false, Color.black, Vector4.zero, 0, hero);
+        Assert.Null(CharacterPlaneShadow.GetPlaneShadowCamera());
+
+        // Skill ghost: copies of the model laid out ahead along its facing, one per interval, then put away.
+        hero.SetAnimation("attack", WrapMode.Once, EAnimCrossFadeType.False, 0f);
+        hero.OpenSkillGhost(0.5f, 3, 1f, 0.5f, 0.1f, 2f);
+        Tick(4);
+        Transform temp = GameObject.Find("TempGameObjectRoot").transform;
+        Assert.Equal(3, temp.childCount);
+        Vector3 ahead = hero.GetTransform().forward * 2f;
+        Assert.Equal(hero.GetTransform().position + 3 * ahead, temp.GetChild(2).position);
+        Material ghostMat = temp.GetChild(0).GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial;
+        Assert.Equal(0.5f, ghostMat.color.a, 3);
+        Tick(8);
+        Assert.False(temp.GetChild(0).GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+
+        // Motion ghost: samples of the model every interval, fading out, at most maxCount at a time.
+        hero.OpenMotionGhost(false, Color.white, 0.1f, 2, 0.5f);
+        Tick(6);
+        hero.CloseMotionGhost();
+        Tick(8);
+        Assert.False(hero.GetInstanceObj().GetComponent<MotionGhost2>().enabled);
+        lua.lua.DoString("preview:Destroy() preview = nil hero = nil");
+    }
+
+    [Fact]
+    public void BehaviourHooksAndTheSceneTouchLayerCallLua()
+    {
+        TestWorld.Reset();
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString(@"
+            calls = {}
+            function note(what) return function(arg) calls[#calls + 1] = what .. (arg and ('=' .. tostring(arg)) or '') end end");
+
+        // MonoHelper: Start, Update, visibility and OnDestroy reach the functions Lua registered.
+        GameObject go = new GameObject("hooked");
+        MonoHelper helper = go.AddComponent<MonoHelper>();
+        helper.RigisterStartCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("start"));
+        helper.RigisterUpdateCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("update"));
+        helper.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("seen"));
+        helper.RigisterOnDestroy(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("gone"));
+        TestWorld.Frames(2);
+        go.SendMessage("OnBecameVisible");
+        go.SendMessage("OnBecameVisible");
+        UnityEngine.Object.Destroy(go);
+        TestWorld.Frames(1);
+        Assert.Equal("start,update,update,seen,update,gone", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+
+        // MonoVisible: the first registered callbacks get the scene key on each change of visibility, while it is open.
+        lua.DoString("calls = {}");
+        MonoVisible visible = new GameObject("visible").AddComponent<MonoVisible>();
+        visible.SetSceneKey(42);
+        visible.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("in"));
+        visible.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("other"));
+        visible.RigisterBecameInVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("out"));
+        visible.SendMessage("OnBecameVisible");
+        visible.SendMessage("OnBecameVisible");
+        visible.SendMessage("OnBecameInvisible");
+        visible.ChangeState(false);
+        visible.SendMessage("OnBecameVisible");
+        Assert.Equal("in=42,out=42", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+
+        // InputEventManager: its full-screen layer under the UI's bottom layer hands clicks and drags to Lua.
+        lua.DoString("calls = {}");
+        InputEventManager input = InputEventManager.GetInstance();
+        input.onClick = lua.lua.DoString("return function(pos) calls[#calls + 1] = 'click ' .. pos.x .. ',' .. pos.y end")[0] as LuaFunction;
+        input.onDragStart = lua.lua.DoString("return function(pos, data) calls[#calls + 1] = 'drag ' .. pos.x end")[0] as LuaFunction;
+        GameObject dispatcher = GameObject.Find("SceneEventDispatcher");
+        Assert.Equal(CommonConst.UILowestLayer, dispatcher.layer);
+        PointerEventData data = new PointerEventData(null);
+        data.position = new Vector2(100, 50);
+        UI.EventListener listener = dispatcher.GetComponent<UI.EventListener>();
+        listener.OnPointerClick(data);
+        listener.OnBeginDrag(data);
+        Assert.Equal("click 100,50,drag 100", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+        input.onClick = null;
+        input.onDragStart = null;
+        lua.DoString("calls = nil note = nil");
     }
 }

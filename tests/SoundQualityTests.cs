@@ -25,8 +25,10 @@ public class SoundQualityTests
         string list = Path.Combine(TestWorld.StreamingAssets, "pack/rawpack/local_res.json");
         Directory.CreateDirectory(Path.GetDirectoryName(list));
         File.WriteAllText(list, json.Append("}").ToString());
+        File.WriteAllText(Path.Combine(TestWorld.StreamingAssets, "infox"), "{\"offset\":\"0\",\"t\":\"1\",\"size\":\"0\"}");
+        AssetBundleConfig.Init(); // as xClientProxy.Awake does: bundles start at offset 0
         Singleton<ResService>.DestroyInstance();
-        Singleton<ResService>.GetInstance().Reset(); // as xClientProxy.Awake does
+        Singleton<ResService>.GetInstance().Reset();
     }
 
     // The game's mixer asset, Resources/AudioMixer (see the mixer stand-in for the format).
@@ -276,6 +278,7 @@ public class SoundQualityTests
         HardWareQuality.SetMediumQualityInfo(new HardWareQuality.QualityInfo { mCameraClipFar = 70f });
         HardWareQuality.SetFirstQualityLevel((int)HardWareQuality.QualityLevelType.High);
         HardWareQuality.SetPlayerQualityLevel((int)HardWareQuality.QualityLevelType.High);
+        TerrainHelper.changingScenetimeDelayFlag = false; // no scene is being loaded
         Singleton<SmoothModule>.DestroyInstance();
         SmoothModule smooth = SmoothModule.GetInstance();
         smooth.SetSmoothFpsConfig(40, 5); // about 20 fps below: medium

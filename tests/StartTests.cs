@@ -28,6 +28,18 @@ public class StartTests
         return server;
     }
 
+    // Frames until Lua's start ran: the config reply comes over HTTP, so the wait is bounded in real time.
+    static bool LuaStarted()
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!(GameLoop() != null && (bool)GameLoop()["started"]) && clock.Elapsed.TotalSeconds < 30)
+        {
+            PlayerLoop.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        return GameLoop() != null && (bool)GameLoop()["started"];
+    }
+
     static LuaTable GameLoop()
     {
         return Singleton<LuaScriptMgr>.Instance.GetLuaTable("GameLoop");
@@ -38,7 +50,7 @@ public class StartTests
     {
         using (Boot())
         {
-            Assert.True(TestWorld.FramesUntil(() => GameLoop() != null && (bool)GameLoop()["started"], 600), "Lua's start ran");
+            Assert.True(LuaStarted(), "Lua's start ran");
             Assert.NotNull(Camera.main.GetComponent<xClientProxy>());
             double frames = System.Convert.ToDouble(GameLoop()["frames"]);
             TestWorld.Frames(3);
@@ -57,7 +69,7 @@ public class StartTests
     {
         using (Boot())
         {
-            Assert.True(TestWorld.FramesUntil(() => GameLoop() != null && (bool)GameLoop()["started"], 600));
+            Assert.True(LuaStarted());
             List<string> warnings = new List<string>();
             Application.LogCallback listen = (text, stack, type) => { if (type == LogType.Warning) warnings.Add(text); };
             Application.logMessageReceived += listen;

@@ -22,6 +22,7 @@ public static class TestWorld
         Application.SetPaths(Root, StreamingAssets, PersistentData);
         Directory.CreateDirectory(StreamingAssets);
         Directory.CreateDirectory(PersistentData);
+        Util.Initpath();
         Time.captureDeltaTime = 0.1f;
     }
 

@@ -6,6 +6,7 @@ using LuaInterface;
 using UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Image = UnityEngine.UI.Image;
 using Xunit;
 
 public class UITests : System.IDisposable
@@ -95,6 +96,7 @@ public class UITests : System.IDisposable
         UIView b = (UIView)Lua("return view_b");
         Assert.Same(UIManager.Instance.GetUILayerParentNode(UILayer.Popup).transform, a.gameObject.transform.parent);
         Assert.True(a.gameObject.activeSelf);
+        Assert.NotNull(a.gameObject.transform.Find("btn").GetComponent<UILib.Image>());
         Assert.Equal("UIPopup", a.uiCanvas.sortingLayerName);
         Assert.True(b.GetSortingOder() > a.GetSortingOder(), "the later view sorts above");
 
@@ -234,27 +236,44 @@ public class UITests : System.IDisposable
         Lua("ui_calls = nil ui_below = nil ui_bottom = nil ui_penetrate = nil");
     }
 
-    [Fact]
-    public void VirtualListMakesVisibleRowsOnlyRecyclesThemWhileScrollingAndJumps()
+    // The list prefab: a scroll view (its top left as pivot) with its content and an item template, cells of 200x100.
+    static UIVirtualList MakeList(UIVirtualList.Arrangement arrangement, Vector2 size, int displayLine)
     {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        // the list prefab: a 200x300 scroll view with its content and an item template
         GameObject root = new GameObject("list");
-        root.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 300);
+        RectTransform view = root.AddComponent<RectTransform>();
+        view.sizeDelta = size;
+        view.pivot = new Vector2(0, 1);
         UIVirtualList list = root.AddComponent<UIVirtualList>();
         list.scrollRect = root.AddComponent<UILib.ScrollRect>();
         list.content = new GameObject("content").AddComponent<RectTransform>();
         list.content.SetParent(root.transform, false);
-        list.content.pivot = new Vector2(0, 1);
+        list.content.anchorMin = list.content.anchorMax = list.content.pivot = new Vector2(0, 1);
+        list.content.anchoredPosition = Vector2.zero;
         list.scrollRect.content = list.content;
         list.scrollRect.scrollSensitivity = 100;
         list.goItemPrefab = new GameObject("item");
         list.goItemPrefab.AddComponent<RectTransform>();
-        list.arrangement = UIVirtualList.Arrangement.Vertical;
+        list.arrangement = arrangement;
         list.cellWidth = 200;
         list.cellHeight = 100;
-        list.displayLine = 3;
+        list.displayLine = displayLine;
         list.cacheLine = 1;
+        return list;
+    }
+
+    static void Wheel(UIVirtualList list, float rows)
+    {
+        PointerEventData wheel = Pointer();
+        wheel.scrollDelta = new Vector2(0, -rows);
+        ExecuteEvents.Execute(list.gameObject, wheel, ExecuteEvents.scrollHandler);
+        TestWorld.Frames(1);
+    }
+
+    [Fact]
+    public void VirtualListMakesVisibleRowsOnlyRecyclesThemWhileScrollingAndJumps()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        UIVirtualList list = MakeList(UIVirtualList.Arrangement.Vertical, new Vector2(200, 300), 3);
         TestWorld.Lua().lua["ui_list"] = list;
         Lua(@"
             ui_calls = {}
@@ -270,15 +289,22 @@ public class UITests : System.IDisposable
         Assert.Equal(new Vector3(0, -300, 0), list.content.Find("03").localPosition);
 
         // a wheel scroll of 2.5 rows: rows 0 and 1 leave and their items come back as rows 4 and 5
-        PointerEventData wheel = Pointer();
-        wheel.scrollDelta = new Vector2(0, -2.5f);
-        ExecuteEvents.Execute(root, wheel, ExecuteEvents.scrollHandler);
-        TestWorld.Frames(1);
+        Wheel(list, 2.5f);
         Assert.Equal("free1 free0 init4 init5", Lua("return ui_take()"));
         Assert.Equal(4, list.content.childCount);
 
         Lua("ui_list:TargetJump(15, true)");
         Assert.Equal("end15 free5 free4 free3 free2 init15 init16 init17 init18", Lua("return ui_take()"));
+
+        // without force the content glides there over frames and the end callback comes when it arrives
+        Lua("ui_list:TargetJump(10)");
+        TestWorld.Frames(2);
+        Assert.DoesNotContain("end", (string)Lua("return ui_take()"));
+        TestWorld.Frames(3);
+        Assert.Equal(1000f, list.content.anchoredPosition.y, 1);
+        Assert.Contains("end10", (string)Lua("return ui_take()"));
+        Lua("ui_list:TargetJump(15, true)");
+        Lua("ui_take()");
 
         ExecuteEvents.Execute(list.content.Find("16").gameObject, Pointer(), ExecuteEvents.pointerClickHandler);
         ExecuteEvents.Execute(list.content.Find("17").gameObject, Pointer(), ExecuteEvents.pointerClickHandler);
@@ -326,5 +352,104 @@ public class UITests : System.IDisposable
         Assert.Equal(80, rich.realRectWidth);
         Assert.Equal(true, Lua("return ui_rendered"));
         Lua("ui_rendered = nil");
+    }
+
+    [Fact]
+    public void UITweensFromLuaRunOverFramesToTheirEndValues()
+    {
+        Image img = new GameObject("img").AddComponent<UILib.Image>();
+        LuaState lua = TestWorld.Lua().lua;
+        lua["ui_img"] = img;
+        lua["ui_rt"] = img.rectTransform;
+        Lua("DG.Tweening.DOTweenModuleUI.DOFade(ui_img, 0, 1) DG.Tweening.DOTweenModuleUI.DOAnchorPosX(ui_rt, 100, 0.5)");
+        TestWorld.Frames(3);
+        Assert.InRange(img.color.a, 0.1f, 0.9f);
+        Assert.InRange(img.rectTransform.anchoredPosition.x, 10f, 99f);
+        TestWorld.Frames(8);
+        Assert.Equal(0f, img.color.a);
+        Assert.Equal(100f, img.rectTransform.anchoredPosition.x);
+        Assert.Equal(Color.white.r, img.color.r);
+        Lua("ui_img = nil ui_rt = nil");
+    }
+
+    static string Dbg(GameObject hud)
+    {
+        var f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+        UIFollowTarget t = hud.GetComponent<UIFollowTarget>();
+        string r = " en=" + t.enabled + " frame=" + typeof(UIFollowTarget).GetField("frame", f).GetValue(null) + " fc=" + Time.frameCount;
+        foreach (string n in new[] { "simple_mx", "lastPos", "pos", "gameCamera", "target", "mIsVisible", "deleteTime" })
+            r += " " + n + "=" + typeof(UIFollowTarget).GetField(n, f).GetValue(t);
+        return r;
+    }
+
+    [Fact]
+    public void FollowTargetKeepsAUIElementOverItsTargetUntilTheTargetGoes()
+    {
+        // the camera matrices are kept in statics per frame number, and a fresh world counts frames from 0 again
+        typeof(UIFollowTarget).GetField("frame", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
+        GameObject cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        GameObject target = new GameObject("target");
+        target.transform.position = new Vector3(0, 0, 10);
+        GameObject hud = new GameObject("hud");
+        hud.transform.SetParent(UIManager.Instance.GetUILayerParentNode(UILayer.Bottom).transform, false);
+        LuaState lua = TestWorld.Lua().lua;
+        lua["ui_hud"] = hud.transform;
+        lua["ui_target"] = target.transform;
+        Lua("UIFollowTarget.Create(ui_hud, ui_target, true)");
+        TestWorld.Frames(2);
+        Assert.Equal(Vector3.zero, hud.transform.localPosition);
+
+        target.transform.position = new Vector3(2, 1, 10);
+        TestWorld.Frames(1);
+        Assert.True(hud.transform.localPosition.x > 0 && hud.transform.localPosition.y > 0, hud.transform.localPosition.ToString() + Dbg(hud));
+
+        Lua("ui_hud:GetComponent('UIFollowTarget'):clearTarget()");
+        TestWorld.Frames(3);
+        Assert.True(hud == null, "the element goes with its target");
+        Lua("ui_hud = nil ui_target = nil");
+    }
+
+    [Fact]
+    public void PostUIGrayMaterialGraysEveryGraphicUnderItUntilSwitchedOff()
+    {
+        ShaderManager.GetInstance().AddShader(Shader.Find("UI/DefaultGray"));
+        GameObject panel = new GameObject("panel");
+        Image a = new GameObject("a").AddComponent<UILib.Image>();
+        Image b = new GameObject("b").AddComponent<UILib.Image>();
+        a.transform.SetParent(panel.transform, false);
+        b.transform.SetParent(a.transform, false);
+        Material normal = a.material;
+        PostUIGrayMaterial gray = panel.AddComponent<PostUIGrayMaterial>();
+        Assert.Equal("UI/DefaultGray", b.material.shader.name);
+        Assert.True(b.material.IsKeywordEnabled("UNITY_UI_GRAYSCALE"));
+        Assert.Equal(1f, b.material.GetFloat(UIShaderConst.Luminance));
+
+        TestWorld.Lua().lua["ui_gray"] = gray;
+        Lua("ui_gray:SetMaterialEnable(false) ui_gray = nil");
+        Assert.Same(normal, b.material);
+    }
+
+    [Fact]
+    public void VirtualListInMoveModeTellsLuaWhenItReachesEitherEnd()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        UIVirtualList list = MakeList(UIVirtualList.Arrangement.Horizontal, new Vector2(400, 100), 2);
+        TestWorld.Lua().lua["ui_list"] = list;
+        Lua(@"
+            ui_calls = {}
+            ui_list:InitMove()
+            ui_list.onMoveToMinPos = function(on) table.insert(ui_calls, 'min:' .. tostring(on)) end
+            ui_list.onMoveToMaxPos = function(on) table.insert(ui_calls, 'max:' .. tostring(on)) end
+            ui_list:Init(5)
+            function ui_take() local s = table.concat(ui_calls, ' ') ui_calls = {} return s end");
+        Assert.Equal("min:true", Lua("return ui_take()"));
+        Wheel(list, -6);
+        Assert.Equal(-600f, list.content.anchoredPosition.x);
+        Assert.Equal("max:true", Lua("return ui_take()"));
+        Wheel(list, 3);
+        Assert.Equal("min:false max:false", Lua("return ui_take()"));
+        Lua("ui_calls = nil ui_take = nil ui_list = nil");
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -264,17 +265,23 @@ public class UpdateTests
         {
             Start();    // the server holds no config: every request gets 404
             Time.captureDeltaTime = 1f;
-            float entered = Time.time;
-            while (Time.time - entered < 40)
+            try
             {
-                TestWorld.Frames(1);
-                Thread.Sleep(2);
-                Assert.False(Failed(), "no error before the resends");
+                float entered = Time.time;
+                while (Time.time - entered < 40)
+                {
+                    TestWorld.Frames(1);
+                    Thread.Sleep(2);
+                    Assert.False(Failed(), "no error before the resends");
+                }
+                Assert.True(Until(Failed, 30));
+                Assert.True(Time.time - entered >= 45, "three resends, 15 s apart, came first: " + (Time.time - entered));
+                Assert.EndsWith("(" + (int)LoadingError.LS_CONFIG_FILE_ERROR + ")", Tip());
             }
-            Assert.True(Until(Failed, 30));
-            Assert.True(Time.time - entered >= 45, "three resends, 15 s apart, came first: " + (Time.time - entered));
-            Assert.EndsWith("(" + (int)LoadingError.LS_CONFIG_FILE_ERROR + ")", Tip());
-            Time.captureDeltaTime = 0.1f;
+            finally
+            {
+                Time.captureDeltaTime = 0.1f;
+            }
         }
     }
 
@@ -378,6 +385,101 @@ public class UpdateTests
             Assert.True(Until(() => Finished() || Failed()), "the flow ended");
             Assert.True(Finished(), Tip());
             Assert.Equal("{\"Replace\":false,\"Update\":true}", Text("PersistentData/dll_status.txt"));
+        }
+    }
+
+    static object LuaGlobal(string table, string key)
+    {
+        return Singleton<LuaScriptMgr>.Instance.GetLuaTable(table)[key];
+    }
+
+    [Fact]
+    public void LevelPackFromLuaIsListedDownloadedCheckedAndExtracted()
+    {
+        using (Prepare("level"))
+        {
+            byte[] pack = Zip("map/level60.txt", "level 60");
+            string md5 = Md5(pack);
+            System.IO.File.WriteAllText(Path.Combine(Data, "StreamingAssets/version/remote/windows_remote_file.json"),
+                "{\"map/level60.txt\":{\"proprity\":60,\"size\":8,\"md5\":\"" + Md5(Encoding.UTF8.GetBytes("level 60")) + "\",\"version\":7}}");
+            Publish(100, -1, new Dictionary<string, byte[]>(), "");
+            Put("res/pack/level60.zip", pack);
+            Put("control/level_pack.php", Encoding.UTF8.GetBytes("{\"60\":{\"url\":\"pack/level60.zip\",\"md5\":\"" + md5 + "\"}}"));
+            Start();
+            Assert.True(Until(() => Finished() || Failed()), "the flow ended");
+            Assert.True(Finished(), Tip());
+            try
+            {
+                Singleton<LuaScriptMgr>.Instance.DoString(@"LevelTest = {}
+                    local m = LevelZipManager.GetInstance()
+                    m:GetAvailableZip(function(json, ok)
+                        LevelTest.listed = ok
+                        local url, md5 = string.match(json, '""url"":""([^""]+)"",""md5"":""(%x+)""')
+                        m:DownloadLevelZip(url, md5, function(id, path, size, ok)
+                            LevelTest.size = size
+                            m:ExtractZip({ path }, function(done) LevelTest.extracted = done end)
+                        end)
+                    end)");
+                Assert.True(Until(() => LuaGlobal("LevelTest", "extracted") != null, 10), "Lua's callbacks ran");
+                Assert.Equal(true, LuaGlobal("LevelTest", "listed"));
+                Assert.Equal((double)pack.Length, Convert.ToDouble(LuaGlobal("LevelTest", "size")));
+                Assert.Equal(true, LuaGlobal("LevelTest", "extracted"));
+                Assert.Equal("level 60", Text("PersistentData/map/level60.txt"));
+                Assert.False(Exists("PersistentData/pack/level60.zip"));
+                Assert.Contains(md5, Text("PersistentData/pack/remote_pack_info.json"));
+                Assert.Equal(7, Singleton<ResService>.Instance.GetLocalDBResVersion("map/level60.txt"));
+            }
+            finally
+            {
+                Singleton<LuaScriptMgr>.Instance.DoString("LevelTest = nil");
+            }
+        }
+    }
+
+    // HttpAccessor inflates a reply sent with Content-Encoding gzip, as a config server may send it.
+    [Fact]
+    public void GzipConfigReplyIsInflated()
+    {
+        using (Prepare("gzip"))
+        {
+            Publish(100, -1, new Dictionary<string, byte[]>(), "");
+            MemoryStream zipped = new MemoryStream();
+            using (System.IO.Compression.GZipStream gz = new System.IO.Compression.GZipStream(zipped, System.IO.Compression.CompressionMode.Compress))
+            {
+                byte[] config = System.IO.File.ReadAllBytes(Path.Combine(Server, "config"));
+                gz.Write(config, 0, config.Length);
+            }
+            byte[] body = zipped.ToArray();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            using (HttpListener gzip = new HttpListener())
+            {
+                gzip.Prefixes.Add(url);
+                gzip.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            HttpListenerContext c = gzip.GetContext();
+                            c.Response.AddHeader("Content-Encoding", "gzip");
+                            c.Response.OutputStream.Write(body, 0, body.Length);
+                            c.Response.Close();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }) { IsBackground = true }.Start();
+                System.IO.File.WriteAllText(Path.Combine(Data, "StreamingAssets", "client_config.txt"), "ConfigUrl = " + url + "config\nConfigUrl2 = " + url + "config\n");
+                Start();
+                Assert.True(Until(() => Finished() || Failed()), "the flow ended");
+                Assert.True(Finished(), Tip());
+                Assert.Equal(Url + "res", ClientInfo.resRoot);
+            }
         }
     }
 }

@@ -846,11 +846,11 @@ public class ParticleInstance : Instance,IPooledObjSupporter
                 mLayer = InstanceObject.layer;
             }
             ObjectCommon.SetObjectAndChildrenLayer(ob, mLayer, CommonConst.UINormalLayer);
+            mIsUsingFakeObject = false;
             GameObject tmpObj = ReplaceInstanceObject(ob);
 
             FxManager.GetInstance().AddFakeGameObjectToPool(tmpObj);
 
-            mIsUsingFakeObject = false;
 
             FxManager.GetInstance().AddActiveParticleCount(nameString, particleInstance);
 

@@ -90,6 +90,8 @@ public class Instance
         {
             return;
         }
+        // A cast object is live: its callers hide it again where they want it hidden (ParticleInstance.Cast for UI effects).
+        go.SetActive(true);
 
         SkinnedMeshRenderer[] skins = go.GetComponentsInChildren<SkinnedMeshRenderer>(true);
         int uvCount = 0;

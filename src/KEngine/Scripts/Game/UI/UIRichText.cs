@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UILib;
 using System.Collections.Generic;
+using CFUtilPoolLib;
 using HorizontalLayoutGroup = UnityEngine.UI.HorizontalLayoutGroup;
 using VerticalLayoutGroup = UnityEngine.UI.VerticalLayoutGroup;
 using LayoutElement = UnityEngine.UI.LayoutElement;

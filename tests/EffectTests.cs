@@ -1,0 +1,497 @@
+// Effects: effect bundles, effect.txt and effect_mat.txt written at run time in the engine stand-in's plain format,
+// loaded, pooled and spawned by the program's own FxManager; scene effects, effects on a model's bones, screen effects on
+// the main camera, weather and the effect timing upload, driven from Lua where the game drives them from Lua.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+public class EffectTests
+{
+    static string B64(string text)
+    {
+        return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+    }
+
+    static string Prefab(string name, string lines)
+    {
+        return "GameObject\t" + name + "\t" + B64(lines);
+    }
+
+    // Writes the shipped files (bundles under assetbundle/<os>/, misc/<os>/effect*.txt), lists them in local_res.json,
+    // restarts the resource service and the effect managers on them as xClientProxy.Awake/Init do, with a main camera.
+    static void SetUp(Dictionary<string, string> extra = null)
+    {
+        TestWorld.Reset();
+        string os = ClientInfo.GetOsType();
+        Dictionary<string, string> files = new Dictionary<string, string>();
+        string ab = "assetbundle/" + os + "/";
+        files[ab + "effect/effect_shader"] = "Shader\tT1/FX/Additive\nShader\tT1/FX/ScreenDistortionEffect\nShader\tT1/FX/ScreenFadeOut\n"
+            + "Shader\tT1/ScreenEffect/Twirt_Effect_Shader\nShader\tT1/ScreenEffect/RedScreen\nShader\tT1/ScreenEffect/GrayScreen\nShader\tT1/ScreenEffect/RapidBlurEffect\n"
+            + "Shader\tT1/FX/ScreenWaterWaveEffect\nShader\tHidden/Bloom";
+        // fx_hit: a timed effect with high (_gj), middle (_zj) and UI-only (_spcl) parts, a material and a shared texture.
+        files[ab + "effect/fx_hit"] = Prefab("fx_hit", ".\tParticleTimeout\nspark_gj\tUnityEngine.ParticleSystem\n"
+            + "glow_zj\tUnityEngine.ParticleSystem\nbase\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nring_spcl\t\n");
+        files[ab + "effect/fx_hit.mat"] = "Material\tfx_hit";
+        files[ab + "effect/fx_tex.png"] = "Texture2D\tfx_tex";
+        files[ab + "effect/fx_bolt"] = Prefab("fx_bolt", ".\tUnityEngine.LineRenderer\n");
+        files["misc/" + os + "/effect.txt"] = "{\"m_info\":{\"fx_hit\":[\"fx_hit.mat\"],\"fx_bolt\":[],\"fx_hit.prefab\":[]}}";
+        files["misc/" + os + "/effect_mat.txt"] = "{\"m_info\":{\"fx_hit.mat\":{\"maintext\":\"fx_tex.png\"}}}";
+        files[ab + "model/model"] = "AssetBundleManifest\tAssetBundleManifest\ndep\thero\t";
+        files[ab + "model/model_shader"] = "Shader\tT1/Role";
+        files[ab + "model/model_auxtex"] = "Texture2D\tLight_png";
+        files[ab + "model/hero"] = Prefab("hero", ".\tUnityEngine.BoxCollider\nbody\tUnityEngine.SkinnedMeshRenderer\nBip_Spine\t\nBip_Spine/Bip_Head\t\n");
+        if (extra != null)
+        {
+            foreach (KeyValuePair<string, string> e in extra)
+                files[e.Key] = e.Value;
+        }
+        StringBuilder list = new StringBuilder("{");
+        foreach (KeyValuePair<string, string> f in files)
+        {
+            string file = Path.Combine(TestWorld.StreamingAssets, f.Key);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, f.Key.StartsWith("misc/") ? f.Value : "UnityStandInBundle\n" + f.Value + "\n");
+            list.AppendFormat("{0}\"{1}\":{{\"version\":1,\"md5\":\"0\"}}", list.Length > 1 ? "," : "", f.Key);
+        }
+        string listFile = Path.Combine(TestWorld.StreamingAssets, "pack/rawpack/local_res.json");
+        Directory.CreateDirectory(Path.GetDirectoryName(listFile));
+        File.WriteAllText(listFile, list.Append("}").ToString());
+
+        ResService.ResourceStatusCacheDict.Clear();
+        Singleton<ResService>.DestroyInstance();
+        Singleton<ShaderManager>.DestroyInstance();
+        Singleton<FxManager>.DestroyInstance();
+        Singleton<CSceneFxManager>.DestroyInstance();
+        Singleton<CAttachedFxManager>.DestroyInstance();
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<xClientProxy>().enabled = false;
+        Assert.True(Singleton<FxManager>.Instance.ReadEffectDependencyConfig());
+        Assert.True(ModelObjectManager.GetInstance().ReadModelManifest());
+    }
+
+    // One frame as xClientProxy runs it: the engine loop, then the managers' ticks and the batches' late update.
+    static void Tick(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            TestWorld.Frames(1);
+            ModelObjectManager.GetInstance().OnUpdate();
+            Singleton<FxManager>.GetInstance().OnUpdate(Time.deltaTime);
+            Singleton<PoolManager>.GetInstance().OnUpdate();
+            ImageEffectManager.Update();
+            TemplateFactoryManager.GetInstance().OnUpdate();
+            ModelObjectManager.GetInstance().OnLateUpdate();
+            Type batch = typeof(FxManager).Assembly.GetType("BatchManager");
+            batch.GetMethod("OnLateUpdate").Invoke(batch.GetProperty("instance").GetValue(null, null), null);
+        }
+    }
+
+    static object Lua(LuaScriptMgr lua, string chunk)
+    {
+        object[] r = lua.lua.DoString(chunk);
+        return r == null || r.Length == 0 ? null : r[0];
+    }
+
+    [Fact]
+    public void LuaPreloadsAnEffectWithItsDependenciesAndTheGameSpawnsItByNameFromThePool()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        FxManager fx = FxManager.GetInstance();
+        Assert.NotNull(ShaderManager.GetInstance().FindShader("T1/FX/Additive"));
+
+        // Spawned before it is loaded: a fake object stands in, the real one replaces it when its bundles are in.
+        ParticleInstance early = fx.CreateParticleInstance("fx_hit", new Vector3(1, 0, 2), FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
+        Assert.True(early.IsUsingFakeObject);
+        Assert.Equal(fx.FakeGameObjectName, early.InstanceObject.name);
+        Assert.Equal(1L, Convert.ToInt64(Lua(lua, @"
+            preloaded = false
+            return FxManager.GetInstance():PreLoadFxTemplate('fx_hit', function() preloaded = true end, 0, false) and 1 or 0")));
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return !early.IsUsingFakeObject; }, 20), "loaded");
+        Assert.Equal(true, Lua(lua, "return preloaded"));
+        GameObject go = early.InstanceObject;
+        Assert.Equal("fx_hit", go.name);
+        Assert.Equal(new Vector3(1, 0, 2), go.transform.position);
+        // The material got its main texture from effect_mat.txt, through the shared texture cache.
+        Texture2D tex = fx.TryGetCacheTexture("fx_tex.png");
+        Assert.NotNull(tex);
+        // Hide strategy: middle level hides both _gj and _zj parts; UI-only parts are off outside the UI.
+        Assert.False(go.transform.Find("spark_gj").gameObject.activeSelf, "gj");
+        Assert.False(go.transform.Find("glow_zj").gameObject.activeSelf, "zj");
+        Assert.False(go.transform.Find("ring_spcl").gameObject.activeSelf, "spcl");
+        Assert.True(go.transform.Find("base").gameObject.activeSelf);
+        Assert.Equal(1.0f, early.LifeTime);
+
+        // Given back, the object goes to the pool under its level's name; the next spawn of that level takes it again.
+        fx.DestroyParticleInstance(early);
+        Assert.Equal(0, fx.GetTotalNonFakeEffectCount());
+        ParticleInstance again = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
+        Assert.Same(go, again.InstanceObject);
+        Assert.True(again.ReUseFromPool);
+        Assert.True(again.IsCreateComplete);
+        // Another level is cloned from the template: high level hides only _gj.
+        ParticleInstance high = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideHighLevel);
+        Assert.NotSame(go, high.InstanceObject);
+        Assert.False(high.InstanceObject.transform.Find("spark_gj").gameObject.activeSelf);
+        Assert.True(high.InstanceObject.transform.Find("glow_zj").gameObject.activeSelf);
+        Assert.Equal(2, fx.GetTotalNonFakeEffectCount());
+        // An unknown name never loads: it keeps its fake object.
+        ParticleInstance unknown = fx.CreateParticleInstance("fx_none", Vector3.zero, FxWeight.DestroyOnLoad, null, true);
+        Tick(3);
+        Assert.True(unknown.IsUsingFakeObject);
+        lua.DoString("preloaded = nil");
+    }
+
+    [Fact]
+    public void LuaPlacesASceneEffectThatPlaysOnceAndExpiresAfterItsLifetime()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString(@"
+            events = {}
+            info = SceneFxBuildInfo.New()
+            info:Reset()
+            info.fxName = 'fx_hit'
+            info.spawnPos = {x = 3, y = 0, z = 4}
+            info.fxType = 0
+            info.forceCreate = true
+            info.sucCallBack = function() events[#events + 1] = 'created' end
+            info.destroyCallBack = function() events[#events + 1] = 'destroyed' end
+            sfx = CSceneFxManager.GetInstance():CreateSceneFx()
+            sfx:Create(info)");
+        SceneFx sfx = (SceneFx)Lua(lua, "return sfx");
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return sfx.FX != null && sfx.FX.IsCreateComplete; }, 20));
+        Tick();
+        Assert.Equal("created", Lua(lua, "return table.concat(events, ',')"));
+        GameObject go = sfx.GetGameObject();
+        Assert.True(go.activeSelf);
+        Assert.Equal(new Vector3(3, 0, 4), go.transform.position);
+        // 1 s lifetime (its ParticleTimeout) at 0.1 s a frame: still there after 0.5 s, gone after 1.2 s.
+        Tick(5);
+        Assert.NotNull(sfx.FX);
+        Tick(7);
+        Assert.Null(sfx.FX);
+        Assert.Equal("created,destroyed", Lua(lua, "return table.concat(events, ',')"));
+        Assert.DoesNotContain(sfx, FxManager.GetInstance().GetSceneFxList());
+        Assert.False(go.activeSelf);
+        lua.DoString("events = nil info = nil sfx = nil");
+    }
+
+    [Fact]
+    public void LuaAttachesAnEffectToAModelsBoneAndDrawsLightningAndTheBoneChain()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString("hero = nil ModelObjectManager.GetInstance():CreateModelObject(9, 1, 'hero', function(m) hero = m end)");
+        Tick(4);
+        ModelObject hero = (ModelObject)Lua(lua, "return hero");
+        Assert.NotNull(hero);
+        lua.DoString(@"
+            hero:SetPosition(5, 0, 5)
+            info = AttachFxBuildInfo.New()
+            info:Reset()
+            info.PSName = 'fx_hit'
+            info.FxType = 1
+            info.ForceCreate = true
+            info.StickMode:Set(1, 'Bip_Head', {x = 0, y = 1, z = 0})
+            buff = hero:AttachFx(info)");
+        AttachedFX buff = (AttachedFX)Lua(lua, "return buff");
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return buff.FX != null && buff.FX.IsCreateComplete && !buff.FX.IsUsingFakeObject; }, 20));
+        Tick(2);
+        Transform head = hero.GetBoneByName("Bip_Head");
+        GameObject go = buff.GetGameobject();
+        Assert.Equal("fx_hit", go.name);
+        Assert.Same(head, go.transform.parent);
+        Assert.Equal(new Vector3(0, 1, 0), go.transform.localPosition);
+        Assert.Equal(CommonConst.AttachEffectLayer, go.layer);
+        // A static effect loops: still on after its 1 s lifetime.
+        Tick(15);
+        Assert.True(go.activeSelf);
+        Assert.Single(hero.GetStaticFxList());
+
+        // Lightning from the effect to a point: a line renderer and a chain component with the arguments given.
+        buff.SetLightningEffect(new Vector3(10, 0, 0), Color.red, 0.3f, 4, 0.2f);
+        ChainLightingFx chain = go.GetComponent<ChainLightingFx>();
+        Assert.NotNull(chain);
+        Assert.Equal(new Vector3(10, 0, 0), chain.targetPos);
+        Assert.Equal(0.3f, chain.startBoltWidth);
+        Assert.Equal(4, chain.segmentFactor);
+        Tick(2);
+        LineRenderer line = go.GetComponent<LineRenderer>();
+        Assert.NotNull(line);
+        Assert.True(line.positionCount > 1);
+        Assert.Equal(new Vector3(10, 0, 0), line.GetPosition(line.positionCount - 1));
+
+        Assert.True(hero.RemoveStaticFx(buff));
+        Assert.Empty(hero.GetStaticFxList());
+        Assert.Null(buff.FX);
+
+        // The bone chain (level 1 of 2): an effect on each bone, a line from each bone to the one before it.
+        lua.DoString("hero:OpenGenGuSystem('Bip_Spine#Bip_Head', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_bolt', 0.2, 1, 2)");
+        Assert.Equal(3, hero.GetStaticFxList().Count);
+        hero.SetPosition(new Vector3(1, 0, 1));
+        Tick(6);
+        LineRenderer link = null;
+        foreach (AttachedFX a in hero.GetStaticFxList())
+        {
+            if (a.GetGameobject() != null && a.GetGameobject().name == "fx_bolt")
+                link = a.GetGameobject().GetComponent<LineRenderer>();
+        }
+        Assert.NotNull(link);
+        Assert.Same(head, link.transform.parent);
+        Assert.Equal(2, link.positionCount);
+        Assert.Equal(0.2f, link.startWidth);
+        Assert.Equal(head.position, link.GetPosition(0));
+        Assert.Equal(hero.GetBoneByName("Bip_Spine").position, link.GetPosition(1));
+        // Lightening to level 2 plays the lighten effect once on the first bones.
+        lua.DoString("hero:LightenByLevel(2)");
+        Assert.Single(hero.GetPlayOnceFxList());
+        lua.DoString("hero:Destroy() hero = nil info = nil buff = nil");
+    }
+
+    [Fact]
+    public void LuaTurnsScreenEffectsOnTheMainCameraOnAndOff()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        GameObject cam = Camera.main.gameObject;
+        lua.DoString("ImageEffectManager.RedScreenEffect(true) ImageEffectManager.RapidBlurEffect(true, 2, 3, 4)");
+        Tick();
+        RedScreenEffect red = cam.GetComponent<RedScreenEffect>();
+        Assert.True(red.enabled);
+        RapidBlurEffect blur = cam.GetComponent<RapidBlurEffect>();
+        Assert.Equal(2f, blur.BlurSpreadSize);
+        Assert.Equal(3, blur.DownSampleNum);
+        Assert.Equal(4, blur.BlurIterations);
+        lua.DoString("ImageEffectManager.RedScreenEffect(false)");
+        Assert.False(red.enabled);
+
+        // Grey fades in over 0.5 s.
+        lua.DoString("ImageEffectManager.FadeInGrayScreenEffect(0.5, 0)");
+        GrayScreenEffect gray = cam.GetComponent<GrayScreenEffect>();
+        Tick(6);
+        Assert.Equal(0f, gray.luminosity, 3);
+
+        // A delayed ripple: off until its delay has run out (ImageEffectManager.Update), then it grows to its
+        // maximum, turns off and calls Lua back.
+        lua.DoString(@"
+            rippled = false
+            ImageEffectManager.ScreenDistortionEffect(true, {x = 0.5, y = 0.5}, 0.2, 1, 10, 0.35, function() rippled = true end)");
+        ScreenDistortionEffect ripple = cam.GetComponent<ScreenDistortionEffect>();
+        Assert.False(ripple.enabled, "delay");
+        Tick(2);
+        Assert.False(ripple.enabled, "delay");
+        Tick(2);
+        Assert.True(ripple.enabled);
+        Assert.Equal(0.5f, ripple.mDistortionMaterial.GetFloat("_CenterX"));
+        Tick(7);
+        Assert.False(ripple.enabled);
+        Assert.Equal(true, Lua(lua, "return rippled"));
+
+        // Fade-out and the twirl set their components' values; clearEffect takes the ImageEffectBase ones away.
+        lua.DoString("ImageEffectManager.ScreenCameraFadeOut(true, 2) ImageEffectManager.waterWaveEffect()");
+        Assert.True(cam.GetComponent<ScreenFadeOut>().enabled);
+        TwirlEffect[] twirls = cam.GetComponents<TwirlEffect>();
+        Assert.Equal(3, twirls.Length);
+        Assert.Equal(0.75f, twirls[2].center.x);
+        Assert.Equal(0.7f, twirls[2].factor);
+        Tick();
+        Assert.Equal("T1/ScreenEffect/Twirt_Effect_Shader", twirls[0].shader.name);
+        lua.DoString("ImageEffectManager.clearEffect()");
+        Tick();
+        Assert.Empty(cam.GetComponents<TwirlEffect>());
+        Assert.Null(cam.GetComponent<RedScreenEffect>());
+        lua.DoString("rippled = nil");
+    }
+
+    [Fact]
+    public void RainAndSnowOpenFromTheirBundlesAndClose()
+    {
+        StringBuilder weather = new StringBuilder();
+        StringBuilder snowy = new StringBuilder();
+        for (int i = 0; i < 10; i++)
+        {
+            weather.Append("Mesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i + "\n");
+            snowy.Append("Mesh\tsnow_LQ" + i + "\nMesh\tsnowlie_LQ" + i + "\n");
+        }
+        weather.Append("Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal");
+        snowy.Append("Texture2D\tsnow\nTexture2D\tsnowlie");
+        string os = ClientInfo.GetOsType();
+        SetUp(new Dictionary<string, string> { { "assetbundle/" + os + "/map/weather/weather_rain", weather.ToString() },
+            { "assetbundle/" + os + "/map/weather/weather_snow", snowy.ToString() } });
+        RainManager rain = RainManager.GetInstance();
+        rain.SetRainArg(2, 40);
+        rain.OpenRain();
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20), "rain objects");
+        Transform group = rain.transform.GetChild(0);
+        Assert.Equal("RainGroup", group.name);
+        Assert.Equal(2, group.childCount);
+        Assert.Equal("rain_LQ0", group.GetChild(0).GetComponent<MeshFilter>().mesh.name);
+        Assert.Equal("rain", group.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
+        Assert.NotNull(GameObject.Find("RainCamera"));
+
+        rain.CloseRain();
+        Tick(40);
+        Assert.Null(GameObject.Find("RainCamera"));
+        Assert.Equal(0, rain.transform.childCount);
+
+        // Snow falls in groups under its own camera, and closes the same way.
+        SnowManager snow = SnowManager.GetInstance();
+        snow.CreateSnowCamera(30, 5, 50, 10, 30, 0, 0);
+        snow.OpenSnow();
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return snow.transform.childCount > 0; }, 20), "snow objects");
+        Assert.Equal("SnowGroup", snow.transform.GetChild(0).name);
+        Assert.Equal("snow", snow.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
+        snow.CloseSnow();
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("SnowCamera") == null; }, 300), "snow closed");
+        Assert.Equal(0, snow.transform.childCount);
+    }
+
+    [Fact]
+    public void PostProcessingRunsItsChainOnTheMainCameraAndTheWaveEnds()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        GameObject cam = Camera.main.gameObject;
+        ScreenEffectManager.OpenBloom(true, 1.5f, 0.8f, 0.5f, 0f, 7f, Color.white, false);
+        lua.DoString("waved = false function on_waved() waved = true end");
+        PostWaterWaveEffect wave = ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3f, 0.6f, lua.GetLuaFunction("on_waved"));
+        PostRenderEffect post = cam.GetComponent<PostRenderEffect>();
+        Assert.NotNull(post);
+        Assert.Equal(60f, wave.distanceFactor);
+        // The camera's render messages (the engine sends them while drawing): the chain ends in the picture kept for photos.
+        cam.SendMessage("OnPreRender");
+        cam.SendMessage("OnPostRender");
+        Assert.NotNull(post.GetPostRenderTexture());
+        Tick(20);
+        Assert.Equal(false, Lua(lua, "return waved"));
+        Tick(15);
+        Assert.Equal(true, Lua(lua, "return waved"));
+        ScreenEffectManager.ClearPostEffect();
+        Tick();
+        Assert.Null(cam.GetComponent<PostRenderEffect>());
+        lua.DoString("waved = nil on_waved = nil");
+    }
+
+    [Fact]
+    public void LuaClipsAUIEffectsParticlesToItsRectangle()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        GameObject canvas = new GameObject("UICanvasRoot");
+                GameObject panel = new GameObject("panel", typeof(RectTransform));
+        panel.transform.SetParent(canvas.transform, false);
+        RectTransform rect = panel.GetComponent<RectTransform>();
+        rect.sizeDelta = new Vector2(200, 100);
+        GameObject effect = new GameObject("ui_fx");
+        Material[] mats = new Material[2];
+        string[] names = { "spark", "glow_no_cilp" };
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject part = new GameObject(names[i], typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+            part.transform.SetParent(effect.transform, false);
+            mats[i] = new Material(Shader.Find("T1/FX/Additive"));
+            part.GetComponent<ParticleSystemRenderer>().sharedMaterial = mats[i];
+        }
+        effect.AddComponent<ParticleSystemClipper>();
+        lua.lua["clip_fx"] = effect.GetComponent<ParticleSystemClipper>();
+        lua.lua["clip_rect"] = rect;
+        lua.DoString("clip_fx:Begin(clip_rect, true, 0.5)");
+        // The clipped part's material shows the rectangle in world space; the "no_cilp" part is left.
+        Assert.Equal(new Vector4(-100, -50, 100, 50), mats[0].GetVector("_Area"));
+        Assert.Equal(0.5f, mats[0].GetFloat("_AreaRadiusFactor"));
+        Assert.Equal(Vector4.zero, mats[1].GetVector("_Area"));
+        lua.DoString("clip_fx = nil clip_rect = nil");
+    }
+
+    [Fact]
+    public void TheEffectCheckListsEffectsWithMissingMaterialsAndDissolveRunsOut()
+    {
+        SetUp();
+        // The tool scans StreamingAssets/assetbundle/windows/effect/ under the working folder and writes its logs there.
+        string marker = Path.Combine(TestWorld.StreamingAssets, "assetbundle/windows/effect/fx_hit.prefab.unity3d");
+        Directory.CreateDirectory(Path.GetDirectoryName(marker));
+        File.WriteAllText(marker, "");
+        string cwd = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(TestWorld.Root);
+        try
+        {
+            string log = Path.Combine(TestWorld.Root, "effect_check_file/playing_miss_mat_prefab.log");
+            EffectCheckTest.GetInstance().checkMissEffect();
+            Assert.True(TestWorld.FramesUntil(() => { EffectCheckTest.GetInstance().OnUpdate(); Tick(); return File.Exists(log); }, 40), "log");
+            // fx_hit's particle part has no material; its hidden level parts are inactive.
+            Assert.StartsWith("fx_hit ", File.ReadAllText(log));
+            Assert.StartsWith("fx_hit ", File.ReadAllText(Path.Combine(TestWorld.Root, "effect_check_file/playing_active_prefab.log")));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(cwd);
+            File.Delete(marker);
+        }
+
+        // Dissolving in: _Amount runs from 1 to 0 over 2 s, then the component takes itself away.
+        GameObject body = new GameObject("body", typeof(SkinnedMeshRenderer));
+        body.GetComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("T1/Role"));
+        body.AddComponent<DissolveTime_Birth>();
+        Tick(10);
+        Assert.Equal(0.5f, body.GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetFloat("_Amount"), 1);
+        Tick(11);
+        Assert.Equal(0f, body.GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetFloat("_Amount"));
+        Assert.Null(body.GetComponent<DissolveTime_Birth>());
+    }
+
+    [Fact]
+    public void EffectTimingsArePostedToTheUrlLuaGives()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/report/";
+        probe.Stop();
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        string method = null;
+        string body = null;
+        Thread serve = new Thread(() =>
+        {
+            try
+            {
+                HttpListenerContext c = server.GetContext();
+                method = c.Request.HttpMethod;
+                using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8))
+                    body = r.ReadToEnd();
+                c.Response.StatusCode = 200;
+                c.Response.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }) { IsBackground = true };
+        serve.Start();
+        try
+        {
+            lua.DoString("FxManager.GetInstance():SendEffectInitMessage('" + url + "', '')");
+            Assert.True(TestWorld.FramesUntil(() => { Tick(); Thread.Sleep(10); return body != null; }, 300), "posted");
+            Assert.Equal("POST", method);
+            Assert.Contains("EffectInfoReport", body);
+            Assert.Contains("\"name\":\"fx_hit\"", body);
+            Assert.Contains("\"count\":10", body);
+            Assert.Empty(FxManager.GetInstance().GetSceneFxList());
+        }
+        finally
+        {
+            server.Close();
+        }
+    }
+}
