@@ -36,8 +36,8 @@ public class EffectTests
             + "Shader\tT1/ScreenEffect/Twirt_Effect_Shader\nShader\tT1/ScreenEffect/RedScreen\nShader\tT1/ScreenEffect/GrayScreen\nShader\tT1/ScreenEffect/RapidBlurEffect\n"
             + "Shader\tT1/FX/ScreenWaterWaveEffect\nShader\tHidden/Bloom";
         // fx_hit: a timed effect with high (_gj), middle (_zj) and UI-only (_spcl) parts, a material and a shared texture.
-        files[ab + "effect/fx_hit"] = Prefab("fx_hit", ".\tParticleTimeout\nspark_gj\tUnityEngine.ParticleSystem\n"
-            + "glow_zj\tUnityEngine.ParticleSystem\nbase\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nring_spcl\t\n");
+        files[ab + "effect/fx_hit"] = Prefab("fx_hit", ".\tParticleTimeout\nspark_gj\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\n"
+            + "glow_zj\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nbase\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nring_spcl\t\n");
         files[ab + "effect/fx_hit.mat"] = "Material\tfx_hit";
         files[ab + "effect/fx_tex.png"] = "Texture2D\tfx_tex";
         files[ab + "effect/fx_bolt"] = Prefab("fx_bolt", ".\tUnityEngine.LineRenderer\n");
@@ -357,7 +357,7 @@ public class EffectTests
     }
 
     [Fact]
-    public void PostProcessingRunsItsChainOnTheMainCameraAndTheWaveEnds()
+    public void PostProcessingRunsItsChainOnTheMainCameraAndTheFloorReflects()
     {
         SetUp();
         LuaScriptMgr lua = TestWorld.Lua();
@@ -380,6 +380,24 @@ public class EffectTests
         Tick();
         Assert.Null(cam.GetComponent<PostRenderEffect>());
         lua.DoString("waved = nil on_waved = nil");
+
+        // Planar reflection: the floor tagged zudang01 renders a mirror camera into the scene material's reflection texture.
+        GameObject floor = new GameObject("floor");
+        floor.tag = "zudang01";
+        GameObject water = new GameObject("water_plane", typeof(MeshRenderer));
+        Material waterMat = new Material(Shader.Find("T1/Scene/Water"));
+        waterMat.SetTexture("_ReflectionTexture", new Texture2D(1, 1));
+        water.GetComponent<MeshRenderer>().sharedMaterial = waterMat;
+        PlaneReflection mirror = PlaneReflection.GetPlaneReflection();
+        mirror.AddMaterial("water_plane");
+        Tick(2);
+        GameObject mirrorCam = GameObject.Find("ReflectionCamera");
+        Assert.NotNull(mirrorCam);
+        Assert.Equal("ReflectionTexture", waterMat.GetTexture("_ReflectionTexture").name);
+        Assert.Same(waterMat.GetTexture("_ReflectionTexture"), mirrorCam.GetComponent<Camera>().targetTexture);
+        mirror.ChangeState(false);
+        Tick();
+        Assert.Null(GameObject.Find("ReflectionCamera"));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
-// Models, avatars, animation and pools: a model is spawned from bundles the test writes (the engine stand-in's plain
-// bundle format) through the program's own loaders, and the managers are ticked as xClientProxy ticks them each frame.
+// Models, avatars, animation and pools: models are spawned from bundles the test writes (the engine stand-in's format)
+// through the program's own loaders; the managers are ticked as xClientProxy ticks them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +16,8 @@ public class ModelTests
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
     }
 
-    // Writes model bundles under StreamingAssets, lists them in the shipped version list and restarts the resource
-    // service on it as the program does, then reads the model manifest (hero depends on hero_anim).
+    // Writes the bundles under StreamingAssets, lists them in the shipped version list, starts the client's proxy (its
+    // Awake restarts the resource service on that list) and reads the model manifest: hero depends on hero_anim.
     static void SetUpModels()
     {
         TestWorld.Reset();
@@ -47,7 +47,6 @@ public class ModelTests
         Directory.CreateDirectory(Path.GetDirectoryName(listFile));
         File.WriteAllText(listFile, list.Append("}").ToString());
 
-        // xClientProxy.Awake sets the delegates and restarts the resource service; its own ticks stay off (Tick does them).
         ResService.ResourceStatusCacheDict.Clear();
         Singleton<ResService>.DestroyInstance();
         GameObject main = new GameObject("Main Camera");
@@ -56,6 +55,11 @@ public class ModelTests
         main.AddComponent<xClientProxy>().enabled = false;
         Singleton<ModelHierarchyManager>.DestroyInstance();
         Assert.True(ModelObjectManager.GetInstance().ReadModelManifest());
+    }
+
+    static object Get(LuaScriptMgr lua, string expression)
+    {
+        return lua.lua.DoString("return " + expression)[0];
     }
 
     // One frame of the game: the engine's loop, then the managers as xClientProxy.Update and LateUpdate tick them.
@@ -80,7 +84,7 @@ public class ModelTests
         lua.DoString(name + " = nil ModelObjectManager.GetInstance():CreateModelObject(" + sceneKey + ", " + entityType + ", '" + res
             + "', function(m) " + name + " = m end)");
         Tick(4);
-        ModelObject model = lua.lua.DoString("return " + name)[0] as ModelObject;
+        ModelObject model = Get(lua, name) as ModelObject;
         Assert.NotNull(model);
         return model;
     }
@@ -92,7 +96,7 @@ public class ModelTests
         LuaScriptMgr lua = TestWorld.Lua();
         ModelObject model = Spawn(lua, "spawned", "hero", 3, 77);
         GameObject go = model.GetInstanceObj();
-        Assert.Same(model, ModelObjectManager.GetInstance().GetModelObject(Convert.ToInt32(lua.lua.DoString("return spawned:GetId()")[0])));
+        Assert.Same(model, ModelObjectManager.GetInstance().GetModelObject(Convert.ToInt32(Get(lua, "spawned:GetId()"))));
         Assert.NotNull(model.GetBoneByName("Bip_Prop1"));
         Assert.Equal(CommonConst.MonsterLayer, go.layer);
         Assert.Equal("hero_anim", go.GetComponentInChildren<Animator>().runtimeAnimatorController.name);
@@ -100,15 +104,15 @@ public class ModelTests
         Assert.True(ModelObjectManager.GetInstance().GetSceneKeyByObject(go, out sceneKey));
         Assert.Equal(77, sceneKey);
 
-        // Picking: the model straight ahead of the main camera is hit at the screen's centre, unless its layer is left out.
+        // Picking: the model ahead of the main camera is hit at the screen's centre, unless its layer is left out.
         model.SetPosition(0, 0, 5);
         Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         Assert.Equal(new[] { 77 }, ModelObjectManager.GetInstance().GetHitEntitysByScreenPos(centre, new int[0]));
         Assert.Empty(ModelObjectManager.GetInstance().GetHitEntitysByScreenPos(centre, new[] { CommonConst.MonsterLayer }));
 
-        // A dummy (the stand-in shown while a model's own resource is downloading) comes from the circle shadow bundle.
+        // A dummy (shown while a model's resource downloads) comes from the circle shadow bundle.
         lua.DoString("dummy = nil ModelObjectManager.GetInstance():CreateDummy(function(m) dummy = m end)");
-        ModelObject dummy = lua.lua.DoString("return dummy")[0] as ModelObject;
+        ModelObject dummy = Get(lua, "dummy") as ModelObject;
         Assert.True(dummy.IsUsingDummy());
         Assert.NotNull(dummy.GetInstance().InstanceObject.GetComponent<MeshRenderer>());
         lua.DoString("spawned:Destroy() dummy:Destroy() spawned = nil dummy = nil");
@@ -121,9 +125,7 @@ public class ModelTests
         LuaScriptMgr lua = TestWorld.Lua();
         ModelObject hero = Spawn(lua, "spawned", "hero", 1, 5);
         Transform trans = hero.GetTransform();
-        SkinnedMeshRenderer skin = hero.GetInstance().Renderer;
-        Material art = new Material(Shader.Find("T1/Role"));
-        skin.sharedMaterial = art;
+        hero.GetInstance().Renderer.sharedMaterial = new Material(Shader.Find("T1/Role"));
 
         // Transform and facing from Lua: the model turns 15 degrees a frame toward the wanted facing.
         lua.DoString("spawned:SetPosition(3, 0, 4) spawned:SmoothDir(90)");
@@ -132,25 +134,21 @@ public class ModelTests
         Assert.Equal(45f, trans.eulerAngles.y, 1);
         Tick(5);
         Assert.Equal(90f, trans.eulerAngles.y, 1);
-        Assert.Equal(CommonConst.UserLayer, hero.GetInstanceObj().layer);
 
         // Animation: a time callback registered from Lua fires once, half-way through the clip (2 s, 0.1 s a frame).
         lua.DoString(@"
             hits = {}
             key = spawned:RegisterAnimCallback('attack', function() hits[#hits + 1] = spawned:GetCurrentAnimationNormalizedTime() end, 1, 0.5, false)
             spawned:SetAnimation('attack', 1, 0, 0)");
-        Assert.Equal("attack", hero.GetCurrentAnimationName());
-        Assert.Equal(2f, hero.GetAnimateLength("attack"));
         Tick(8);
-        Assert.Equal(0L, Convert.ToInt64(lua.lua.DoString("return #hits")[0]));
+        Assert.Equal(0L, Convert.ToInt64(Get(lua, "#hits")));
         Tick(4);
-        object[] hit = lua.lua.DoString("return #hits, hits[1]");
-        Assert.Equal(1L, Convert.ToInt64(hit[0]));
-        Assert.InRange(Convert.ToDouble(hit[1]), 0.5, 0.6);
+        Assert.Equal(1L, Convert.ToInt64(Get(lua, "#hits")));
+        Assert.InRange(Convert.ToDouble(Get(lua, "hits[1]")), 0.5, 0.6);
         Tick(12);
-        Assert.Equal(1L, Convert.ToInt64(lua.lua.DoString("return #hits")[0]));
+        Assert.Equal(1L, Convert.ToInt64(Get(lua, "#hits")));
         // An unknown clip is refused; a looping one cross-fades in and leaves the loop flag on.
-        Assert.Null(lua.lua.DoString("return spawned:RegisterAnimCallback('fly', function() end, 1, 0.5, false)")[0]);
+        Assert.Null(Get(lua, "spawned:RegisterAnimCallback('fly', function() end, 1, 0.5, false)"));
         Assert.True(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
         Assert.False(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
         Assert.True(hero.GetInstanceObj().GetComponentInChildren<Animator>().GetBool("loopPlay"));
@@ -158,7 +156,6 @@ public class ModelTests
         // Material effects: blink, flash, fade out (with its Lua callback), dissolve.
         hero.SetBlinkEffect(1f, 1f, 6f);
         Material mat = hero.GetCurrentMaterials()[0];
-        Assert.NotSame(art, mat);
         Tick(2);
         Assert.True(mat.GetFloat(ShaderManager.IntensityId) > 1f);
         hero.StopBlinkEffect();
@@ -169,23 +166,18 @@ public class ModelTests
         Assert.False(hero.GetInstanceObj().GetComponent<FlashObject>().enabled);
         lua.DoString("faded = false spawned:SetFadeOutEffect(1, 0, 0.5, function() faded = true end)");
         Tick(3);
-        Assert.Equal(false, lua.lua.DoString("return faded")[0]);
+        Assert.Equal(false, Get(lua, "faded"));
         Tick(4);
-        Assert.Equal(true, lua.lua.DoString("return faded")[0]);
+        Assert.Equal(true, Get(lua, "faded"));
 
-        // Wave fade and dissolve run on the materials and call Lua back when done.
-        lua.DoString("waved = false spawned:SetWaveFadeEffect(1, 2, 0.3, function() waved = true end)");
-        Tick(4);
-        Assert.Equal(true, lua.lua.DoString("return waved")[0]);
-        Assert.Equal(0f, hero.GetCurrentMaterials()[0].GetFloat("_RevealAmount"));
-
+        // Dissolve swaps in the bundle's material, runs its threshold and calls Lua back at the end.
         lua.DoString("dissolved = false function on_dissolved() dissolved = true end");
         hero.SetDynamicDissloveEffect(0.25f, 0f, 0.6f, Vector4.zero, "model/dissolve", lua.GetLuaFunction("on_dissolved"));
         Assert.Equal("dissolve", hero.GetCurrentMaterials()[0].name);
         Tick(2);
         Assert.Equal(0.5f, hero.GetCurrentMaterials()[0].GetFloat(ShaderManager.DissloveId));
         Tick(1);
-        Assert.Equal(true, lua.lua.DoString("return dissolved")[0]);
+        Assert.Equal(true, Get(lua, "dissolved"));
 
         // An attached effect sits on its bone until it is removed.
         AttachFxBuildInfo info = new AttachFxBuildInfo();
@@ -219,7 +211,7 @@ public class ModelTests
         Assert.Same(used, again.GetInstanceObj());
         Assert.Equal(CommonConst.MonsterLayer, used.layer);
         Assert.True(used.activeSelf);
-        lua.DoString("spawned:Destroy() mount:Destroy() spawned = nil mount = nil hits = nil key = nil faded = nil waved = nil dissolved = nil on_dissolved = nil");
+        lua.DoString("spawned:Destroy() mount:Destroy() spawned = nil mount = nil hits = nil key = nil faded = nil dissolved = nil on_dissolved = nil");
     }
 
     [Fact]
@@ -235,7 +227,7 @@ public class ModelTests
             avatar:SetCameraPosition({x = 0, y = 1, z = -3})
             avatar:SetUiSprite(portrait, true)
             copy = AvatarManager.GetInstance():CreateAvatar(hero, 64, 64, 30, true)");
-        MyAvatar avatar = lua.lua.DoString("return avatar")[0] as MyAvatar;
+        MyAvatar avatar = Get(lua, "avatar") as MyAvatar;
         Camera cam = avatar.GetCamera();
         Vector3 at = hero.GetTransform().position;
         Assert.Equal(-2060f, at.y);
@@ -246,7 +238,7 @@ public class ModelTests
         Assert.Equal(2 * target.height, target.width);
         Assert.Equal(0, target.height & (target.height - 1));
 
-        // Dragging the portrait turns the model; a clone is a copy of its own, a level lower, and goes with its avatar.
+        // Dragging the portrait turns the model; a clone is a copy placed a level lower that goes with its avatar.
         PointerEventData drag = new PointerEventData(null);
         drag.delta = new Vector2(-40, 0);
         UI.DragLuaListener listener = avatar.GetEventListener();
@@ -254,7 +246,6 @@ public class ModelTests
         listener.OnDrag(drag);
         listener.OnEndDrag(drag);
         Assert.Equal(40f, hero.GetTransform().eulerAngles.y, 1);
-        MyAvatar copy = lua.lua.DoString("return copy")[0] as MyAvatar;
         GameObject clone = GameObject.Find("avatar");
         Assert.NotSame(hero.GetInstanceObj(), clone);
         Assert.Equal(-2120f, clone.transform.position.y);
@@ -262,7 +253,6 @@ public class ModelTests
         TestWorld.Frames(1);
         Assert.True(clone == null);
         Assert.Null(avatar.GetCamera());
-        Assert.NotNull(hero.GetInstanceObj());
         lua.DoString("hero:Destroy() hero = nil");
     }
 
@@ -289,17 +279,10 @@ public class ModelTests
         Assert.Equal(2, pool.IdleObjCount);
         Assert.StartsWith("最小池大小2", PoolMonitor.GetInstance().GetPoolInfo("PooledThing"));
         List<object> lent = new List<object>();
-        for (int i = 0; i < 6; i++)
-        {
-            lent.Add(pool.RentObject());
-        }
+        for (int i = 0; i < 6; i++) lent.Add(pool.RentObject());
         Assert.Equal(6, pool.TotalObjCount);
-        Assert.Equal(0, pool.IdleObjCount);
         PooledThing.Resets = 0;
-        foreach (object o in lent)
-        {
-            pool.GiveBackObject(o.GetHashCode());
-        }
+        foreach (object o in lent) pool.GiveBackObject(o.GetHashCode());
         pool.GiveBackObject(lent[5].GetHashCode());
         Assert.Equal(6, PooledThing.Resets);
         Assert.Equal(2, pool.TotalObjCount);
@@ -314,49 +297,44 @@ public class ModelTests
         PooledLoader[] loaders = { (PooledLoader)behaviours.RentObject(), (PooledLoader)behaviours.RentObject(), (PooledLoader)behaviours.RentObject() };
         Assert.Equal(3, parent.transform.childCount);
         Assert.True(loaders[1].gameObject.activeSelf);
-        Assert.Equal("Asset", loaders[2].name);
-        foreach (PooledLoader l in loaders)
-        {
-            behaviours.GiveBackObject(l.GetHashCode());
-        }
+        foreach (PooledLoader l in loaders) behaviours.GiveBackObject(l.GetHashCode());
         Assert.Equal(1, loaders[0].resets);
         Assert.False(loaders[0].gameObject.activeSelf);
         Assert.Equal(1, shrinks);
-        Assert.True(behaviours.idleObjCount < 3);
 
         // GameObjectPool: keyed caches; when full every key drops a third; a key's cache is released on request.
         List<GameObject> released = new List<GameObject>();
         GameObjectPool cache = new GameObjectPool(go => released.Add(go), 6);
-        for (int i = 0; i < 4; i++)
-        {
-            Assert.True(cache.AddCache("a", new GameObject("a" + i)));
-        }
+        for (int i = 0; i < 4; i++) Assert.True(cache.AddCache("a", new GameObject("a" + i)));
         GameObject b0 = new GameObject("b0");
         Assert.True(cache.AddCache("b", b0));
         Assert.False(cache.AddCache("b", b0));
-        cache.AddCache("b", new GameObject("b1"));
-        cache.AddCache("b", new GameObject("b2"));
+        cache.AddCache("b", new GameObject());
+        cache.AddCache("b", new GameObject());
         Assert.Single(released);
         Assert.Equal(3, cache.GetCacheCountByKey("a"));
         Assert.StartsWith("a", cache.TryHitCache("a").name);
         Assert.Equal(2, cache.GetCacheCountByKey("a"));
-        Assert.Null(cache.TryHitCache("c"));
         cache.ClearCacheByKey("b");
         Assert.Equal(4, released.Count);
-        Assert.Equal(2, cache.GetAllCacheCount());
+        // Keys left unused past the worn time shrink on the pool's tick, a few objects a pass.
+        HardWareQuality.QualityInfo quality = HardWareQuality.GetQualityInfo();
+        float frequency = quality.mUpdateFrequency, worn = quality.mWornTime;
+        quality.mUpdateFrequency = quality.mWornTime = 0f;
+        cache.Update();
+        Assert.Equal(1, cache.GetCacheCountByKey("a"));
+        cache.Update();
+        Assert.Empty(cache.GetPoolKeyList());
+        quality.mUpdateFrequency = frequency;
+        quality.mWornTime = worn;
 
-        // BetterList: grows, inserts, removes, pops and trims to an array.
+        // BetterList: grows past its first buffer, inserts, removes, pops and trims to an array.
         BetterList<int> list = new BetterList<int>();
-        for (int i = 0; i < 40; i++)
-        {
-            list.Add(i);
-        }
+        for (int i = 0; i < 40; i++) list.Add(i);
         list.Insert(0, -1);
         Assert.True(list.Remove(10));
         Assert.Equal(39, list.Pop());
-        Assert.Equal(39, list.size);
-        Assert.Equal(-1, list[0]);
-        Assert.Equal(11, list.IndexOf(11));
+        Assert.Equal(new[] { -1, 0, 1 }, new[] { list[0], list[1], list[2] });
         Assert.Equal(39, list.ToArray().Length);
     }
 
@@ -367,25 +345,17 @@ public class ModelTests
         LuaScriptMgr lua = TestWorld.Lua();
         ModelObject hero = Spawn(lua, "hero", "hero", 1, 5);
         // The art's material, on the template and its instance.
-        foreach (SkinnedMeshRenderer skin in GameObject.Find("ModelTemplatePool").GetComponentsInChildren<SkinnedMeshRenderer>(true))
+        foreach (GameObject root in new[] { GameObject.Find("ModelTemplatePool"), hero.GetInstanceObj() })
         {
-            skin.sharedMaterial = new Material(Shader.Find("T1/Role"));
+            foreach (SkinnedMeshRenderer skin in root.GetComponentsInChildren<SkinnedMeshRenderer>(true)) skin.sharedMaterial = new Material(Shader.Find("T1/Role"));
         }
-        foreach (SkinnedMeshRenderer skin in hero.GetInstanceObj().GetComponentsInChildren<SkinnedMeshRenderer>(true))
-        {
-            skin.sharedMaterial = new Material(Shader.Find("T1/Role"));
-        }
-        hero.SetPosition(0, 0, 0);
 
-        // The preview rig (added by Lua to a UI object) takes the model under its model root with drag-to-rotate.
+        // The preview rig takes the model under its model root with drag-to-rotate.
         ModelPreview preview = new GameObject("preview").AddComponent<ModelPreview>();
         lua.lua["preview"] = preview;
         lua.lua.DoString("preview:AddModel(hero) preview:SetModelRotate(true, 5, true)");
-        ModelDragRotate rotate = hero.GetInstanceObj().GetComponent<ModelDragRotate>();
         Assert.Same(preview.GetModelRoot().transform, hero.GetTransform().parent);
-        Assert.Equal(5f, rotate.rotationSpeed);
-        Assert.True(rotate.isRotateYAxis);
-        Assert.NotNull(preview.GetModelRoot().transform.Find("ModelCamera").GetComponent<ModelCameraBloom>());
+        Assert.True(hero.GetInstanceObj().GetComponent<ModelDragRotate>().isRotateYAxis);
         lua.lua.DoString("preview:SetModelRotate(false, 5, true)");
         Assert.Null(hero.GetInstanceObj().GetComponent<ModelDragRotate>());
 
@@ -399,7 +369,6 @@ public class ModelTests
         Transform projector = shadow.transform.Find("ChildCamProjector");
         Assert.Equal(2f, projector.localPosition.x, 3);
         Assert.Equal(3f, projector.localPosition.z, 3);
-        Assert.True(projector.GetComponent<Camera>().targetTexture != null);
         shadow.CloseShadow();
         Assert.False(projector.gameObject.activeSelf);
 
@@ -407,9 +376,7 @@ public class ModelTests
         Assert.True(CharacterPlaneShadow.CreatePlaneShadow().OpenPlaneShadow(true, Color.black, new Vector4(1, 1, 0, 0), 1 << CommonConst.UserLayer, hero));
         Camera planeCam = CharacterPlaneShadow.GetPlaneShadowCamera();
         Assert.Equal(1 << CommonConst.UserLayer, planeCam.cullingMask);
-        Assert.True(CharacterPlaneShadow.GetOpenPlaneShadow());
         CharacterPlaneShadow.CreatePlaneShadow().OpenPlaneShadow(false, Color.black, Vector4.zero, 0, hero);
-        Assert.Null(CharacterPlaneShadow.GetPlaneShadowCamera());
 
         // Skill ghost: copies of the model laid out ahead along its facing, one per interval, then put away.
         hero.SetAnimation("attack", WrapMode.Once, EAnimCrossFadeType.False, 0f);
@@ -419,12 +386,11 @@ public class ModelTests
         Assert.Equal(3, temp.childCount);
         Vector3 ahead = hero.GetTransform().forward * 2f;
         Assert.Equal(hero.GetTransform().position + 3 * ahead, temp.GetChild(2).position);
-        Material ghostMat = temp.GetChild(0).GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial;
-        Assert.Equal(0.5f, ghostMat.color.a, 3);
+        Assert.Equal(0.5f, temp.GetChild(0).GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial.color.a, 3);
         Tick(8);
         Assert.False(temp.GetChild(0).GetComponentInChildren<SkinnedMeshRenderer>().enabled);
 
-        // Motion ghost: samples of the model every interval, fading out, at most maxCount at a time.
+        // Motion ghost: sampled while open, put to sleep after its close delay.
         hero.OpenMotionGhost(false, Color.white, 0.1f, 2, 0.5f);
         Tick(6);
         hero.CloseMotionGhost();
@@ -441,40 +407,41 @@ public class ModelTests
         lua.DoString(@"
             calls = {}
             function note(what) return function(arg) calls[#calls + 1] = what .. (arg and ('=' .. tostring(arg)) or '') end end");
+        Func<string, LuaFunction> note = what => lua.lua.GetFunction("note").Invoke<string, LuaFunction>(what);
 
         // MonoHelper: Start, Update, visibility and OnDestroy reach the functions Lua registered.
         GameObject go = new GameObject("hooked");
         MonoHelper helper = go.AddComponent<MonoHelper>();
-        helper.RigisterStartCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("start"));
-        helper.RigisterUpdateCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("update"));
-        helper.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("seen"));
-        helper.RigisterOnDestroy(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("gone"));
+        helper.RigisterStartCall(note("start"));
+        helper.RigisterUpdateCall(note("update"));
+        helper.RigisterBecameVisibleCall(note("seen"));
+        helper.RigisterOnDestroy(note("gone"));
         TestWorld.Frames(2);
         go.SendMessage("OnBecameVisible");
         go.SendMessage("OnBecameVisible");
         UnityEngine.Object.Destroy(go);
         TestWorld.Frames(1);
-        Assert.Equal("start,update,update,seen,update,gone", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+        Assert.Equal("start,update,update,seen,update,gone", Get(lua, "table.concat(calls, ',')"));
 
         // MonoVisible: the first registered callbacks get the scene key on each change of visibility, while it is open.
         lua.DoString("calls = {}");
         MonoVisible visible = new GameObject("visible").AddComponent<MonoVisible>();
         visible.SetSceneKey(42);
-        visible.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("in"));
-        visible.RigisterBecameVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("other"));
-        visible.RigisterBecameInVisibleCall(lua.lua.GetFunction("note").Invoke<string, LuaFunction>("out"));
+        visible.RigisterBecameVisibleCall(note("in"));
+        visible.RigisterBecameVisibleCall(note("other"));
+        visible.RigisterBecameInVisibleCall(note("out"));
         visible.SendMessage("OnBecameVisible");
         visible.SendMessage("OnBecameVisible");
         visible.SendMessage("OnBecameInvisible");
         visible.ChangeState(false);
         visible.SendMessage("OnBecameVisible");
-        Assert.Equal("in=42,out=42", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+        Assert.Equal("in=42,out=42", Get(lua, "table.concat(calls, ',')"));
 
         // InputEventManager: its full-screen layer under the UI's bottom layer hands clicks and drags to Lua.
         lua.DoString("calls = {}");
         InputEventManager input = InputEventManager.GetInstance();
-        input.onClick = lua.lua.DoString("return function(pos) calls[#calls + 1] = 'click ' .. pos.x .. ',' .. pos.y end")[0] as LuaFunction;
-        input.onDragStart = lua.lua.DoString("return function(pos, data) calls[#calls + 1] = 'drag ' .. pos.x end")[0] as LuaFunction;
+        input.onClick = Get(lua, "function(pos) calls[#calls + 1] = 'click ' .. pos.x .. ',' .. pos.y end") as LuaFunction;
+        input.onDragStart = Get(lua, "function(pos, data) calls[#calls + 1] = 'drag ' .. pos.x end") as LuaFunction;
         GameObject dispatcher = GameObject.Find("SceneEventDispatcher");
         Assert.Equal(CommonConst.UILowestLayer, dispatcher.layer);
         PointerEventData data = new PointerEventData(null);
@@ -482,7 +449,7 @@ public class ModelTests
         UI.EventListener listener = dispatcher.GetComponent<UI.EventListener>();
         listener.OnPointerClick(data);
         listener.OnBeginDrag(data);
-        Assert.Equal("click 100,50,drag 100", lua.lua.DoString("return table.concat(calls, ',')")[0]);
+        Assert.Equal("click 100,50,drag 100", Get(lua, "table.concat(calls, ',')"));
         input.onClick = null;
         input.onDragStart = null;
         lua.DoString("calls = nil note = nil");

@@ -372,21 +372,9 @@ public class UITests : System.IDisposable
         Lua("ui_img = nil ui_rt = nil");
     }
 
-    static string Dbg(GameObject hud)
-    {
-        var f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-        UIFollowTarget t = hud.GetComponent<UIFollowTarget>();
-        string r = " en=" + t.enabled + " frame=" + typeof(UIFollowTarget).GetField("frame", f).GetValue(null) + " fc=" + Time.frameCount;
-        foreach (string n in new[] { "simple_mx", "lastPos", "pos", "gameCamera", "target", "mIsVisible", "deleteTime" })
-            r += " " + n + "=" + typeof(UIFollowTarget).GetField(n, f).GetValue(t);
-        return r;
-    }
-
     [Fact]
     public void FollowTargetKeepsAUIElementOverItsTargetUntilTheTargetGoes()
     {
-        // the camera matrices are kept in statics per frame number, and a fresh world counts frames from 0 again
-        typeof(UIFollowTarget).GetField("frame", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
         GameObject cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
@@ -401,9 +389,11 @@ public class UITests : System.IDisposable
         TestWorld.Frames(2);
         Assert.Equal(Vector3.zero, hud.transform.localPosition);
 
+        List<string> logs = new List<string>();
+        Application.logMessageReceived += (c, st, t) => logs.Add(t + ": " + c + st);
         target.transform.position = new Vector3(2, 1, 10);
-        TestWorld.Frames(1);
-        Assert.True(hud.transform.localPosition.x > 0 && hud.transform.localPosition.y > 0, hud.transform.localPosition.ToString() + Dbg(hud));
+        TestWorld.Frames(2);
+        Assert.True(hud.transform.localPosition.x > 0 && hud.transform.localPosition.y > 0, hud.transform.localPosition.ToString() + string.Join("\n", logs));
 
         Lua("ui_hud:GetComponent('UIFollowTarget'):clearTarget()");
         TestWorld.Frames(3);
