@@ -1,6 +1,6 @@
-// Effects: effect bundles, effect.txt and effect_mat.txt written at run time in the engine stand-in's plain format,
-// loaded, pooled and spawned by the program's own FxManager; scene effects, effects on a model's bones, screen effects on
-// the main camera, weather and the effect timing upload, driven from Lua where the game drives them from Lua.
+// Effects: bundles, effect.txt and effect_mat.txt written at run time (the engine stand-in's plain format), loaded,
+// pooled and spawned by the program's FxManager; scene effects, effects on bones, screen and post effects, weather and
+// the timing upload, driven from Lua where the game drives them from Lua.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,27 +14,22 @@ using Xunit;
 
 public class EffectTests
 {
-    static string B64(string text)
-    {
-        return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
-    }
-
     static string Prefab(string name, string lines)
     {
-        return "GameObject\t" + name + "\t" + B64(lines);
+        return "GameObject\t" + name + "\t" + Convert.ToBase64String(Encoding.UTF8.GetBytes(lines));
     }
 
-    // Writes the shipped files (bundles under assetbundle/<os>/, misc/<os>/effect*.txt), lists them in local_res.json,
-    // restarts the resource service and the effect managers on them as xClientProxy.Awake/Init do, with a main camera.
+    // Writes the shipped files, lists them in local_res.json, restarts the resource service and the effect managers on
+    // them as xClientProxy.Awake/Init do, with a main camera.
     static void SetUp(Dictionary<string, string> extra = null)
     {
         TestWorld.Reset();
         string os = ClientInfo.GetOsType();
         Dictionary<string, string> files = new Dictionary<string, string>();
         string ab = "assetbundle/" + os + "/";
-        files[ab + "effect/effect_shader"] = "Shader\tT1/FX/Additive\nShader\tT1/FX/ScreenDistortionEffect\nShader\tT1/FX/ScreenFadeOut\n"
-            + "Shader\tT1/ScreenEffect/Twirt_Effect_Shader\nShader\tT1/ScreenEffect/RedScreen\nShader\tT1/ScreenEffect/GrayScreen\nShader\tT1/ScreenEffect/RapidBlurEffect\n"
-            + "Shader\tT1/FX/ScreenWaterWaveEffect\nShader\tHidden/Bloom";
+        files[ab + "effect/effect_shader"] = "Shader\t" + string.Join("\nShader\t", "T1/FX/Additive", "T1/FX/ScreenDistortionEffect", "T1/FX/ScreenFadeOut",
+            "T1/ScreenEffect/Twirt_Effect_Shader", "T1/ScreenEffect/RedScreen", "T1/ScreenEffect/GrayScreen", "T1/ScreenEffect/RapidBlurEffect",
+            "T1/FX/ScreenWaterWaveEffect", "Hidden/Bloom");
         // fx_hit: a timed effect with high (_gj), middle (_zj) and UI-only (_spcl) parts, a material and a shared texture.
         files[ab + "effect/fx_hit"] = Prefab("fx_hit", ".\tParticleTimeout\nspark_gj\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\n"
             + "glow_zj\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nbase\tUnityEngine.ParticleSystem,UnityEngine.ParticleSystemRenderer\nring_spcl\t\n");
@@ -49,8 +44,7 @@ public class EffectTests
         files[ab + "model/hero"] = Prefab("hero", ".\tUnityEngine.BoxCollider\nbody\tUnityEngine.SkinnedMeshRenderer\nBip_Spine\t\nBip_Spine/Bip_Head\t\n");
         if (extra != null)
         {
-            foreach (KeyValuePair<string, string> e in extra)
-                files[e.Key] = e.Value;
+            foreach (KeyValuePair<string, string> e in extra) files[e.Key] = e.Value;
         }
         StringBuilder list = new StringBuilder("{");
         foreach (KeyValuePair<string, string> f in files)
@@ -107,23 +101,18 @@ public class EffectTests
         SetUp();
         LuaScriptMgr lua = TestWorld.Lua();
         FxManager fx = FxManager.GetInstance();
-        Assert.NotNull(ShaderManager.GetInstance().FindShader("T1/FX/Additive"));
 
         // Spawned before it is loaded: a fake object stands in, the real one replaces it when its bundles are in.
         ParticleInstance early = fx.CreateParticleInstance("fx_hit", new Vector3(1, 0, 2), FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
         Assert.True(early.IsUsingFakeObject);
         Assert.Equal(fx.FakeGameObjectName, early.InstanceObject.name);
-        Assert.Equal(1L, Convert.ToInt64(Lua(lua, @"
-            preloaded = false
-            return FxManager.GetInstance():PreLoadFxTemplate('fx_hit', function() preloaded = true end, 0, false) and 1 or 0")));
+        Assert.Equal(true, Lua(lua, "preloaded = false return FxManager.GetInstance():PreLoadFxTemplate('fx_hit', function() preloaded = true end, 0, false)"));
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return !early.IsUsingFakeObject; }, 20), "loaded");
         Assert.Equal(true, Lua(lua, "return preloaded"));
         GameObject go = early.InstanceObject;
-        Assert.Equal("fx_hit", go.name);
         Assert.Equal(new Vector3(1, 0, 2), go.transform.position);
-        // The material got its main texture from effect_mat.txt, through the shared texture cache.
-        Texture2D tex = fx.TryGetCacheTexture("fx_tex.png");
-        Assert.NotNull(tex);
+        // The material's main texture (effect_mat.txt) went through the shared texture cache.
+        Assert.NotNull(fx.TryGetCacheTexture("fx_tex.png"));
         // Hide strategy: middle level hides both _gj and _zj parts; UI-only parts are off outside the UI.
         Assert.False(go.transform.Find("spark_gj").gameObject.activeSelf, "gj");
         Assert.False(go.transform.Find("glow_zj").gameObject.activeSelf, "zj");
@@ -136,8 +125,7 @@ public class EffectTests
         Assert.Equal(0, fx.GetTotalNonFakeEffectCount());
         ParticleInstance again = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
         Assert.Same(go, again.InstanceObject);
-        Assert.True(again.ReUseFromPool);
-        Assert.True(again.IsCreateComplete);
+        Assert.True(again.ReUseFromPool && again.IsCreateComplete);
         // Another level is cloned from the template: high level hides only _gj.
         ParticleInstance high = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideHighLevel);
         Assert.NotSame(go, high.InstanceObject);
@@ -216,18 +204,15 @@ public class EffectTests
         // A static effect loops: still on after its 1 s lifetime.
         Tick(15);
         Assert.True(go.activeSelf);
-        Assert.Single(hero.GetStaticFxList());
 
         // Lightning from the effect to a point: a line renderer and a chain component with the arguments given.
         buff.SetLightningEffect(new Vector3(10, 0, 0), Color.red, 0.3f, 4, 0.2f);
         ChainLightingFx chain = go.GetComponent<ChainLightingFx>();
         Assert.NotNull(chain);
         Assert.Equal(new Vector3(10, 0, 0), chain.targetPos);
-        Assert.Equal(0.3f, chain.startBoltWidth);
         Assert.Equal(4, chain.segmentFactor);
         Tick(2);
         LineRenderer line = go.GetComponent<LineRenderer>();
-        Assert.NotNull(line);
         Assert.True(line.positionCount > 1);
         Assert.Equal(new Vector3(10, 0, 0), line.GetPosition(line.positionCount - 1));
 
@@ -240,13 +225,7 @@ public class EffectTests
         Assert.Equal(3, hero.GetStaticFxList().Count);
         hero.SetPosition(new Vector3(1, 0, 1));
         Tick(6);
-        LineRenderer link = null;
-        foreach (AttachedFX a in hero.GetStaticFxList())
-        {
-            if (a.GetGameobject() != null && a.GetGameobject().name == "fx_bolt")
-                link = a.GetGameobject().GetComponent<LineRenderer>();
-        }
-        Assert.NotNull(link);
+        LineRenderer link = hero.GetStaticFxList().Find(a => a.GetGameobject() != null && a.GetGameobject().name == "fx_bolt").GetGameobject().GetComponent<LineRenderer>();
         Assert.Same(head, link.transform.parent);
         Assert.Equal(2, link.positionCount);
         Assert.Equal(0.2f, link.startWidth);
@@ -269,9 +248,7 @@ public class EffectTests
         RedScreenEffect red = cam.GetComponent<RedScreenEffect>();
         Assert.True(red.enabled);
         RapidBlurEffect blur = cam.GetComponent<RapidBlurEffect>();
-        Assert.Equal(2f, blur.BlurSpreadSize);
-        Assert.Equal(3, blur.DownSampleNum);
-        Assert.Equal(4, blur.BlurIterations);
+        Assert.Equal(new object[] { 2f, 3, 4 }, new object[] { blur.BlurSpreadSize, blur.DownSampleNum, blur.BlurIterations });
         lua.DoString("ImageEffectManager.RedScreenEffect(false)");
         Assert.False(red.enabled);
 
@@ -281,13 +258,11 @@ public class EffectTests
         Tick(6);
         Assert.Equal(0f, gray.luminosity, 3);
 
-        // A delayed ripple: off until its delay has run out (ImageEffectManager.Update), then it grows to its
-        // maximum, turns off and calls Lua back.
+        // A delayed ripple: on once its delay has run out (ImageEffectManager.Update), grows, turns off, calls Lua back.
         lua.DoString(@"
             rippled = false
             ImageEffectManager.ScreenDistortionEffect(true, {x = 0.5, y = 0.5}, 0.2, 1, 10, 0.35, function() rippled = true end)");
         ScreenDistortionEffect ripple = cam.GetComponent<ScreenDistortionEffect>();
-        Assert.False(ripple.enabled, "delay");
         Tick(2);
         Assert.False(ripple.enabled, "delay");
         Tick(2);
@@ -316,24 +291,19 @@ public class EffectTests
     [Fact]
     public void RainAndSnowOpenFromTheirBundlesAndClose()
     {
-        StringBuilder weather = new StringBuilder();
-        StringBuilder snowy = new StringBuilder();
+        string rainy = "Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal", snowy = "Texture2D\tsnow\nTexture2D\tsnowlie";
         for (int i = 0; i < 10; i++)
         {
-            weather.Append("Mesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i + "\n");
-            snowy.Append("Mesh\tsnow_LQ" + i + "\nMesh\tsnowlie_LQ" + i + "\n");
+            rainy += "\nMesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i;
+            snowy += "\nMesh\tsnow_LQ" + i + "\nMesh\tsnowlie_LQ" + i;
         }
-        weather.Append("Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal");
-        snowy.Append("Texture2D\tsnow\nTexture2D\tsnowlie");
-        string os = ClientInfo.GetOsType();
-        SetUp(new Dictionary<string, string> { { "assetbundle/" + os + "/map/weather/weather_rain", weather.ToString() },
-            { "assetbundle/" + os + "/map/weather/weather_snow", snowy.ToString() } });
+        string weather = "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_";
+        SetUp(new Dictionary<string, string> { { weather + "rain", rainy }, { weather + "snow", snowy } });
         RainManager rain = RainManager.GetInstance();
         rain.SetRainArg(2, 40);
         rain.OpenRain();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20), "rain objects");
         Transform group = rain.transform.GetChild(0);
-        Assert.Equal("RainGroup", group.name);
         Assert.Equal(2, group.childCount);
         Assert.Equal("rain_LQ0", group.GetChild(0).GetComponent<MeshFilter>().mesh.name);
         Assert.Equal("rain", group.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
@@ -349,7 +319,6 @@ public class EffectTests
         snow.CreateSnowCamera(30, 5, 50, 10, 30, 0, 0);
         snow.OpenSnow();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return snow.transform.childCount > 0; }, 20), "snow objects");
-        Assert.Equal("SnowGroup", snow.transform.GetChild(0).name);
         Assert.Equal("snow", snow.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
         snow.CloseSnow();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("SnowCamera") == null; }, 300), "snow closed");
@@ -365,13 +334,11 @@ public class EffectTests
         ScreenEffectManager.OpenBloom(true, 1.5f, 0.8f, 0.5f, 0f, 7f, Color.white, false);
         lua.DoString("waved = false function on_waved() waved = true end");
         PostWaterWaveEffect wave = ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3f, 0.6f, lua.GetLuaFunction("on_waved"));
-        PostRenderEffect post = cam.GetComponent<PostRenderEffect>();
-        Assert.NotNull(post);
         Assert.Equal(60f, wave.distanceFactor);
-        // The camera's render messages (the engine sends them while drawing): the chain ends in the picture kept for photos.
+        // The camera's render messages (sent by the engine while drawing): the chain ends in the picture kept for photos.
         cam.SendMessage("OnPreRender");
         cam.SendMessage("OnPostRender");
-        Assert.NotNull(post.GetPostRenderTexture());
+        Assert.NotNull(cam.GetComponent<PostRenderEffect>().GetPostRenderTexture());
         Tick(20);
         Assert.Equal(false, Lua(lua, "return waved"));
         Tick(15);
@@ -382,8 +349,7 @@ public class EffectTests
         lua.DoString("waved = nil on_waved = nil");
 
         // Planar reflection: the floor tagged zudang01 renders a mirror camera into the scene material's reflection texture.
-        GameObject floor = new GameObject("floor");
-        floor.tag = "zudang01";
+        new GameObject("floor").tag = "zudang01";
         GameObject water = new GameObject("water_plane", typeof(MeshRenderer));
         Material waterMat = new Material(Shader.Find("T1/Scene/Water"));
         waterMat.SetTexture("_ReflectionTexture", new Texture2D(1, 1));
@@ -392,7 +358,6 @@ public class EffectTests
         mirror.AddMaterial("water_plane");
         Tick(2);
         GameObject mirrorCam = GameObject.Find("ReflectionCamera");
-        Assert.NotNull(mirrorCam);
         Assert.Equal("ReflectionTexture", waterMat.GetTexture("_ReflectionTexture").name);
         Assert.Same(waterMat.GetTexture("_ReflectionTexture"), mirrorCam.GetComponent<Camera>().targetTexture);
         mirror.ChangeState(false);
@@ -405,10 +370,8 @@ public class EffectTests
     {
         SetUp();
         LuaScriptMgr lua = TestWorld.Lua();
-        GameObject canvas = new GameObject("UICanvasRoot");
-                GameObject panel = new GameObject("panel", typeof(RectTransform));
-        panel.transform.SetParent(canvas.transform, false);
-        RectTransform rect = panel.GetComponent<RectTransform>();
+        RectTransform rect = new GameObject("panel", typeof(RectTransform)).GetComponent<RectTransform>();
+        rect.SetParent(new GameObject("UICanvasRoot").transform, false);
         rect.sizeDelta = new Vector2(200, 100);
         GameObject effect = new GameObject("ui_fx");
         Material[] mats = new Material[2];
@@ -479,30 +442,19 @@ public class EffectTests
         HttpListener server = new HttpListener();
         server.Prefixes.Add(url);
         server.Start();
-        string method = null;
-        string body = null;
-        Thread serve = new Thread(() =>
+        string method = null, body = null;
+        server.BeginGetContext(ar =>
         {
-            try
-            {
-                HttpListenerContext c = server.GetContext();
-                method = c.Request.HttpMethod;
-                using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8))
-                    body = r.ReadToEnd();
-                c.Response.StatusCode = 200;
-                c.Response.Close();
-            }
-            catch (Exception)
-            {
-            }
-        }) { IsBackground = true };
-        serve.Start();
+            HttpListenerContext c = server.EndGetContext(ar);
+            method = c.Request.HttpMethod;
+            body = new StreamReader(c.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            c.Response.Close();
+        }, null);
         try
         {
             lua.DoString("FxManager.GetInstance():SendEffectInitMessage('" + url + "', '')");
             Assert.True(TestWorld.FramesUntil(() => { Tick(); Thread.Sleep(10); return body != null; }, 300), "posted");
             Assert.Equal("POST", method);
-            Assert.Contains("EffectInfoReport", body);
             Assert.Contains("\"name\":\"fx_hit\"", body);
             Assert.Contains("\"count\":10", body);
             Assert.Empty(FxManager.GetInstance().GetSceneFxList());

@@ -169,6 +169,10 @@ public class MapTests
         TestWorld.Reset();
         // The wall has no gap: only the jump from (4,3) to (8,3) joins area 1 to area 2.
         LoadMap(MapBytes(12, 10, (x, y) => (byte)(x == 6 ? BLOCK : 0), Areas));
+        // The game makes the planner once, at its start; a quit run earlier in this process (OnQuitGame) destroyed it.
+        System.Reflection.FieldInfo planner = typeof(MapInstance).GetField("mDijAsync", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        if (planner.GetValue(null) == null)
+            planner.SetValue(null, new DijFindPathAsync());
         try
         {
             Lua(@"local V = {} V.__index = V

@@ -37,6 +37,9 @@ public class UITests : System.IDisposable
     public UITests()
     {
         TestWorld.Reset();
+        // an application quit in an earlier test ran the UI managers' OnDestroy, which bars them for the rest of the process
+        foreach (System.Type manager in new[] { typeof(UIManager), typeof(UIResManager) })
+            manager.GetField("instanceDestroyed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
     }
 
     public void Dispose()
@@ -389,11 +392,9 @@ public class UITests : System.IDisposable
         TestWorld.Frames(2);
         Assert.Equal(Vector3.zero, hud.transform.localPosition);
 
-        List<string> logs = new List<string>();
-        Application.logMessageReceived += (c, st, t) => logs.Add(t + ": " + c + st);
         target.transform.position = new Vector3(2, 1, 10);
         TestWorld.Frames(2);
-        Assert.True(hud.transform.localPosition.x > 0 && hud.transform.localPosition.y > 0, hud.transform.localPosition.ToString() + string.Join("\n", logs));
+        Assert.True(hud.transform.localPosition.x > 0 && hud.transform.localPosition.y > 0, hud.transform.localPosition.ToString());
 
         Lua("ui_hud:GetComponent('UIFollowTarget'):clearTarget()");
         TestWorld.Frames(3);
