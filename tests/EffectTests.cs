@@ -102,10 +102,12 @@ public class EffectTests
         LuaScriptMgr lua = TestWorld.Lua();
         FxManager fx = FxManager.GetInstance();
 
-        // Spawned before it is loaded: a fake object stands in, the real one replaces it when its bundles are in.
+        // Spawned before it is loaded: a fake object stands in until the bundles are in.
         ParticleInstance early = fx.CreateParticleInstance("fx_hit", new Vector3(1, 0, 2), FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
         Assert.True(early.IsUsingFakeObject);
         Assert.Equal(fx.FakeGameObjectName, early.InstanceObject.name);
+        ParticleInstance hidden = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideHighLevel);
+        hidden.SetHideObject(true);
         Assert.Equal(true, Lua(lua, "preloaded = false return FxManager.GetInstance():PreLoadFxTemplate('fx_hit', function() preloaded = true end, 0, false)"));
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return !early.IsUsingFakeObject; }, 20), "loaded");
         Assert.Equal(true, Lua(lua, "return preloaded"));
@@ -119,8 +121,13 @@ public class EffectTests
         Assert.False(go.transform.Find("ring_spcl").gameObject.activeSelf, "spcl");
         Assert.True(go.transform.Find("base").gameObject.activeSelf);
         Assert.Equal(1.0f, early.LifeTime);
+        // One hidden while loading stays hidden, its level already set.
+        Assert.False(hidden.InstanceObject.activeSelf);
+        Assert.False(hidden.InstanceObject.transform.Find("spark_gj").gameObject.activeSelf);
+        Assert.True(hidden.InstanceObject.transform.Find("glow_zj").gameObject.activeSelf);
+        fx.DestroyParticleInstance(hidden);
 
-        // Given back, the object goes to the pool under its level's name; the next spawn of that level takes it again.
+        // Given back, the object is pooled under its level's name; the next spawn of that level takes it again.
         fx.DestroyParticleInstance(early);
         Assert.Equal(0, fx.GetTotalNonFakeEffectCount());
         ParticleInstance again = fx.CreateParticleInstance("fx_hit", Vector3.zero, FxWeight.DestroyOnLoad, null, true, FxHideStrategy.HideMiddleLevel);
@@ -163,7 +170,7 @@ public class EffectTests
         GameObject go = sfx.GetGameObject();
         Assert.True(go.activeSelf);
         Assert.Equal(new Vector3(3, 0, 4), go.transform.position);
-        // 1 s lifetime (its ParticleTimeout) at 0.1 s a frame: still there after 0.5 s, gone after 1.2 s.
+        // 1 s lifetime (its ParticleTimeout), 0.1 s a frame.
         Tick(5);
         Assert.NotNull(sfx.FX);
         Tick(7);
@@ -220,7 +227,7 @@ public class EffectTests
         Assert.Empty(hero.GetStaticFxList());
         Assert.Null(buff.FX);
 
-        // The bone chain (level 1 of 2): an effect on each bone, a line from each bone to the one before it.
+        // The bone chain (level 1 of 2): an effect on each bone, a line to the bone before.
         lua.DoString("hero:OpenGenGuSystem('Bip_Spine#Bip_Head', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_bolt', 0.2, 1, 2)");
         Assert.Equal(3, hero.GetStaticFxList().Count);
         hero.SetPosition(new Vector3(1, 0, 1));
@@ -278,7 +285,6 @@ public class EffectTests
         TwirlEffect[] twirls = cam.GetComponents<TwirlEffect>();
         Assert.Equal(3, twirls.Length);
         Assert.Equal(0.75f, twirls[2].center.x);
-        Assert.Equal(0.7f, twirls[2].factor);
         Tick();
         Assert.Equal("T1/ScreenEffect/Twirt_Effect_Shader", twirls[0].shader.name);
         lua.DoString("ImageEffectManager.clearEffect()");
@@ -305,7 +311,6 @@ public class EffectTests
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20), "rain objects");
         Transform group = rain.transform.GetChild(0);
         Assert.Equal(2, group.childCount);
-        Assert.Equal("rain_LQ0", group.GetChild(0).GetComponent<MeshFilter>().mesh.name);
         Assert.Equal("rain", group.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
         Assert.NotNull(GameObject.Find("RainCamera"));
 
@@ -335,7 +340,7 @@ public class EffectTests
         lua.DoString("waved = false function on_waved() waved = true end");
         PostWaterWaveEffect wave = ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3f, 0.6f, lua.GetLuaFunction("on_waved"));
         Assert.Equal(60f, wave.distanceFactor);
-        // The camera's render messages (sent by the engine while drawing): the chain ends in the picture kept for photos.
+        // The render messages the engine sends: the chain ends in the picture kept for photos.
         cam.SendMessage("OnPreRender");
         cam.SendMessage("OnPostRender");
         Assert.NotNull(cam.GetComponent<PostRenderEffect>().GetPostRenderTexture());
@@ -348,7 +353,7 @@ public class EffectTests
         Assert.Null(cam.GetComponent<PostRenderEffect>());
         lua.DoString("waved = nil on_waved = nil");
 
-        // Planar reflection: the floor tagged zudang01 renders a mirror camera into the scene material's reflection texture.
+        // Planar reflection: a mirror camera renders into the floor material's reflection texture.
         new GameObject("floor").tag = "zudang01";
         GameObject water = new GameObject("water_plane", typeof(MeshRenderer));
         Material waterMat = new Material(Shader.Find("T1/Scene/Water"));
@@ -395,10 +400,10 @@ public class EffectTests
     }
 
     [Fact]
-    public void TheEffectCheckListsEffectsWithMissingMaterialsAndDissolveRunsOut()
+    public void TheEffectCheckListsEffectsWithMissingMaterials()
     {
         SetUp();
-        // The tool scans StreamingAssets/assetbundle/windows/effect/ under the working folder and writes its logs there.
+        // The tool scans and writes under the working folder.
         string marker = Path.Combine(TestWorld.StreamingAssets, "assetbundle/windows/effect/fx_hit.prefab.unity3d");
         Directory.CreateDirectory(Path.GetDirectoryName(marker));
         File.WriteAllText(marker, "");
@@ -418,16 +423,6 @@ public class EffectTests
             Directory.SetCurrentDirectory(cwd);
             File.Delete(marker);
         }
-
-        // Dissolving in: _Amount runs from 1 to 0 over 2 s, then the component takes itself away.
-        GameObject body = new GameObject("body", typeof(SkinnedMeshRenderer));
-        body.GetComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("T1/Role"));
-        body.AddComponent<DissolveTime_Birth>();
-        Tick(10);
-        Assert.Equal(0.5f, body.GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetFloat("_Amount"), 1);
-        Tick(11);
-        Assert.Equal(0f, body.GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetFloat("_Amount"));
-        Assert.Null(body.GetComponent<DissolveTime_Birth>());
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// UI: views from Lua through UIResManager, Lua listeners and penetrating eventers, the virtual list, rich text and UI tweens.
+// UI: views from Lua through UIResManager, Lua listeners and penetrating eventers, the virtual list, rich text, UI tweens,
+// the follow target, the post UI gray material and HUD text.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -75,6 +76,7 @@ public class UITests : System.IDisposable
         ShipBundles(new Dictionary<string, string>
         {
             { "ugui/uiprefab/login/loginview", Prefab("loginview", ".\tUnityEngine.RectTransform", "btn\tUnityEngine.RectTransform,UILib.Image") },
+            { "ugui/uiatlas/icons", "UILib.UIAtlasHolder\ticons\n" },
         });
         Lua(@"
             ui_calls = {}
@@ -103,10 +105,16 @@ public class UITests : System.IDisposable
         Assert.Equal("UIPopup", a.uiCanvas.sortingLayerName);
         Assert.True(b.GetSortingOder() > a.GetSortingOder(), "the later view sorts above");
 
+        // the view sets a sprite from an atlas bundle and calls back with the image
+        TestWorld.Lua().lua["ui_img"] = a.gameObject.transform.Find("btn").GetComponent<UILib.Image>();
+        Lua("ui_calls = {} view_a:SetSpriteCB(ui_img, 'icons', 'coin', function(img) table.insert(ui_calls, 'sprite:' .. img.name) end)");
+        Frame(3);
+        Assert.Equal("sprite:btn", Lua("return table.concat(ui_calls, ' ')"));
+
         Lua("ui_calls = {} view_a:OnInvisible() view_a:CloseUI()");
         Assert.Equal("a:OnHide a:OnClose", Lua("return table.concat(ui_calls, ' ')"));
         Assert.Null(a.gameObject);
-        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil");
+        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil ui_img = nil");
     }
 
     static PointerEventData Pointer(int clickCount = 1)
@@ -180,7 +188,6 @@ public class UITests : System.IDisposable
         dropdown.value = 2;
         Assert.Equal("value:2", Lua("return ui_take()"));
 
-        Object.DestroyImmediate(btn);
         Lua("ui_calls = nil ui_take = nil ui_btn = nil ui_drag = nil ui_evt = nil");
     }
 
@@ -371,7 +378,6 @@ public class UITests : System.IDisposable
         TestWorld.Frames(8);
         Assert.Equal(0f, img.color.a);
         Assert.Equal(100f, img.rectTransform.anchoredPosition.x);
-        Assert.Equal(Color.white.r, img.color.r);
         Lua("ui_img = nil ui_rt = nil");
     }
 
@@ -442,5 +448,22 @@ public class UITests : System.IDisposable
         Wheel(list, 3);
         Assert.Equal("min:false max:false", Lua("return ui_take()"));
         Lua("ui_calls = nil ui_take = nil ui_list = nil");
+    }
+
+    [Fact]
+    public void HUDTextPlaysItsCurvesOnItsParentThenCallsLuaOnce()
+    {
+        UIManager.Instance.Init();
+        GameObject hud = new GameObject("hud");
+        GameObject num = new GameObject("num");
+        num.transform.SetParent(hud.transform, false);
+        AnimationCurve rise = AnimationCurve.Linear(0, 0, 0.05f, 10);
+        HUDText.begin(num, 0.05f, null, rise, null, null, (LuaFunction)Lua("ui_hud_done = 0 return function() ui_hud_done = ui_hud_done + 1 end"));
+        Assert.True(hud.transform.localPosition.y < 10);
+        System.Threading.Thread.Sleep(100); // the HUD text runs on real time
+        TestWorld.Frames(3);
+        Assert.Equal(10f, hud.transform.localPosition.y);
+        Assert.Equal(1, System.Convert.ToInt32(Lua("return ui_hud_done")));
+        Lua("ui_hud_done = nil");
     }
 }

@@ -48,7 +48,7 @@ namespace UI
             instanceDestroyed = true;
         }
 
-        // Builds the UI camera, the root canvas with its scaler and raycaster, the event system and the layer nodes.
+        // Builds the UI camera, the root canvas with its scaler and raycaster, the event system, the HUD text driver and the layer nodes.
         public void Init()
         {
             if (m_inited)
@@ -90,6 +90,9 @@ namespace UI
                 eventSystem.transform.SetParent(transform, false);
                 eventSystem.AddComponent<EventSystem>();
             }
+
+            // the HUD texts begun on UI objects are stepped from here each frame
+            gameObject.AddComponent<HUDTextControl>();
 
             for (int i = 0; i < LayerCount; i++)
             {

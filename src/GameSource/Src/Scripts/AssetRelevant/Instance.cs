@@ -150,9 +150,12 @@ public class Instance
             newTrans.localPosition = oldTrans.localPosition;
             newTrans.localRotation = oldTrans.localRotation;
             newTrans.localScale = oldTrans.localScale;
-            go.SetActive(old.activeSelf);
         }
         Cast(go, false);
+        if (old != null && go != null)
+        {
+            go.SetActive(old.activeSelf);
+        }
         return old;
     }
 
