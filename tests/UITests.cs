@@ -419,6 +419,7 @@ public class UITests : System.IDisposable
         b.transform.SetParent(a.transform, false);
         Material normal = a.material;
         PostUIGrayMaterial gray = panel.AddComponent<PostUIGrayMaterial>();
+        Assert.True(false, "DBG normal=" + (normal == null) + " bm=" + (b.material == null) + " sh=" + (b.material != null && b.material.shader == null) + " en=" + gray.enabled + " sm=" + (ShaderManager.GetInstance().FindShader("UI/DefaultGray", false) == null));
         Assert.Equal("UI/DefaultGray", b.material.shader.name);
         Assert.True(b.material.IsKeywordEnabled("UNITY_UI_GRAYSCALE"));
         Assert.Equal(1f, b.material.GetFloat(UIShaderConst.Luminance));
