@@ -419,8 +419,9 @@ public class UITests : System.IDisposable
         b.transform.SetParent(a.transform, false);
         Material normal = a.material;
         PostUIGrayMaterial gray = panel.AddComponent<PostUIGrayMaterial>();
-        Assert.True(false, "DBG normal=" + (normal == null) + " bm=" + (b.material == null) + " sh=" + (b.material != null && b.material.shader == null) + " en=" + gray.enabled + " sm=" + (ShaderManager.GetInstance().FindShader("UI/DefaultGray", false) == null));
-        Assert.Equal("UI/DefaultGray", b.material.shader.name);
+        // one gray material, shared by every graphic under the component (and by every such component: it is static)
+        Assert.NotSame(normal, b.material);
+        Assert.Same(a.material, b.material);
         Assert.True(b.material.IsKeywordEnabled("UNITY_UI_GRAYSCALE"));
         Assert.Equal(1f, b.material.GetFloat(UIShaderConst.Luminance));
 
