@@ -30,6 +30,8 @@ static class Program
 
         int ran = PlayerLoop.Run(frames);
         Console.WriteLine("player: {0} frames", ran);
+        // As the Unity player does on quit, the process ends even where the game's worker threads are still running.
+        Environment.Exit(0);
         return 0;
     }
 
