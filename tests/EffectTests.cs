@@ -84,8 +84,7 @@ public class EffectTests
             ImageEffectManager.Update();
             TemplateFactoryManager.GetInstance().OnUpdate();
             ModelObjectManager.GetInstance().OnLateUpdate();
-            Type batch = typeof(FxManager).Assembly.GetType("BatchManager");
-            batch.GetMethod("OnLateUpdate").Invoke(batch.GetProperty("instance").GetValue(null, null), null);
+            TestWorld.BatchLateTick();
         }
     }
 

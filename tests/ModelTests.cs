@@ -72,9 +72,7 @@ public class ModelTests
             Singleton<PoolManager>.GetInstance().OnUpdate();
             TemplateFactoryManager.GetInstance().OnUpdate();
             ModelObjectManager.GetInstance().OnLateUpdate();
-            Type batch = typeof(ModelObjectManager).Assembly.GetType("BatchManager");
-            object manager = batch.GetProperty("instance").GetValue(null, null);
-            batch.GetMethod("OnLateUpdate").Invoke(manager, null);
+            TestWorld.BatchLateTick();
         }
     }
 

@@ -47,14 +47,13 @@ public class SoundQualityTests
         return soundManager.GetInstance();
     }
 
-    // Frames as the game runs them: xClientProxy.LateUpdate ticks BatchManager (internal), which hands finished batches on.
+    // Frames as the game runs them: xClientProxy.LateUpdate ticks BatchManager, which hands finished batches on.
     static void LoaderFrames(int n)
     {
-        System.Type t = typeof(WWWLoaderBatch).Assembly.GetType("BatchManager");
         for (int i = 0; i < n; i++)
         {
             TestWorld.Frames(1);
-            t.GetMethod("OnLateUpdate").Invoke(t.GetProperty("instance").GetValue(null, null), null);
+            TestWorld.BatchLateTick();
         }
     }
 

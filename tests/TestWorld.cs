@@ -88,6 +88,13 @@ public static class TestWorld
         return listener;
     }
 
+    // BatchManager's late tick, as xClientProxy.LateUpdate runs it (the class is internal to the game: reached by name).
+    public static void BatchLateTick()
+    {
+        Type batch = typeof(WWWLoaderBatch).Assembly.GetType("BatchManager");
+        batch.GetMethod("OnLateUpdate").Invoke(batch.GetProperty("instance").GetValue(null, null), null);
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)

@@ -53,14 +53,13 @@ public class UITests : System.IDisposable
         return "GameObject\t" + name + "\t" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("\n", nodes))) + "\n";
     }
 
-    // One frame as xClientProxy runs it for UI loads: the engine loop, then BatchManager's late tick (internal: by name).
+    // One frame as xClientProxy runs it for UI loads: the engine loop, then BatchManager's late tick.
     static void Frame(int count)
     {
-        System.Type bm = typeof(WWWLoaderBatch).Assembly.GetType("BatchManager");
         for (int i = 0; i < count; i++)
         {
             TestWorld.Frames(1);
-            bm.GetMethod("OnLateUpdate").Invoke(bm.GetProperty("instance").GetValue(null), null);
+            TestWorld.BatchLateTick();
         }
     }
 

@@ -112,19 +112,7 @@ public class LuaScriptMgr : Singleton<LuaScriptMgr>
 
     public LuaFunction GetLuaFunction(string name)
     {
-        ++getLuaObjectCount;
-        LuaTable parent;
-        string key;
-        if (!FindParent(name, out parent, out key))
-        {
-            return null;
-        }
-        object value = parent == null ? lua[key] : parent[key];
-        if (parent != null)
-        {
-            parent.Dispose();
-        }
-        return value as LuaFunction;
+        return GetValue(name) as LuaFunction;
     }
 
     public bool IsFuncExists(string name)
@@ -158,6 +146,12 @@ public class LuaScriptMgr : Singleton<LuaScriptMgr>
     // A table by its global name; dotted names ("PlatformTable.common") go down the nested tables. Null if missing.
     public LuaTable GetLuaTable(string name)
     {
+        return GetValue(name) as LuaTable;
+    }
+
+    // The value of a (dotted) global, or null.
+    private object GetValue(string name)
+    {
         ++getLuaObjectCount;
         LuaTable parent;
         string key;
@@ -170,7 +164,7 @@ public class LuaScriptMgr : Singleton<LuaScriptMgr>
         {
             parent.Dispose();
         }
-        return value as LuaTable;
+        return value;
     }
 
     // Sets a (dotted) global to nil.
