@@ -8,12 +8,6 @@ namespace DG.Tweening
 {
     public static class DOTweenModuleUI
     {
-        static T Target<T>(T t, object target) where T : Tween
-        {
-            t.target = target;
-            return t;
-        }
-
         static TweenerCore<Vector2, Vector2, VectorOptions> Snapped(TweenerCore<Vector2, Vector2, VectorOptions> t, object target, bool snapping)
         {
             t.plugOptions.snapping = snapping;
@@ -23,47 +17,47 @@ namespace DG.Tweening
 
         public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return Target(TweenFactory.Float(() => target.alpha, x => target.alpha = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Float(() => target.alpha, x => target.alpha = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Graphic target, float endValue, float duration)
         {
-            return Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Image target, float endValue, float duration)
         {
-            return Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Text target, float endValue, float duration)
         {
-            return Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Alpha(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Outline target, float endValue, float duration)
         {
-            return Target(TweenFactory.Alpha(() => target.effectColor, x => target.effectColor = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Alpha(() => target.effectColor, x => target.effectColor = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Graphic target, Color endValue, float duration)
         {
-            return Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Image target, Color endValue, float duration)
         {
-            return Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Text target, Color endValue, float duration)
         {
-            return Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Color(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Outline target, Color endValue, float duration)
         {
-            return Target(TweenFactory.Color(() => target.effectColor, x => target.effectColor = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Color(() => target.effectColor, x => target.effectColor = x, endValue, duration), target);
         }
 
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOScale(this Outline target, Vector2 endValue, float duration)
@@ -74,7 +68,7 @@ namespace DG.Tweening
         public static TweenerCore<float, float, FloatOptions> DOFillAmount(this Image target, float endValue, float duration)
         {
             endValue = Mathf.Clamp01(endValue);
-            return Target(TweenFactory.Float(() => target.fillAmount, x => target.fillAmount = x, endValue, duration), target);
+            return ShortcutExtensions.Target(TweenFactory.Float(() => target.fillAmount, x => target.fillAmount = x, endValue, duration), target);
         }
 
         // One colour tween per key of the gradient, each over its share of the duration.
@@ -147,42 +141,26 @@ namespace DG.Tweening
             return t;
         }
 
-        static TweenerCore<Vector3, Vector3, VectorOptions> AxisV3(TweenerCore<Vector3, Vector3, VectorOptions> t, AxisConstraint axis)
-        {
-            t.plugOptions.axisConstraint = axis;
-            float end = axis == AxisConstraint.X ? t.endValue.x : axis == AxisConstraint.Y ? t.endValue.y : t.endValue.z;
-            t.fromCurrent = cur =>
-            {
-                Vector3 e = cur;
-                if (axis == AxisConstraint.X) e.x = end;
-                else if (axis == AxisConstraint.Y) e.y = end;
-                else e.z = end;
-                t.endValue = e;
-                return cur;
-            };
-            return t;
-        }
-
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
         {
             TweenerCore<Vector3, Vector3, VectorOptions> t = TweenFactory.Vector3(() => target.anchoredPosition3D, x => target.anchoredPosition3D = x, endValue, duration);
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3DX(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return AxisV3(DOAnchorPos3D(target, new Vector3(endValue, 0f, 0f), duration, snapping), AxisConstraint.X);
+            return ShortcutExtensions.Axis(DOAnchorPos3D(target, new Vector3(endValue, 0f, 0f), duration, snapping), AxisConstraint.X);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3DY(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return AxisV3(DOAnchorPos3D(target, new Vector3(0f, endValue, 0f), duration, snapping), AxisConstraint.Y);
+            return ShortcutExtensions.Axis(DOAnchorPos3D(target, new Vector3(0f, endValue, 0f), duration, snapping), AxisConstraint.Y);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3DZ(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return AxisV3(DOAnchorPos3D(target, new Vector3(0f, 0f, endValue), duration, snapping), AxisConstraint.Z);
+            return ShortcutExtensions.Axis(DOAnchorPos3D(target, new Vector3(0f, 0f, endValue), duration, snapping), AxisConstraint.Z);
         }
 
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorMax(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
@@ -220,7 +198,7 @@ namespace DG.Tweening
             TweenerCore<Vector3, Vector3, VectorOptions> t = TweenFactory.Offset(() => target.anchoredPosition, x => target.anchoredPosition = x, duration,
                 TweenFactory.PunchOffset(punch, duration, vibrato, elasticity));
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static Tweener DOShakeAnchorPos(this RectTransform target, float duration, float strength = 100f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
@@ -233,7 +211,7 @@ namespace DG.Tweening
             TweenerCore<Vector3, Vector3, VectorOptions> t = TweenFactory.Offset(() => target.anchoredPosition, x => target.anchoredPosition = x, duration,
                 TweenFactory.ShakeOffset(new Vector3(strength.x, strength.y, 0f), duration, vibrato, randomness, fadeOut));
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static Sequence DOJumpAnchorPos(this RectTransform target, Vector2 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
@@ -253,42 +231,42 @@ namespace DG.Tweening
         {
             TweenerCore<float, float, FloatOptions> t = TweenFactory.Float(() => target.horizontalNormalizedPosition, x => target.horizontalNormalizedPosition = x, endValue, duration);
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static Tweener DOVerticalNormalizedPos(this ScrollRect target, float endValue, float duration, bool snapping = false)
         {
             TweenerCore<float, float, FloatOptions> t = TweenFactory.Float(() => target.verticalNormalizedPosition, x => target.verticalNormalizedPosition = x, endValue, duration);
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static TweenerCore<float, float, FloatOptions> DOValue(this Slider target, float endValue, float duration, bool snapping = false)
         {
             TweenerCore<float, float, FloatOptions> t = TweenFactory.Float(() => target.value, x => target.value = x, endValue, duration);
             t.plugOptions.snapping = snapping;
-            return Target(t, target);
+            return ShortcutExtensions.Target(t, target);
         }
 
         public static TweenerCore<string, string, StringOptions> DOText(this Text target, string endValue, float duration, bool richTextEnabled = true,
             ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
         {
-            return Target(TweenFactory.Text(() => target.text, x => target.text = x, endValue, duration, richTextEnabled, scrambleMode, scrambleChars), target);
+            return ShortcutExtensions.Target(TweenFactory.Text(() => target.text, x => target.text = x, endValue, duration, richTextEnabled, scrambleMode, scrambleChars), target);
         }
 
         public static Tweener DOBlendableColor(this Graphic target, Color endValue, float duration)
         {
-            return Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
+            return ShortcutExtensions.Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
         }
 
         public static Tweener DOBlendableColor(this Image target, Color endValue, float duration)
         {
-            return Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
+            return ShortcutExtensions.Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
         }
 
         public static Tweener DOBlendableColor(this Text target, Color endValue, float duration)
         {
-            return Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
+            return ShortcutExtensions.Target(BlendableColor(() => target.color, c => target.color = c, endValue, duration), target);
         }
 
         // Adds each frame's share of (endValue - colour at start) to the colour, so several blendable tweens can add up.

@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static T Target<T>(T t, object target) where T : Tween
+        internal static T Target<T>(T t, object target) where T : Tween
         {
             t.target = target;
             return t;
@@ -59,7 +59,7 @@ namespace DG.Tweening
         }
 
         // A one-axis tween: the start value keeps the other axes of the current value.
-        static TweenerCore<Vector3, Vector3, VectorOptions> Axis(TweenerCore<Vector3, Vector3, VectorOptions> t, AxisConstraint axis)
+        internal static TweenerCore<Vector3, Vector3, VectorOptions> Axis(TweenerCore<Vector3, Vector3, VectorOptions> t, AxisConstraint axis)
         {
             t.plugOptions.axisConstraint = axis;
             float end = axis == AxisConstraint.X ? t.endValue.x : axis == AxisConstraint.Y ? t.endValue.y : t.endValue.z;

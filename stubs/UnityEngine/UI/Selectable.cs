@@ -905,12 +905,6 @@ namespace UnityEngine.UI
             eventData.useDragThreshold = false;
         }
 
-        public void SetDirection(Direction direction, bool includeRectLayouts)
-        {
-            m_Direction = direction;
-            UpdateVisuals();
-        }
-
         bool ICanvasElement.IsDestroyed()
         {
             return IsDestroyed();
@@ -1042,12 +1036,6 @@ namespace UnityEngine.UI
         public virtual void OnInitializePotentialDrag(PointerEventData eventData)
         {
             eventData.useDragThreshold = false;
-        }
-
-        public void SetDirection(Direction direction, bool includeRectLayouts)
-        {
-            m_Direction = direction;
-            UpdateVisuals();
         }
 
         bool ICanvasElement.IsDestroyed()
