@@ -190,40 +190,37 @@ public class UITests : System.IDisposable
         Lua("ui_calls = nil ui_take = nil ui_btn = nil ui_drag = nil ui_evt = nil");
     }
 
-    // The stand-in has no graphics to hit: this raycaster answers the objects under the pointer, top first.
-    class HitList : BaseRaycaster
-    {
-        public List<GameObject> hits = new List<GameObject>();
-        public override Camera eventCamera { get { return null; } }
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> results)
-        {
-            foreach (GameObject go in hits)
-                results.Add(new RaycastResult { gameObject = go, module = this });
-        }
-    }
-
     [Fact]
     public void PenetrateEventersPassEventsToTheUIBelow()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
-        GameObject top = new GameObject("top");
-        GameObject below = new GameObject("below");
-        GameObject bottom = new GameObject("bottom");
+        // on the canvas's raycaster: three graphics under the pointer, the last drawn on top, and one beside it
+        GameObject canvas = new GameObject("canvas", typeof(Canvas), typeof(UnityEngine.UI.GraphicRaycaster));
+        GameObject[] ui = new GameObject[4];
+        string[] names = { "bottom", "aside", "below", "top" };
+        for (int i = 0; i < 4; i++)
+        {
+            ui[i] = new GameObject(names[i], typeof(Image));
+            ui[i].transform.SetParent(canvas.transform, false);
+            ui[i].GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+        }
+        ui[1].GetComponent<RectTransform>().anchoredPosition = new Vector2(300, 0);
+        GameObject top = ui[3], below = ui[2], bottom = ui[0];
         PenetratePointerEventer penetrate = top.AddComponent<PenetratePointerEventer>();
-        HitList raycaster = new GameObject("raycaster").AddComponent<HitList>();
-        raycaster.hits.AddRange(new[] { top, below, bottom });
         LuaState lua = TestWorld.Lua().lua;
         lua["ui_below"] = below;
         lua["ui_bottom"] = bottom;
+        lua["ui_aside"] = ui[1];
         lua["ui_penetrate"] = penetrate;
         Lua(@"
             ui_calls = {}
             UI.ClickLuaListener.Get(ui_below).onClick = function() table.insert(ui_calls, 'below') end
+            UI.ClickLuaListener.Get(ui_aside).onClick = function() table.insert(ui_calls, 'aside') end
             UI.ClickLuaListener.Get(ui_bottom).onClick = function() table.insert(ui_calls, 'bottom') end
             UI.ClickLuaListener.Get(ui_bottom).onClickDown = function() table.insert(ui_calls, 'bottomdown') end");
 
         PointerEventData data = Pointer();
-        data.pointerCurrentRaycast = new RaycastResult { gameObject = top, module = raycaster };
+        data.pointerCurrentRaycast = new RaycastResult { gameObject = top, module = canvas.GetComponent<UnityEngine.UI.GraphicRaycaster>() };
         ExecuteEvents.Execute(top, data, ExecuteEvents.pointerClickHandler);
         Assert.Equal("below", Lua("return table.concat(ui_calls, ' ')"));
 
@@ -242,7 +239,7 @@ public class UITests : System.IDisposable
         Assert.True(scroll.IsDraging);
         ExecuteEvents.Execute(cover.gameObject, Pointer(), ExecuteEvents.endDragHandler);
         Assert.False(scroll.IsDraging);
-        Lua("ui_calls = nil ui_below = nil ui_bottom = nil ui_penetrate = nil");
+        Lua("ui_calls = nil ui_below = nil ui_bottom = nil ui_aside = nil ui_penetrate = nil");
     }
 
     // The list prefab: a scroll view (its top left as pivot) with its content and an item template, cells of 200x100.

@@ -16,6 +16,12 @@ public static class LogManagerInterface
     private static readonly Dictionary<long, Agent> s_agents = new Dictionary<long, Agent>();
     private static long s_next_handle = 1;
 
+    // At exit the runtime finalizes the open files before the agents whose finalizers stop them: close them all first.
+    static LogManagerInterface()
+    {
+        AppDomain.CurrentDomain.ProcessExit += delegate { LogManager_Destroy(); };
+    }
+
     public static IntPtr LogManager_NewLogAgent()
     {
         lock (s_agents)

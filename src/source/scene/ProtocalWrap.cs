@@ -746,8 +746,7 @@ public class ProtocalWrap
 	static int WriteFileHelp(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		LuaScriptMgr.GetLuaString(L, 1);
-		int o = Protocal.WriteFileHelp(L);
+		int o = Protocal.WriteFileHelp(LuaScriptMgr.GetLuaString(L, 1));
 		LuaScriptMgr.Push(L, o);
 		return 1;
 	}

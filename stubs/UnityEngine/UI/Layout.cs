@@ -1009,9 +1009,18 @@ namespace UnityEngine.UI
             }
         }
 
-        // Nothing is drawn, so no graphic is hit.
+        // Nothing is drawn: the hits are the active raycast targets under the canvas whose rect holds the pointer,
+        // front-most (the last drawn in the hierarchy) first.
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
+            Camera cam = eventCamera;
+            Graphic[] graphics = GetComponentsInChildren<Graphic>();
+            for (int i = graphics.Length - 1; i >= 0; i--)
+            {
+                Graphic g = graphics[i];
+                if (g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, cam) && g.Raycast(eventData.position, cam))
+                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = g.depth, screenPosition = eventData.position });
+            }
         }
     }
 }

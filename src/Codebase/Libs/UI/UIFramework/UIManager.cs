@@ -71,7 +71,7 @@ namespace UI
             m_uiCamera.farClipPlane = UIDefine.UICameraFarClipPlane;
             m_uiCamera.cullingMask = UIDefine.UILayerMask | (1 << uiLayer);
 
-            m_uiCanvasRoot = new GameObject("UIRoot");
+            m_uiCanvasRoot = new GameObject("UICanvasRoot");
             m_uiCanvasRoot.layer = uiLayer;
             m_uiCanvasRoot.transform.SetParent(transform, false);
             m_uiCanvas = m_uiCanvasRoot.AddComponent<Canvas>();
