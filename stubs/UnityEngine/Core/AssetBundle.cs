@@ -5,8 +5,13 @@
 //   TypeName<TAB>assetName[<TAB>base64]     one asset a line; '#' lines and blank lines are skipped
 // - TextAsset: the base64 bytes are its bytes.
 // - GameObject: a template (not in the scene) with that name. The optional base64 bytes are UTF-8 lines
-//   "path<TAB>Component1,Component2[<TAB>inactive]" that build its hierarchy: path "." is the root, "a/b" a child of a child;
-//   components are type names (UnityEngine.Image, UnityEngine.UI.Text, a game class ...).
+//   "path<TAB>Component1,Component2[<TAB>inactive[<TAB>material1,material2]]" that build its hierarchy: path "." is the root,
+//   "a/b" a child of a child; components are type names (UnityEngine.Image, UnityEngine.UI.Text, a game class ...); the third
+//   field is "inactive" or empty; the fourth gives the object's renderer its materials (Material assets of the bundle, by name).
+// - Material: the optional bytes are UTF-8 lines, its shader's name, then "property<TAB>value" (a float, or x,y,z,w for a color
+//   or a vector).
+// - An atlas (a ScriptableObject with a Texture2D field and a Sprite[] field, as UILib.UIAtlasHolder): the bytes are UTF-8
+//   lines, the name of its texture (a Texture2D of the bundle), then "spriteName<TAB>x,y,width,height", a sprite cut from it.
 // - Scene<TAB>assets/scenes/x.unity: the bundle is a scene bundle holding that scene path.
 // - Any other UnityEngine.Object type (Texture2D, Material, Shader, AudioClip, Font, a ScriptableObject class ...): a blank
 //   placeholder made by reflection from the type name, named assetName (given the bytes through LoadImage(byte[]) if it has it).
@@ -277,6 +282,8 @@ namespace UnityEngine
                 o = AssetTypes.CreatePlaceholder(EntryType(e), Path.GetFileNameWithoutExtension(e.Name), e.Bytes);
                 if (o == null)
                     return null;
+                if (e.Bytes != null && (o is Material || o is ScriptableObject))
+                    ReadData(o, Encoding.UTF8.GetString(e.Bytes).Split('\n'));
             }
             if (e.TypeName != "GameObject")
                 o.name = o is Shader ? e.Name : Path.GetFileNameWithoutExtension(e.Name); // a shader's name is its own ("T1/Default")
@@ -284,7 +291,44 @@ namespace UnityEngine
             return o;
         }
 
-        static GameObject BuildTemplate(Entry e)
+        // A material's shader and properties, or an atlas's texture and sprites: a name, then "name<TAB>numbers" lines.
+        void ReadData(Object o, string[] lines)
+        {
+            Material material = o as Material;
+            string first = lines[0].TrimEnd('\r');
+            if (material != null)
+                material.shader = Shader.Find(first);
+            Texture2D texture = material == null ? LoadAsset<Texture2D>(first) : null;
+            List<Sprite> sprites = new List<Sprite>();
+            for (int i = 1; i < lines.Length; i++)
+            {
+                string[] parts = lines[i].TrimEnd('\r').Split('\t');
+                if (parts.Length < 2)
+                    continue;
+                float[] v = Array.ConvertAll(parts[1].Split(','), n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture));
+                if (material == null)
+                {
+                    Sprite sprite = Sprite.Create(texture, new Rect(v[0], v[1], v[2], v[3]), new Vector2(0.5f, 0.5f));
+                    sprite.name = parts[0];
+                    sprites.Add(sprite);
+                }
+                else if (v.Length == 1)
+                    material.SetFloat(parts[0], v[0]);
+                else
+                    material.SetVector(parts[0], new Vector4(v[0], v[1], v[2], v[3]));
+            }
+            if (material != null)
+                return;
+            foreach (System.Reflection.FieldInfo f in o.GetType().GetFields())
+            {
+                if (f.FieldType == typeof(Texture2D))
+                    f.SetValue(o, texture);
+                else if (f.FieldType == typeof(Sprite[]))
+                    f.SetValue(o, sprites.ToArray());
+            }
+        }
+
+        GameObject BuildTemplate(Entry e)
         {
             GameObject root = new GameObject(Path.GetFileNameWithoutExtension(e.Name), true);
             if (e.Bytes == null)
@@ -332,6 +376,9 @@ namespace UnityEngine
                 }
                 if (parts.Length > 2 && parts[2].Trim() == "inactive")
                     go.m_ActiveSelf = false;
+                Renderer renderer = parts.Length > 3 ? go.GetComponent<Renderer>() : null;
+                if (renderer != null)
+                    renderer.sharedMaterials = Array.ConvertAll(parts[3].Split(','), m => LoadAsset<Material>(m.Trim()));
             }
             return root;
         }
