@@ -304,27 +304,26 @@ public class EffectTests
         }
         string weather = "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_";
         SetUp(new Dictionary<string, string> { { weather + "rain", rainy }, { weather + "snow", snowy } });
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString("RainManager.GetInstance():SetRainArg(2, 40) RainManager.GetInstance():OpenRain()");
         RainManager rain = RainManager.GetInstance();
-        rain.SetRainArg(2, 40);
-        rain.OpenRain();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20), "rain objects");
         Transform group = rain.transform.GetChild(0);
         Assert.Equal(2, group.childCount);
         Assert.Equal("rain", group.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
         Assert.NotNull(GameObject.Find("RainCamera"));
 
-        rain.CloseRain();
+        lua.DoString("RainManager.GetInstance():CloseRain()");
         Tick(40);
         Assert.Null(GameObject.Find("RainCamera"));
         Assert.Equal(0, rain.transform.childCount);
 
         // Snow falls in groups under its own camera, and closes the same way.
+        lua.DoString("local snow = SnowManager.GetInstance() snow:CreateSnowCamera(30, 5, 50, 10, 30, 0, 0) snow:OpenSnow()");
         SnowManager snow = SnowManager.GetInstance();
-        snow.CreateSnowCamera(30, 5, 50, 10, 30, 0, 0);
-        snow.OpenSnow();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return snow.transform.childCount > 0; }, 20), "snow objects");
         Assert.Equal("snow", snow.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
-        snow.CloseSnow();
+        lua.DoString("SnowManager.GetInstance():CloseSnow()");
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("SnowCamera") == null; }, 300), "snow closed");
         Assert.Equal(0, snow.transform.childCount);
     }
@@ -335,9 +334,9 @@ public class EffectTests
         SetUp();
         LuaScriptMgr lua = TestWorld.Lua();
         GameObject cam = Camera.main.gameObject;
-        ScreenEffectManager.OpenBloom(true, 1.5f, 0.8f, 0.5f, 0f, 7f, Color.white, false);
-        lua.DoString("waved = false function on_waved() waved = true end");
-        PostWaterWaveEffect wave = ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3f, 0.6f, lua.GetLuaFunction("on_waved"));
+        PostWaterWaveEffect wave = (PostWaterWaveEffect)Lua(lua, @"waved = false
+            ScreenEffectManager.OpenBloom(true, 1.5, 0.8, 0.5, 0, 7, UnityEngine.Color.white, false)
+            return ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3, 0.6, function() waved = true end)");
         Assert.Equal(60f, wave.distanceFactor);
         // The render messages the engine sends: the chain ends in the picture kept for photos.
         cam.SendMessage("OnPreRender");
@@ -347,10 +346,10 @@ public class EffectTests
         Assert.Equal(false, Lua(lua, "return waved"));
         Tick(15);
         Assert.Equal(true, Lua(lua, "return waved"));
-        ScreenEffectManager.ClearPostEffect();
+        lua.DoString("ScreenEffectManager.ClearPostEffect()");
         Tick();
         Assert.Null(cam.GetComponent<PostRenderEffect>());
-        lua.DoString("waved = nil on_waved = nil");
+        lua.DoString("waved = nil");
 
         // Planar reflection: a mirror camera renders into the floor material's reflection texture.
         new GameObject("floor").tag = "zudang01";

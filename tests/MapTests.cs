@@ -39,11 +39,12 @@ public class MapTests
     static byte WallMap(int x, int y) { return (byte)(x == 6 && y < 8 ? BLOCK : 0); }
     static byte Areas(int x, int y) { return (byte)(x < 6 ? 1 : 2); }
 
-    // As the scene change does: the map_data TextAsset of the scene's data bundle goes through TerrainHelper to TerrainLoader and MapInstance.
+    // As the scene change does: the map_data TextAsset of the scene's data bundle goes through TerrainHelper to TerrainLoader and
+    // MapInstance, the scene change and its obstacle map asked for from Lua.
     static TerrainLoader LoadMap(byte[] map)
     {
         TerrainHelper helper = TerrainHelper.GetInstance();
-        helper.ChangeScene("maptest", "maptest_base", Vector3.zero, false, null);
+        Lua("TerrainHelper.GetInstance():ChangeScene('maptest', 'maptest_base', UnityEngine.Vector3.zero, false, nil)");
         string file = Path.Combine(TestWorld.Root, "maptestdata");
         File.WriteAllText(file, "UnityStandInBundle\nTextAsset\tmaptest_obstacle\t" + Convert.ToBase64String(map) + "\n");
         AssetBundle bundle = AssetBundle.LoadFromFile(file);
@@ -51,7 +52,7 @@ public class MapTests
         config.map_config_dic.Add("map_data", bundle.LoadAsset<TextAsset>("maptest_obstacle"));
         bundle.Unload(false);
         helper.SceneConfigFile["maptest_obstacle"] = config;
-        helper.ChangeSceneObstacle("maptest_obstacle");
+        Lua("TerrainHelper.GetInstance():ChangeSceneObstacle('maptest_obstacle')");
         return helper.GetTerrainLoader();
     }
 

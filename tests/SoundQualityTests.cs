@@ -47,6 +47,12 @@ public class SoundQualityTests
         return soundManager.GetInstance();
     }
 
+    // The game's Lua calling the sound, mixer, FPS and log managers.
+    static object[] Lua(string chunk)
+    {
+        return TestWorld.Lua().lua.DoString(chunk);
+    }
+
     // Frames as the game runs them: xClientProxy.LateUpdate ticks BatchManager, which hands finished batches on.
     static void LoaderFrames(int n)
     {
@@ -70,9 +76,8 @@ public class SoundQualityTests
         TestWorld.Reset();
         WriteMixer();
         WriteSoundBundles("scene/loading_music", "ui/click");
-        soundManager sound = FreshSoundManager();
-        sound.PlayBGMusic("scene/loading_music", true);
-        sound.PlayUISound("UI/Click", false, 3);
+        FreshSoundManager();
+        Lua("soundManager.GetInstance():PlayBGMusic('scene/loading_music', true) soundManager.GetInstance():PlayUISound('UI/Click', false, 3)");
         LoaderFrames(3);
 
         AudioSource bg = GameObject.Find("BackGroundMusic").GetComponent<AudioSource>();
@@ -85,24 +90,21 @@ public class SoundQualityTests
         Assert.Equal("SFX", ui[3].outputAudioMixerGroup.name);
 
         // the clip is cached under its lower-case name: a second play starts at once, on a free "any" source
-        sound.PlayUISound("ui/click", true);
+        Lua("soundManager.GetInstance():PlayUISound('ui/click', true)");
         Assert.Same(ui[3].clip, ui[28].clip);
         Assert.True(ui[28].isPlaying);
 
-        sound.SetBGMusicVolume(0.25f);
-        sound.SetSoundVolume(0.5f);
+        Lua("local s = soundManager.GetInstance() s:SetBGMusicVolume(0.25) s:SetSoundVolume(0.5) s:SwitchMusic(false) s:SwitchSound(false)");
         Assert.Equal(0.25f, bg.volume);
         Assert.All(ui, s => Assert.Equal(0.5f, s.volume));
-        sound.SwitchMusic(false);
-        sound.SwitchSound(false);
         Assert.False(bg.enabled);
         Assert.All(ui, s => Assert.False(s.enabled || s.clip != null));
 
-        sound.PauseAllSound();
+        Lua("soundManager.GetInstance():PauseAllSound()");
         Assert.False(bg.isPlaying);
-        sound.ResumeAllSound();
+        Lua("soundManager.GetInstance():ResumeAllSound()");
         Assert.True(bg.isPlaying);
-        sound.StopBGMusic();
+        Lua("soundManager.GetInstance():StopBGMusic()");
         Assert.Null(bg.clip);
     }
 
@@ -111,10 +113,9 @@ public class SoundQualityTests
     {
         TestWorld.Reset();
         WriteSoundBundles("skill/hit", "env/wind");
-        soundManager sound = FreshSoundManager();
+        FreshSoundManager();
         GameObject monster = new GameObject("monster");
-        sound.PlayObjectSound(monster, "skill/hit", false);
-        sound.Play3DSound("env/wind", new Vector3(4f, 0f, 0f), 30f, 2f);
+        Lua("local s = soundManager.GetInstance() s:PlayObjectSound(UnityEngine.GameObject.Find('monster'), 'skill/hit', false) s:Play3DSound('env/wind', { x = 4, y = 0, z = 0 }, 30, 2)");
         LoaderFrames(4);
 
         AudioSource own = monster.GetComponent<AudioSource>();
@@ -132,8 +133,7 @@ public class SoundQualityTests
         Assert.Equal(AudioRolloffMode.Linear, source.rolloffMode);
         Assert.True(source.isPlaying && source.loop);
 
-        sound.StopObjectSound(monster);
-        sound.CleanAll3DSound();
+        Lua("soundManager.GetInstance():StopObjectSound(UnityEngine.GameObject.Find('monster')) soundManager.GetInstance():CleanAll3DSound()");
         TestWorld.Frames(1);
         Assert.True(Audio3D.root == null);
     }
@@ -143,8 +143,8 @@ public class SoundQualityTests
     {
         TestWorld.Reset();
         WriteSoundBundles("ui/click");
-        soundManager sound = FreshSoundManager();
-        sound.PlayBGMusic("scene/nothing", true);
+        FreshSoundManager();
+        Lua("soundManager.GetInstance():PlayBGMusic('scene/nothing', true)");
         LoaderFrames(3);
         AudioSource bg = GameObject.Find("BackGroundMusic").GetComponent<AudioSource>();
         Assert.Null(bg.clip);
@@ -160,20 +160,16 @@ public class SoundQualityTests
         Assert.Equal("VOICE", mixer.GetAudioMixerGroup("VOICE").name);
         Assert.Null(mixer.GetAudioMixerGroup("Ambient"));
         AudioSource voice = new GameObject("voice").AddComponent<AudioSource>();
-        Assert.True(mixer.SetAudioSourceToGroup(voice, "VOICE"));
+        object[] r = Lua(@"local m = AudioMixerManager.GetInstance()
+            local grouped = m:SetAudioSourceToGroup(UnityEngine.GameObject.Find('voice'):GetComponent('AudioSource'), 'VOICE')
+            m:SetBGMVolume(0.5) m:SetMasterVolume(0) m:SetVoiceVolume(1)
+            return grouped, m:SetVolume('NOT_EXPOSED', 1), m:TransitionToSnapshot('Battle', 0.5), m:TransitionToSnapshot('Calm', 0.5)");
+        Assert.Equal(new object[] { true, false, true, false }, r);
         Assert.Same(mixer.GetAudioMixerGroup("VOICE"), voice.outputAudioMixerGroup);
-
-        mixer.SetBGMVolume(0.5f);
-        mixer.SetMasterVolume(0f);
-        mixer.SetVoiceVolume(1f);
         Assert.Equal(-6.0206f, Db(AudioMixerManager.BGM_VOLUME), 3);
         Assert.Equal(-80f, Db(AudioMixerManager.MASTER_VOLUME));
         Assert.Equal(0f, Db(AudioMixerManager.VOICE_VOLUME));
-        Assert.False(mixer.SetVolume("NOT_EXPOSED", 1f));
-
-        Assert.True(mixer.TransitionToSnapshot("Battle", 0.5f));
         Assert.Equal("Battle", mixer.GetAudioMixer().currentSnapshot.name);
-        Assert.False(mixer.TransitionToSnapshot("Calm", 0.5f));
     }
 
     [Fact]
@@ -183,10 +179,7 @@ public class SoundQualityTests
         WriteMixer();
         Time.captureDeltaTime = 0.02f;
         new GameObject("client").AddComponent<xClientProxy>().enabled = false; // its Awake makes it the coroutine host
-        AudioMixerManager mixer = AudioMixerManager.GetInstance();
-        mixer.SetBGMVolume(0.5f);
-
-        mixer.OnVoicePlaybackStarted();
+        Lua("AudioMixerManager.GetInstance():SetBGMVolume(0.5) AudioMixerManager.GetInstance():OnVoicePlaybackStarted()");
         TestWorld.Frames(3);
         float bgm = Db(AudioMixerManager.BGM_VOLUME), sfx = Db(AudioMixerManager.SFX_VOLUME);
         Assert.True(bgm < -6.1f && bgm > -30f, "BGM fades: " + bgm);
@@ -195,13 +188,12 @@ public class SoundQualityTests
         Assert.Equal(-30f, Db(AudioMixerManager.BGM_VOLUME));
         Assert.Equal(-30f, Db(AudioMixerManager.SFX_VOLUME));
 
-        mixer.OnVoicePlaybackStopped();
+        Lua("AudioMixerManager.GetInstance():OnVoicePlaybackStopped()");
         TestWorld.Frames(15);
         Assert.Equal(-6.0206f, Db(AudioMixerManager.BGM_VOLUME), 3);
         Assert.Equal(0f, Db(AudioMixerManager.SFX_VOLUME));
 
-        mixer.SetMuteEnabled(false);
-        mixer.OnVoicePlaybackStarted();
+        Lua("AudioMixerManager.GetInstance():SetMuteEnabled(false) AudioMixerManager.GetInstance():OnVoicePlaybackStarted()");
         TestWorld.Frames(8);
         Assert.Equal(-6.0206f, Db(AudioMixerManager.BGM_VOLUME), 3);
     }
@@ -280,7 +272,7 @@ public class SoundQualityTests
         TerrainHelper.changingScenetimeDelayFlag = false; // no scene is being loaded
         Singleton<SmoothModule>.DestroyInstance();
         SmoothModule smooth = SmoothModule.GetInstance();
-        smooth.SetSmoothFpsConfig(40, 5); // about 20 fps below: medium
+        Lua("SmoothModule.GetInstance():SetSmoothFpsConfig(40, 5)"); // about 20 fps below: medium
         try
         {
             while (Time.realtimeSinceStartup < 14.5f)
@@ -361,9 +353,7 @@ public class SoundQualityTests
     {
         TestWorld.Reset();
         string file = Path.Combine(TestWorld.PersistentData, "log/net.log");
-        LogAgent agent = new LogAgent(file, "net");
-        agent.print(2, "connected");
-        agent.print(3, 7, "packet 12");
+        LogAgent agent = (LogAgent)Lua("local agent = LogAgent.New([[" + file + "]], 'net') agent:print(2, 'connected') agent:print(3, 7, 'packet 12') return agent")[0];
         string text = File.ReadAllText(file);
         Assert.Contains("[net] 2/0 connected", text);
         Assert.Contains("[net] 3/7 packet 12", text);

@@ -58,7 +58,7 @@ public class StartTests
             Assert.True(System.Convert.ToDouble(GameLoop()["late_frames"]) >= 3);
 
             MainStart.canQuit = false;
-            Application.Quit();
+            Singleton<LuaScriptMgr>.Instance.DoString("UnityEngine.Application.Quit()");
             Assert.Equal(2, PlayerLoop.Run(2));
             Assert.True((bool)GameLoop()["stopped"], "the quit that ran out of frames still stopped Lua");
         }
@@ -76,8 +76,7 @@ public class StartTests
             try
             {
                 xClientProxy.mGCDelayTime = 0;
-                xClientProxy.SetGCDelayTime(0.3);
-                xClientProxy.SetGCDelayTime(0.01);
+                Singleton<LuaScriptMgr>.Instance.DoString("xClientProxy.SetGCDelayTime(0.3) xClientProxy.SetGCDelayTime(0.01)");
                 Assert.Equal(0.3, xClientProxy.mGCDelayTime);
                 xClientProxy.UnloadUnusedAssets(5);
                 xClientProxy.UnloadUnusedAssets(2);

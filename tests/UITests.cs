@@ -75,7 +75,8 @@ public class UITests : System.IDisposable
         ShipBundles(new Dictionary<string, string>
         {
             { "ugui/uiprefab/login/loginview", Prefab("loginview", ".\tUnityEngine.RectTransform", "btn\tUnityEngine.RectTransform,UILib.Image") },
-            { "ugui/uiatlas/icons", "UILib.UIAtlasHolder\ticons\n" },
+            // an atlas over its texture icons with one sprite, coin: "icons\ncoin\t0,0,16,16\n"
+            { "ugui/uiatlas/icons", "UILib.UIAtlasHolder\ticons\taWNvbnMKY29pbgkwLDAsMTYsMTYK\nTexture2D\ticons\n" },
         });
         Lua(@"
             ui_calls = {}
@@ -106,9 +107,9 @@ public class UITests : System.IDisposable
 
         // the view sets a sprite from an atlas bundle and calls back with the image
         TestWorld.Lua().lua["ui_img"] = a.gameObject.transform.Find("btn").GetComponent<UILib.Image>();
-        Lua("ui_calls = {} view_a:SetSpriteCB(ui_img, 'icons', 'coin', function(img) table.insert(ui_calls, 'sprite:' .. img.name) end)");
+        Lua("ui_calls = {} view_a:SetSpriteCB(ui_img, 'icons', 'coin', function(img) table.insert(ui_calls, 'sprite:' .. img.name .. ':' .. img.sprite.name) end)");
         Frame(3);
-        Assert.Equal("sprite:btn", Lua("return table.concat(ui_calls, ' ')"));
+        Assert.Equal("sprite:btn:coin", Lua("return table.concat(ui_calls, ' ')"));
 
         Lua("ui_calls = {} view_a:OnInvisible() view_a:CloseUI()");
         Assert.Equal("a:OnHide a:OnClose", Lua("return table.concat(ui_calls, ' ')"));
@@ -182,8 +183,9 @@ public class UITests : System.IDisposable
         UILib.Dropdown dropdown = drop.AddComponent<UILib.Dropdown>();
         for (int i = 0; i < 3; i++)
             dropdown.options.Add(new UnityEngine.UI.Dropdown.OptionData(i.ToString()));
-        DropdownLuaListener.Get(drop);
-        DropdownLuaListener.Get(drop).onValueChanged = (LuaFunction)Lua("return function(i) table.insert(ui_calls, 'value:' .. i) end");
+        Lua(@"local drop = UnityEngine.GameObject.Find('drop')
+            UI.DropdownLuaListener.Get(drop)
+            UI.DropdownLuaListener.Get(drop).onValueChanged = function(i) table.insert(ui_calls, 'value:' .. i) end");
         dropdown.value = 2;
         Assert.Equal("value:2", Lua("return ui_take()"));
 
@@ -329,12 +331,13 @@ public class UITests : System.IDisposable
         GameObject go = new GameObject("rich");
         go.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 0);
         UIRichText rich = go.AddComponent<UIRichText>();
-        rich.hAlignType = UIRichText.HAlignType.Center;
-        rich.onRenderEnd = (LuaFunction)Lua("return function() ui_rendered = true end");
         // 20-point latin characters are 10 wide here: ten to a line, broken after the last comma
-        rich.text = "<text txt=\"Hello,world,again\" color=#FF0000FF /><image atlas=icons sprite=coin sWidth=30 sHeight=24 />"
-            + "<newline /><text txt=ok size=40 b=1 />";
-        rich.RendererData();
+        Lua(@"local rich = UnityEngine.GameObject.Find('rich'):GetComponent('UIRichText')
+            rich.hAlignType = UI.UIRichText.HAlignType.Center
+            rich.onRenderEnd = function() ui_rendered = true end
+            rich.text = '<text txt=""Hello,world,again"" color=#FF0000FF /><image atlas=icons sprite=coin sWidth=30 sHeight=24 />'
+                .. '<newline /><text txt=ok size=40 b=1 />'
+            rich:RendererData()");
 
         List<string> lines = new List<string>();
         foreach (Transform line in go.transform)
@@ -455,8 +458,8 @@ public class UITests : System.IDisposable
         GameObject hud = new GameObject("hud");
         GameObject num = new GameObject("num");
         num.transform.SetParent(hud.transform, false);
-        AnimationCurve rise = AnimationCurve.Linear(0, 0, 0.05f, 10);
-        HUDText.begin(num, 0.05f, null, rise, null, null, (LuaFunction)Lua("ui_hud_done = 0 return function() ui_hud_done = ui_hud_done + 1 end"));
+        Lua(@"ui_hud_done = 0
+            HUDText.begin(UnityEngine.GameObject.Find('num'), 0.05, nil, UnityEngine.AnimationCurve.Linear(0, 0, 0.05, 10), nil, nil, function() ui_hud_done = ui_hud_done + 1 end)");
         Assert.True(hud.transform.localPosition.y < 10);
         System.Threading.Thread.Sleep(100); // the HUD text runs on real time
         TestWorld.Frames(3);

@@ -1,5 +1,7 @@
 // Stand-in for ToLua's LuaState over KeraLua (Lua 5.4): the VM, the class registry that the *Wrap classes fill
 // (BeginClass/RegFunction/RegVar/EndClass), C# objects as userdata, calls into Lua through pcall, and Lua file loading.
+// A class of the game or the engine stand-in that no wrap registers is bound by reflection on first use of its name,
+// behind the globals and the module tables (namespaces).
 // Every C# function is called from Lua through a Lua-side wrapper: a failing C# function returns an error marker and
 // its message, and the wrapper raises the Lua error, so no Lua error ever unwinds through a managed frame.
 using System;
@@ -22,6 +24,8 @@ namespace LuaInterface
 
         public IntPtr L;
         public LuaState mainState;
+        // The game (Assembly-CSharp) whose classes Lua finds by name: the one that made this state, else the loaded one.
+        internal readonly Assembly game;
         internal readonly ObjectTranslator translator = new ObjectTranslator();
         private KeraLua.Lua lua;
         private bool started;
@@ -58,6 +62,7 @@ namespace LuaInterface
         private int tracebackRef = -1;
         private int getRef = -1;
         private int setRef = -1;
+        private int moduleRef = -1;
 
         private readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
         private readonly Dictionary<Type, int> metaCache = new Dictionary<Type, int>();
@@ -70,7 +75,7 @@ namespace LuaInterface
         private readonly Dictionary<long, WeakReference> delegateMap = new Dictionary<long, WeakReference>();
 
         private const string Prelude = @"
-local MARK, gcfn, csindex, csnewindex, cstostring, cseq, cscall, csload, METHOD, csinvoke = ...
+local MARK, gcfn, csindex, csnewindex, cstostring, cseq, cscall, csload, METHOD, csinvoke, csfind, csstatic = ...
 local rawget, rawset, rawequal, error, type, getmetatable, setmetatable, tostring = rawget, rawset, rawequal, error, type, getmetatable, setmetatable, tostring
 local traceback = debug.traceback
 
@@ -143,14 +148,32 @@ local function newindex(obj, key, value)
     if not r then error('field or property ' .. tostring(key) .. ' does not exist', 2) end
 end
 
-local static = {}
+local static, bindclass = {}
 static.__index = function(t, key)
     local found, v = lookup(t, t, key)
     if found then return v end
-    return nil
+    local tp = rawget(t, '.type')
+    if tp == nil then return nil end
+    local r, e = csindex(tp, key, true)
+    if rawequal(r, MARK) then error(e, 2) end
+    if rawequal(r, METHOD) then
+        r = function(...) return pass(csstatic(key, tp, ...)) end
+    elseif e ~= true then
+        return r
+    else
+        r = bindclass(r, key)
+    end
+    rawset(t, key, r)
+    return r
 end
 static.__newindex = function(t, key, value)
     if setvalue(t, t, key, value) then return end
+    local tp = rawget(t, '.type')
+    if tp ~= nil then
+        local r, e = csnewindex(tp, key, value, true)
+        if rawequal(r, MARK) then error(e, 2) end
+        if r then return end
+    end
     rawset(t, key, value)
 end
 static.__call = function(t, ...)
@@ -176,6 +199,36 @@ local function newclass(name, isobject)
     return setmetatable(T, static)
 end
 
+bindclass = function(tp, name)
+    local T = newclass(name, false)
+    rawset(T, '.type', tp)
+    return T
+end
+
+local prefixes, missing, module = setmetatable({}, {__mode = 'k'}), {}, {}
+local function newmodule(parent, key)
+    local m, p = setmetatable({}, module), prefixes[parent]
+    prefixes[m] = p and p .. key .. '.'
+    rawset(parent, key, m)
+    return m
+end
+module.__index = function(t, key)
+    local p = prefixes[t]
+    local name = p and type(key) == 'string' and p .. key
+    if not name or missing[name] then return nil end
+    local r = csfind(name)
+    if r == true then return newmodule(t, key) end
+    if r == nil or rawequal(r, MARK) then
+        missing[name] = true
+        return nil
+    end
+    r = bindclass(r, key)
+    rawset(t, key, r)
+    return r
+end
+prefixes[_G] = ''
+setmetatable(_G, module)
+
 local function handler(e)
     if type(e) == 'string' then return traceback(e, 2) end
     return e
@@ -194,7 +247,7 @@ if package and package.searchers then
     table.insert(package.searchers, 2, searcher)
 end
 
-return wrap, newclass, setmetatable({}, {__mode = 'v'}), handler, get, set
+return wrap, newclass, setmetatable({}, {__mode = 'v'}), handler, get, set, newmodule
 ";
 
         // What Lua 5.1/LuaJIT gave ToLua's scripts and Lua 5.4 names otherwise: unpack, loadstring, table.getn,
@@ -233,6 +286,11 @@ end
 
         public LuaState()
         {
+            game = Assembly.GetCallingAssembly();
+            if (game.GetName().Name != "Assembly-CSharp")
+            {
+                game = Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == "Assembly-CSharp");
+            }
             lua = new KeraLua.Lua(true);
             L = lua.Handle;
             mainState = this;
@@ -291,12 +349,15 @@ end
             PushThunk(CSLoad);
             LuaNative.lua_pushlightuserdata(L, MethodMarker);
             PushThunk(LuaReflection.Invoke);
-            if (LuaDLL.lua_pcall(L, 10, 6, 0) != 0)
+            PushThunk(LuaReflection.Find);
+            PushThunk(LuaReflection.InvokeStatic);
+            if (LuaDLL.lua_pcall(L, 12, 7, 0) != 0)
             {
                 string err = LuaDLL.lua_tostring(L, -1);
                 LuaDLL.lua_settop(L, 0);
                 throw new LuaException(err);
             }
+            moduleRef = LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX);
             setRef = LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX);
             getRef = LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX);
             tracebackRef = LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX);
@@ -365,9 +426,10 @@ end
                     return 1;
                 }
             }
-            if (o != null && kt == LuaTypes.LUA_TSTRING && LuaReflection.Index(L, o, LuaDLL.lua_tostring(L, 2)) == 1)
+            int n = o != null && kt == LuaTypes.LUA_TSTRING ? LuaReflection.Index(L, o, LuaDLL.lua_tostring(L, 2), LuaDLL.lua_toboolean(L, 3)) : 0;
+            if (n > 0)
             {
-                return 1;
+                return n;
             }
             LuaDLL.lua_pushnil(L);
             return 1;
@@ -389,7 +451,7 @@ end
                 LuaDLL.lua_pushboolean(L, true);
                 return 1;
             }
-            bool done = o != null && LuaDLL.lua_type(L, 2) == LuaTypes.LUA_TSTRING && LuaReflection.NewIndex(L, o, LuaDLL.lua_tostring(L, 2), 3);
+            bool done = o != null && LuaDLL.lua_type(L, 2) == LuaTypes.LUA_TSTRING && LuaReflection.NewIndex(L, o, LuaDLL.lua_tostring(L, 2), 3, LuaDLL.lua_toboolean(L, 4));
             LuaDLL.lua_pushboolean(L, done);
             return 1;
         }
@@ -535,9 +597,10 @@ end
             if (LuaDLL.lua_type(L, -1) != LuaTypes.LUA_TTABLE)
             {
                 LuaDLL.lua_pop(L, 1);
-                LuaDLL.lua_newtable(L);
-                LuaDLL.lua_pushvalue(L, -1);
-                LuaDLL.lua_setfield(L, -3, name);
+                LuaNative.lua_rawgeti(L, LuaDLL.LUA_REGISTRYINDEX, moduleRef);
+                LuaDLL.lua_pushvalue(L, -2);
+                LuaDLL.lua_pushstring(L, name);
+                LuaDLL.lua_pcall(L, 2, 1, 0);
             }
             moduleStack.Add(LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX));
             LuaDLL.lua_pop(L, 1);
