@@ -374,7 +374,8 @@ public class EffectTests
         SetUp();
         LuaScriptMgr lua = TestWorld.Lua();
         RectTransform rect = new GameObject("panel", typeof(RectTransform)).GetComponent<RectTransform>();
-        rect.SetParent(UI.UIManager.Instance.GetUILayerParentNode(UI.UILayer.Normal).transform, false);
+        UI.UIManager ui = new GameObject("UIManager").AddComponent<UI.UIManager>();    // the program's canvas, whatever the singleton went through
+        rect.SetParent(ui.GetUILayerParentNode(UI.UILayer.Normal).transform, false);
         rect.sizeDelta = new Vector2(200, 100);
         GameObject effect = new GameObject("ui_fx");
         Material[] mats = new Material[2];
@@ -391,7 +392,7 @@ public class EffectTests
         lua.lua["clip_rect"] = rect;
         lua.DoString("clip_fx:Begin(clip_rect, true, 0.5)");
         // The clipped part's material shows the rectangle on the UI canvas's scale, through its layer; the "no_cilp" part is left.
-        float s = UI.UIManager.Instance.GetUICanvasScaler().transform.localScale.x;
+        float s = ui.GetUICanvasScaler().transform.localScale.x;
         Vector3 min = rect.parent.TransformPoint(new Vector3(-100 * s, -50 * s, 0)), max = rect.parent.TransformPoint(new Vector3(100 * s, 50 * s, 0));
         Assert.Equal(new Vector4(min.x, min.y, max.x, max.y), mats[0].GetVector("_Area"));
         Assert.Equal(0.5f, mats[0].GetFloat("_AreaRadiusFactor"));
