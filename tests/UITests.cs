@@ -195,41 +195,50 @@ public class UITests : System.IDisposable
     [Fact]
     public void PenetrateEventersPassEventsToTheUIBelow()
     {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        // on the canvas's raycaster: three graphics under the pointer, the last drawn on top, and one beside it
-        GameObject canvas = new GameObject("canvas", typeof(Canvas), typeof(UnityEngine.UI.GraphicRaycaster));
+        // two views on the popup layer, each on its canvas: "below" in A, "bottom" in B and one beside the pointer,
+        // and over both, drawn last in A, the penetrating "top"
+        string[] names = { "below", "top", "bottom", "aside" };
         GameObject[] ui = new GameObject[4];
-        string[] names = { "bottom", "aside", "below", "top" };
+        LuaState lua = TestWorld.Lua().lua;
         for (int i = 0; i < 4; i++)
         {
             ui[i] = new GameObject(names[i], typeof(Image));
-            ui[i].transform.SetParent(canvas.transform, false);
             ui[i].GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+            lua["ui_" + names[i]] = ui[i];
         }
-        ui[1].GetComponent<RectTransform>().anchoredPosition = new Vector2(300, 0);
-        GameObject top = ui[3], below = ui[2], bottom = ui[0];
-        PenetratePointerEventer penetrate = top.AddComponent<PenetratePointerEventer>();
-        LuaState lua = TestWorld.Lua().lua;
-        lua["ui_below"] = below;
-        lua["ui_bottom"] = bottom;
-        lua["ui_aside"] = ui[1];
-        lua["ui_penetrate"] = penetrate;
+        ui[3].GetComponent<RectTransform>().anchoredPosition = new Vector2(300, 0);
+        lua["ui_penetrate"] = ui[1].AddComponent<PenetratePointerEventer>();
         Lua(@"
             ui_calls = {}
+            function make_view(...)
+                local go = UnityEngine.GameObject.New('view')
+                local canvas, raycaster = go:AddComponent(UnityEngine.Canvas.GetClassType()), go:AddComponent(UnityEngine.UI.GraphicRaycaster.GetClassType())
+                for _, child in ipairs({...}) do child.transform:SetParent(go.transform, false) end
+                local v = UI.UIView.New({})
+                v.gameObject = go
+                v:InitRootUI(5, canvas, raycaster, 0)
+                return v
+            end
+            view_a = make_view(ui_below, ui_top)
+            view_b = make_view(ui_bottom, ui_aside)
             UI.ClickLuaListener.Get(ui_below).onClick = function() table.insert(ui_calls, 'below') end
             UI.ClickLuaListener.Get(ui_aside).onClick = function() table.insert(ui_calls, 'aside') end
             UI.ClickLuaListener.Get(ui_bottom).onClick = function() table.insert(ui_calls, 'bottom') end
             UI.ClickLuaListener.Get(ui_bottom).onClickDown = function() table.insert(ui_calls, 'bottomdown') end");
 
         PointerEventData data = Pointer();
-        data.pointerCurrentRaycast = new RaycastResult { gameObject = top, module = canvas.GetComponent<UnityEngine.UI.GraphicRaycaster>() };
-        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerClickHandler);
-        Assert.Equal("below", Lua("return table.concat(ui_calls, ' ')"));
+        data.position = new Vector2(Screen.width / 2, Screen.height / 2);
+        data.pointerCurrentRaycast = new RaycastResult { gameObject = ui[1] };
+        Lua("view_a:OnVisible()");
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        Lua("view_b:OnVisible()");
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        Assert.Equal("below bottom", Lua("return table.concat(ui_calls, ' ')"));
 
         Lua("ui_calls = {} ui_penetrate.isPenetrateOnce = false");
-        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerClickHandler);
-        ExecuteEvents.Execute(top, data, ExecuteEvents.pointerDownHandler);
-        Assert.Equal("below bottom bottomdown", Lua("return table.concat(ui_calls, ' ')"));
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerDownHandler);
+        Assert.Equal("bottom below bottomdown", Lua("return table.concat(ui_calls, ' ')"));
 
         // drags on a penetrating cover move the scroll view it names
         UILib.ScrollRect scroll = new GameObject("scroll").AddComponent<UILib.ScrollRect>();
@@ -241,7 +250,7 @@ public class UITests : System.IDisposable
         Assert.True(scroll.IsDraging);
         ExecuteEvents.Execute(cover.gameObject, Pointer(), ExecuteEvents.endDragHandler);
         Assert.False(scroll.IsDraging);
-        Lua("ui_calls = nil ui_below = nil ui_bottom = nil ui_aside = nil ui_penetrate = nil");
+        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil ui_below = nil ui_top = nil ui_bottom = nil ui_aside = nil ui_penetrate = nil");
     }
 
     // The list prefab: a scroll view (its top left as pivot) with its content and an item template, cells of 200x100.

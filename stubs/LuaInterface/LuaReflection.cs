@@ -1,7 +1,8 @@
 // Stand-in helper for the Lua side of ToLua: public fields, properties and methods of a C# object that no wrap
 // registers (e.g. engine objects handed to Lua callbacks) are reached through reflection; so are the public static
-// members, constructors (New) and nested types of such a class, less those marked [NoToLua]/[DoNotToLua], and the
-// class itself is found by its full name among the game's (Assembly-CSharp) and the engine stand-in's.
+// members, constructors (New, a struct's default value too) and nested types of such a class, less those marked
+// [NoToLua]/[DoNotToLua], and the class itself is found by its full name among the game's (Assembly-CSharp) and the
+// engine stand-in's.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -145,7 +146,7 @@ namespace LuaInterface
                 LuaDLL.lua_pushboolean(L, true);
                 return 2;
             }
-            if (statics && name == "New" && Array.Exists(t.GetConstructors(), c => Reachable(c, o)))
+            if (statics && name == "New" && (t.IsValueType || Array.Exists(t.GetConstructors(), c => Reachable(c, o))))
             {
                 LuaDLL.lua_pushlightuserdata(L, LuaState.MethodMarker);
                 return 1;
@@ -279,6 +280,11 @@ namespace LuaInterface
                     return 0;
                 }
                 ToLua.Push(L, ret);
+                return 1;
+            }
+            if (statics && name == "New" && nargs == 0 && t.IsValueType)
+            {
+                ToLua.Push(L, Activator.CreateInstance(t)); // a struct's default value
                 return 1;
             }
             throw new LuaException(string.Format("no overload of {0}.{1} takes these {2} arguments", LuaMisc.GetTypeName(t), name, nargs));

@@ -153,7 +153,15 @@ static.__index = function(t, key)
     local found, v = lookup(t, t, key)
     if found then return v end
     local tp = rawget(t, '.type')
-    if tp == nil then return nil end
+    if tp == nil then
+        -- a wrap's class: its nested types that no wrap registers
+        local w = type(key) == 'string' and rawget(t, '.wrapped')
+        local n = w and w:GetNestedType(key)
+        if not n then return nil end
+        n = bindclass(n, key)
+        rawset(t, key, n)
+        return n
+    end
     local r, e = csindex(tp, key, true)
     if rawequal(r, MARK) then error(e, 2) end
     if rawequal(r, METHOD) then
@@ -202,6 +210,7 @@ end
 bindclass = function(tp, name)
     local T = newclass(name, false)
     rawset(T, '.type', tp)
+    rawset(T, 'GetClassType', function() return tp end)
     return T
 end
 
@@ -630,6 +639,8 @@ end
             SetField(cref, ".name");
             LuaDLL.lua_pushstring(L, name);
             SetField(cref, "__name");
+            ToLua.Push(L, t);
+            SetField(cref, ".wrapped");
             if (baseType != null && baseType != t)
             {
                 int bref = GetClassRef(baseType, baseType.Name);

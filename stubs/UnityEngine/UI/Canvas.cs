@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public RenderMode renderMode
         {
-            get { return m_RenderMode; }
+            get { return isRootCanvas ? m_RenderMode : rootCanvas.renderMode; } // a nested canvas renders as its root
             set { m_RenderMode = value; SyncRootRect(); }
         }
 
@@ -110,7 +110,7 @@ namespace UnityEngine
 
         public Camera worldCamera
         {
-            get { return m_WorldCamera; }
+            get { return isRootCanvas ? m_WorldCamera : rootCanvas.worldCamera; }
             set { m_WorldCamera = value; SyncRootRect(); }
         }
 

@@ -392,6 +392,8 @@ namespace UnityEngine.EventSystems
                 if (r != null && r.IsActive())
                     r.Raycast(eventData, raycastResults);
             }
+            // front-most first: the higher sorting order of the hit's canvas, then the later drawn (as each raycaster lists them)
+            raycastResults.Sort((a, b) => a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : a.index.CompareTo(b.index));
         }
 
         public bool IsPointerOverGameObject()

@@ -1009,17 +1009,18 @@ namespace UnityEngine.UI
             }
         }
 
-        // Nothing is drawn: the hits are the active raycast targets under the canvas whose rect holds the pointer,
-        // front-most (the last drawn in the hierarchy) first.
+        // Nothing is drawn: the hits are the active raycast targets of this canvas (not of a canvas nested in it) whose
+        // rect holds the pointer, front-most (the last drawn in the hierarchy) first, with the canvas's sorting order.
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Camera cam = eventCamera;
+            Canvas canvas = GetComponent<Canvas>();
             Graphic[] graphics = GetComponentsInChildren<Graphic>();
             for (int i = graphics.Length - 1; i >= 0; i--)
             {
                 Graphic g = graphics[i];
-                if (g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, cam) && g.Raycast(eventData.position, cam))
-                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = g.depth, screenPosition = eventData.position });
+                if (g.GetComponentInParent<Canvas>() == canvas && g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, cam) && g.Raycast(eventData.position, cam))
+                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = g.depth, screenPosition = eventData.position, sortingOrder = canvas.sortingOrder, index = resultAppendList.Count });
             }
         }
     }
