@@ -8,6 +8,9 @@
 //   "path<TAB>Component1,Component2[<TAB>inactive[<TAB>material1,material2]]" that build its hierarchy: path "." is the root,
 //   "a/b" a child of a child; components are type names (UnityEngine.Image, UnityEngine.UI.Text, a game class ...); the third
 //   field is "inactive" or empty; the fourth gives the object's renderer its materials (Material assets of the bundle, by name).
+//   Fields from the fifth on, "Component.field=value", set a public field of one of the line's components: a string, number
+//   or boolean, or for a component field the component of that type on the object of the prefab at the path given ("." the
+//   root), e.g. "UILib.TextureReference.rawImage=circleImg".
 // - Material: the optional bytes are UTF-8 lines, its shader's name, then "property<TAB>value" (a float, or x,y,z,w for a color
 //   or a vector).
 // - An atlas (a ScriptableObject with a Texture2D field and a Sprite[] field, as UILib.UIAtlasHolder): the bytes are UTF-8
@@ -333,6 +336,7 @@ namespace UnityEngine
             GameObject root = new GameObject(Path.GetFileNameWithoutExtension(e.Name), true);
             if (e.Bytes == null)
                 return root;
+            List<KeyValuePair<GameObject, string[]>> fields = new List<KeyValuePair<GameObject, string[]>>();
             foreach (string raw in Encoding.UTF8.GetString(e.Bytes).Split('\n'))
             {
                 string line = raw.TrimEnd('\r');
@@ -379,6 +383,33 @@ namespace UnityEngine
                 Renderer renderer = parts.Length > 3 ? go.GetComponent<Renderer>() : null;
                 if (renderer != null)
                     renderer.sharedMaterials = Array.ConvertAll(parts[3].Split(','), m => LoadAsset<Material>(m.Trim()));
+                if (parts.Length > 4)
+                    fields.Add(new KeyValuePair<GameObject, string[]>(go, parts));
+            }
+            // the fields last, once every object they may refer to is there
+            foreach (KeyValuePair<GameObject, string[]> line in fields)
+            {
+                for (int i = 4; i < line.Value.Length; i++)
+                {
+                    string field = line.Value[i];
+                    int eq = field.IndexOf('='), dot = eq < 0 ? -1 : field.LastIndexOf('.', eq);
+                    Type t = dot < 0 ? null : AssetTypes.Find(field.Substring(0, dot));
+                    Component c = t == null ? null : line.Key.GetComponent(t);
+                    System.Reflection.FieldInfo f = c == null ? null : c.GetType().GetField(field.Substring(dot + 1, eq - dot - 1));
+                    if (f == null)
+                    {
+                        Debug.LogWarning("AssetBundle: no field " + field + " in " + e.Name);
+                        continue;
+                    }
+                    string value = field.Substring(eq + 1);
+                    if (typeof(Component).IsAssignableFrom(f.FieldType))
+                    {
+                        Transform target = root.transform.Find(value == "." ? string.Empty : value);
+                        f.SetValue(c, target == null ? null : target.GetComponent(f.FieldType));
+                    }
+                    else
+                        f.SetValue(c, Convert.ChangeType(value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
             }
             return root;
         }
