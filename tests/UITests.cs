@@ -195,12 +195,12 @@ public class UITests : System.IDisposable
     [Fact]
     public void PenetrateEventersPassEventsToTheUIBelow()
     {
-        // two views on the popup layer, each on its canvas: "below" in A, "bottom" in B and one beside the pointer,
-        // and over both, drawn last in A, the penetrating "top"
-        string[] names = { "below", "top", "bottom", "aside" };
-        GameObject[] ui = new GameObject[4];
+        // two views on the normal layer, each on its canvas: "below" in A, "bottom" in B and one beside the pointer,
+        // and over both, drawn last in A, the penetrating "top"; later a view on the popup layer
+        string[] names = { "below", "top", "bottom", "aside", "popup" };
+        GameObject[] ui = new GameObject[5];
         LuaState lua = TestWorld.Lua().lua;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 5; i++)
         {
             ui[i] = new GameObject(names[i], typeof(Image));
             ui[i].GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
@@ -210,17 +210,18 @@ public class UITests : System.IDisposable
         lua["ui_penetrate"] = ui[1].AddComponent<PenetratePointerEventer>();
         Lua(@"
             ui_calls = {}
-            function make_view(...)
+            function make_view(layer, ...)
                 local go = UnityEngine.GameObject.New('view')
                 local canvas, raycaster = go:AddComponent(UnityEngine.Canvas.GetClassType()), go:AddComponent(UnityEngine.UI.GraphicRaycaster.GetClassType())
                 for _, child in ipairs({...}) do child.transform:SetParent(go.transform, false) end
                 local v = UI.UIView.New({})
                 v.gameObject = go
-                v:InitRootUI(5, canvas, raycaster, 0)
+                v:InitRootUI(layer, canvas, raycaster, 0)
                 return v
             end
-            view_a = make_view(ui_below, ui_top)
-            view_b = make_view(ui_bottom, ui_aside)
+            view_a = make_view(2, ui_below, ui_top)
+            view_b = make_view(2, ui_bottom, ui_aside)
+            UI.ClickLuaListener.Get(ui_popup).onClick = function() table.insert(ui_calls, 'popup') end
             UI.ClickLuaListener.Get(ui_below).onClick = function() table.insert(ui_calls, 'below') end
             UI.ClickLuaListener.Get(ui_aside).onClick = function() table.insert(ui_calls, 'aside') end
             UI.ClickLuaListener.Get(ui_bottom).onClick = function() table.insert(ui_calls, 'bottom') end
@@ -240,6 +241,16 @@ public class UITests : System.IDisposable
         ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerDownHandler);
         Assert.Equal("bottom below bottomdown", Lua("return table.concat(ui_calls, ' ')"));
 
+        // the popup layer's view takes the click over the normal ones, even the one made visible after it, until closed
+        Lua("ui_calls = {} ui_penetrate.isPenetrateOnce = true view_c = make_view(5, ui_popup) view_c:OnVisible()");
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        Lua("view_a:OnVisible()");
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        Lua("view_c:CloseUI()");
+        Frame(1);
+        ExecuteEvents.Execute(ui[1], data, ExecuteEvents.pointerClickHandler);
+        Assert.Equal("popup popup below", Lua("return table.concat(ui_calls, ' ')"));
+
         // drags on a penetrating cover move the scroll view it names
         UILib.ScrollRect scroll = new GameObject("scroll").AddComponent<UILib.ScrollRect>();
         PenetrateScrollRectEventer cover = new GameObject("cover").AddComponent<PenetrateScrollRectEventer>();
@@ -250,7 +261,7 @@ public class UITests : System.IDisposable
         Assert.True(scroll.IsDraging);
         ExecuteEvents.Execute(cover.gameObject, Pointer(), ExecuteEvents.endDragHandler);
         Assert.False(scroll.IsDraging);
-        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil ui_below = nil ui_top = nil ui_bottom = nil ui_aside = nil ui_penetrate = nil");
+        Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil view_c = nil ui_popup = nil ui_below = nil ui_top = nil ui_bottom = nil ui_aside = nil ui_penetrate = nil");
     }
 
     // The list prefab: a scroll view (its top left as pivot) with its content and an item template, cells of 200x100.

@@ -635,10 +635,27 @@ namespace UnityEngine
         public void ForceLOD(int index) { m_Forced = index; }
     }
 
-    // Sorting layers: "Default" (id 0) plus every name asked for, each given a stable id in order of first use.
+    // Sorting layers: the project's own, back to front, from ProjectSettings/SortingLayers.txt (one name a line, "Default"
+    // first) beside the program, as a Unity build carries its project's settings; then every other name asked for, each
+    // given a stable id in order of first use. A layer's id is its value.
     public partial struct SortingLayer
     {
-        static readonly List<string> s_Names = new List<string> { "Default" };
+        static readonly List<string> s_Names = ReadProjectLayers();
+
+        static List<string> ReadProjectLayers()
+        {
+            List<string> names = new List<string> { "Default" };
+            string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectSettings", "SortingLayers.txt");
+            if (System.IO.File.Exists(file))
+            {
+                foreach (string line in System.IO.File.ReadAllLines(file))
+                {
+                    string name = line.Trim();
+                    if (name.Length > 0 && !names.Contains(name)) names.Add(name);
+                }
+            }
+            return names;
+        }
 
         int m_Id;
 

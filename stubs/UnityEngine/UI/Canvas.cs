@@ -41,7 +41,7 @@ namespace UnityEngine
         float m_ScaleFactor = 1f;
         int m_SortingOrder;
         bool m_OverrideSorting;
-        string m_SortingLayerName = "Default";
+        int m_SortingLayerID;
 
         Canvas()
         {
@@ -98,13 +98,18 @@ namespace UnityEngine
             set { m_SortingOrder = Mathf.Clamp(value, short.MinValue, short.MaxValue); }
         }
 
+        // one setting under two names, as in Unity
         public string sortingLayerName
         {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = string.IsNullOrEmpty(value) ? "Default" : value; }
+            get { return SortingLayer.IDToName(m_SortingLayerID); }
+            set { m_SortingLayerID = SortingLayer.NameToID(value); }
         }
 
-        public int sortingLayerID { get; set; }
+        public int sortingLayerID
+        {
+            get { return m_SortingLayerID; }
+            set { m_SortingLayerID = value; }
+        }
         Camera m_WorldCamera;
         float m_PlaneDistance = 100f;
 
@@ -134,7 +139,7 @@ namespace UnityEngine
 
         public int cachedSortingLayerValue
         {
-            get { return sortingLayerID; }
+            get { return SortingLayer.GetLayerValueFromID(m_SortingLayerID); }
         }
 
         public Rect pixelRect

@@ -392,8 +392,14 @@ namespace UnityEngine.EventSystems
                 if (r != null && r.IsActive())
                     r.Raycast(eventData, raycastResults);
             }
-            // front-most first: the higher sorting order of the hit's canvas, then the later drawn (as each raycaster lists them)
-            raycastResults.Sort((a, b) => a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : a.index.CompareTo(b.index));
+            // front-most first: the higher sorting layer of the hit's canvas, then its higher sorting order, then the later
+            // drawn (as each raycaster lists them)
+            raycastResults.Sort((a, b) =>
+            {
+                int la = SortingLayer.GetLayerValueFromID(a.sortingLayer), lb = SortingLayer.GetLayerValueFromID(b.sortingLayer);
+                if (la != lb) return lb.CompareTo(la);
+                return a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : a.index.CompareTo(b.index);
+            });
         }
 
         public bool IsPointerOverGameObject()

@@ -1010,7 +1010,7 @@ namespace UnityEngine.UI
         }
 
         // Nothing is drawn: the hits are the active raycast targets of this canvas (not of a canvas nested in it) whose
-        // rect holds the pointer, front-most (the last drawn in the hierarchy) first, with the canvas's sorting order.
+        // rect holds the pointer, front-most (the last drawn in the hierarchy) first, with the canvas's sorting layer and order.
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Camera cam = eventCamera;
@@ -1020,7 +1020,7 @@ namespace UnityEngine.UI
             {
                 Graphic g = graphics[i];
                 if (g.GetComponentInParent<Canvas>() == canvas && g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, cam) && g.Raycast(eventData.position, cam))
-                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = g.depth, screenPosition = eventData.position, sortingOrder = canvas.sortingOrder, index = resultAppendList.Count });
+                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this, depth = g.depth, screenPosition = eventData.position, sortingLayer = canvas.sortingLayerID, sortingOrder = canvas.sortingOrder, index = resultAppendList.Count });
             }
         }
     }
