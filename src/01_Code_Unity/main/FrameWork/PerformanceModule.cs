@@ -310,7 +310,7 @@ namespace StatManager
 
                 StatPSMem();
                 m_stat_queue.Add("ParticleSystem", m_ps_mem * 1000f * 1024f);
-                m_total_stat_mem += m_material_mem * 1024f;
+                m_total_stat_mem += m_ps_mem * 1024f;
 
 
                 StatShaderMem();
@@ -1447,7 +1447,7 @@ namespace StatManager
                     var go = obj as GameObject;
                     if ((go != null) && (!go.Equals(null)))
                     {
-                        var components = go.GetComponentsInChildren(typeof(Component));
+                        var components = go.GetComponents(typeof(Component));
                         if ((components != null) && (!components.Equals(null)))
                         {
                             foreach (var component in components)
@@ -1532,7 +1532,7 @@ namespace StatManager
 
         private void HandleMeshFilterInfo(GameObject go, ref int vertices, ref int meshTriangles, ref int meshCount)
         {
-            var components = go.GetComponentsInChildren(typeof(MeshFilter));
+            var components = go.GetComponents(typeof(MeshFilter));
             foreach (var component in components)
             {
                 var tmpMeshFilter = (MeshFilter)component;
@@ -1548,7 +1548,7 @@ namespace StatManager
 
         private void HandleSkinnedMeshRendererInfo(GameObject go, ref int vertices, ref int skinnedMeshTriangles, ref int meshCount)
         {
-            var renders = go.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+            var renders = go.GetComponents(typeof(SkinnedMeshRenderer));
             foreach (SkinnedMeshRenderer tmpSkinnedMeshRenderer in renders)
             {
                 if ((tmpSkinnedMeshRenderer != null) && (tmpSkinnedMeshRenderer.sharedMesh != null) && tmpSkinnedMeshRenderer.sharedMesh.isReadable)
@@ -1582,7 +1582,9 @@ namespace StatManager
         {
             if (m_frame_time.ContainsKey(time_flag))
             {
+                EndMarkTime(time_flag);
                 m_frame_time[time_flag].interval_record.Add(m_frame_time[time_flag].cur_for_record_time);
+                m_frame_time[time_flag].in_for_record = false;
             }
         }
 
