@@ -71,11 +71,11 @@ public class MyAvatar
         if (mIsCloneObj)
         {
             obj = entity.GetCurrentGameObjectCopy();
-            obj.name = "avatar";
             if (obj == null)
             {
                 return false;
             }
+            obj.name = "avatar";
         }
         else
         {
@@ -296,7 +296,7 @@ public class MyAvatar
             {
                 mEntity.SetRotateByEuler(mCurRotate);
             }
-            else
+            else if (mGameObj != null)
             {
                 mGameObj.transform.eulerAngles = mCurRotate;
             }
@@ -395,6 +395,16 @@ public class MyAvatar
 
             mFullRenderTexture.autoGenerateMips = false;
             mFullRenderTexture.filterMode = FilterMode.Bilinear;
+
+            if (FullAvatarCam != null)
+            {
+                FullAvatarCam.targetTexture = mFullRenderTexture;
+            }
+
+            if (mUISprite != null)
+            {
+                mUISprite.texture = mFullRenderTexture;
+            }
         }
 
         # region Camera
