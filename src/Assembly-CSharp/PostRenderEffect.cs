@@ -364,7 +364,9 @@ public class PostRenderEffect : MonoBehaviour
 			mScreenWaveMaterial = null;
 		}
 		mPostMotionBlurEffect = null;
+		mMotionBlurOpen = false;
 		mPostWaterWaveEffect = null;
+		mWaterWaveOpen = false;
 		mPostDepthOfField = null;
 		myCameraTransform = null;
 		myCamera = null;
@@ -885,6 +887,10 @@ public class PostRenderEffect : MonoBehaviour
 		{
 			mDepthRT1 = new RenderTexture(Screen.width, Screen.height, 24, RenderTextureFormat.Depth);
 			mDepthRT1.name = "depthRT1";
+			if (mPostDepthOfField != null)
+			{
+				mPostDepthOfField.SetDepthTex(mDepthRT1);
+			}
 		}
 		myCamera.SetTargetBuffers(mColorRT1.colorBuffer, mDepthRT1.depthBuffer);
 		if (mBloomIsOpen)
