@@ -350,27 +350,27 @@ public class Unity3DHelper
 		[FieldOffset(4)]
 		public Int32 HighPart;
 	};
-	[StructLayout(LayoutKind.Sequential, Size = 40)]
+	[StructLayout(LayoutKind.Sequential)]
 	private struct PROCESS_MEMORY_COUNTERS
 	{
 		public uint cb;
 		public uint PageFaultCount;
-		public uint PeakWorkingSetSize;
-		public uint WorkingSetSize;
-		public uint QuotaPeakPagedPoolUsage;
-		public uint QuotaPagedPoolUsage;
-		public uint QuotaPeakNonPagedPoolUsage;
-		public uint QuotaNonPagedPoolUsage;
-		public uint PagefileUsage;
-		public uint PeakPagefileUsage;
+		public UIntPtr PeakWorkingSetSize;
+		public UIntPtr WorkingSetSize;
+		public UIntPtr QuotaPeakPagedPoolUsage;
+		public UIntPtr QuotaPagedPoolUsage;
+		public UIntPtr QuotaPeakNonPagedPoolUsage;
+		public UIntPtr QuotaNonPagedPoolUsage;
+		public UIntPtr PagefileUsage;
+		public UIntPtr PeakPagefileUsage;
 	}
 	public struct SYSTEM_INFO
 	{
 		public uint dwOemId; // This is a union of a DWORD and a struct containing 2 WORDs. 
 		public uint dwPageSize;
-		public uint lpMinimumApplicationAddress;
-		public uint lpMaximumApplicationAddress;
-		public uint dwActiveProcessorMask;
+		public IntPtr lpMinimumApplicationAddress;
+		public IntPtr lpMaximumApplicationAddress;
+		public UIntPtr dwActiveProcessorMask;
 		public uint dwNumberOfProcessors;
 		public uint dwProcessorType;
 		public uint dwAllocationGranularity;
@@ -428,8 +428,8 @@ public class Unity3DHelper
 		if (GetProcessMemoryInfo(GetCurrentProcess(), ref pmc,
 		                         Marshal.SizeOf( pmc)))
 		{
-			mem = pmc.WorkingSetSize;
-			vmem = pmc.PagefileUsage;
+			mem = pmc.WorkingSetSize.ToUInt64 ();
+			vmem = pmc.PagefileUsage.ToUInt64 ();
 			return 0;
 		}
 		return -1;
