@@ -59,7 +59,7 @@ public class OrientationManager : Singleton<OrientationManager>
         OnPortraitChangedEvent += OnOrientationChanged;
         CheckPortraitChangePrivate();
 
-        EnablePortraitChangeCheck = true;
+        HandleCoroutine(EnablePortraitChangeCheck);
     }
 
     //不管引擎初始化是什么方向，强制设置为横屏模式，业务里再判断方向
