@@ -38,7 +38,8 @@ public class FileHelperEx
 
     public string ReadAllText(string path)
     {
-        return Encoding.UTF8.GetString(ReadFileByPath(path));
+        byte[] bytes = ReadFileByPath(path);
+        return bytes == null ? null : Encoding.UTF8.GetString(bytes);
     }
 
     public void WriteAllBytes(string path, byte[] content)
