@@ -83,6 +83,7 @@ public class LevelZipManager : Singleton<LevelZipManager>
                     else
                     {
                         QLog.Log("LevelZipManager Download MD5 not match: {0}", url);
+                        callback.Call<int, string, int, bool>(result.Id, url, 0, false);
                     }
                 }
                 else
