@@ -443,7 +443,7 @@ public class TerrainHelper : MonoBehaviour{
         ResService.Instance.StartDownLoadResBack(0, level, mSceneResPriorityDict, null);
     }
 
-    private LuaFunction ResLevelCallBack = null;
+    private List<LuaFunction> ResLevelCallBacks = new List<LuaFunction>();
     public void SetResLevel(int level, LuaFunction luacallback)
 	{
 	    if (DownloadingLevel == 0)
@@ -465,7 +465,7 @@ public class TerrainHelper : MonoBehaviour{
 
         if (luacallback != null)
         {
-            ResLevelCallBack = luacallback;
+            ResLevelCallBacks.Add(luacallback);
         }
 
         QLog.Log("[KeyPath] TerrainHelper SetResLevel DownloadingLevel:{0}, ResRemoteLevel:{1} level:{2} luacallback:{3} time:{4}", DownloadingLevel, ClientInfo.ResRemoteLevel, level, luacallback != null, Time.realtimeSinceStartup);
@@ -480,16 +480,18 @@ public class TerrainHelper : MonoBehaviour{
         {
 		    ClientInfo.ResLocalLevel = DownloadingLevel;
 		    ClientInfo.ResRemoteLevel = DownloadingLevel;
-            QLog.Log("KeyPath: Download Level Resource Completed complete !!! luacallback:{0}", ResLevelCallBack!=null);
+            QLog.Log("KeyPath: Download Level Resource Completed complete !!! luacallback:{0}", ResLevelCallBacks.Count > 0);
         } else {
             QLog.Log("KeyPath: Download Level Resource failed !!!");
+            DownloadingLevel = ClientInfo.ResRemoteLevel;
         }
 
-        if (ResLevelCallBack != null)
+        LuaFunction[] callbacks = ResLevelCallBacks.ToArray();
+        ResLevelCallBacks.Clear();
+        foreach (LuaFunction callback in callbacks)
 	    {
-	        ResLevelCallBack.Call(ClientInfo.ResRemoteLevel, (result == DownloadResult.SUCCESS) ? 1 : 0);
-	        ResLevelCallBack.Dispose();
-	        ResLevelCallBack = null;
+	        callback.Call(ClientInfo.ResRemoteLevel, (result == DownloadResult.SUCCESS) ? 1 : 0);
+	        callback.Dispose();
 	    }
 	}
 	
