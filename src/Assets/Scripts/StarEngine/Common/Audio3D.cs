@@ -13,7 +13,7 @@ public class Audio3D
     public Audio3D(string clipName, Vector3 pos, float maxDistance, float minDistance)
 	{
 		//坐标从右手转左手
-		position = new Vector3(pos.x, -pos.z, pos.z);
+		position = new Vector3(pos.x, pos.y, -pos.z);
 
 		this.clipName = clipName;
 		this.maxDistance = maxDistance;
