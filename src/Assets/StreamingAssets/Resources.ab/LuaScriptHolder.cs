@@ -7,7 +7,7 @@ public  class LuaScriptHolder:ScriptableObject{
 	public bool isBytes = false;
 	//静态创建holder
 	public static LuaScriptHolder CreateLuaBytesHolder(byte[] bytes,bool isBytes){
-		LuaScriptHolder lsh = new LuaScriptHolder();
+		LuaScriptHolder lsh = ScriptableObject.CreateInstance<LuaScriptHolder>();
 		lsh.bytes = bytes;
 		lsh.isBytes = isBytes;
 		return lsh;
