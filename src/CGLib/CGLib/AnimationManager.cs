@@ -119,7 +119,7 @@ public class AnimManager
                     {
                         cb.lua_callback.Call();
                     }
-                    if(list == null)
+                    if(mAnimCallBackDic == null || i >= list.Count || list[i] != cb)
                     {
                         break;
                     }
@@ -237,9 +237,12 @@ public class AnimManager
         if (mEntity != null && CheckCanPlayNext(ref mCurAnimData, ref nextAnim) == true)
         {
             var curName = CurrentAnimName;
-            PlayAnimationImpl(ref nextAnim);
-            mEntity.OnAnimationChanged(curName, nextAnim.AnimationName);
-            return true;
+            bool played = PlayAnimationImpl(ref nextAnim);
+            if (played)
+            {
+                mEntity.OnAnimationChanged(curName, nextAnim.AnimationName);
+            }
+            return played;
         }
 
         return false;
