@@ -26,9 +26,16 @@ public class BlurScreenEffect : ImageEffectBase
             Graphics.Blit(source, destination);
             return;
         }
+        RenderTexture current = source;
         for (int i = 0; i < iterations; i++)
         {
-            Graphics.Blit(source, destination, material);
+            RenderTexture next = (i == iterations - 1) ? destination : RenderTexture.GetTemporary(source.width, source.height, 0, source.format);
+            Graphics.Blit(current, next, material);
+            if (current != source)
+            {
+                RenderTexture.ReleaseTemporary(current);
+            }
+            current = next;
         }
     }
 }
