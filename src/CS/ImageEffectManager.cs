@@ -144,9 +144,12 @@ public class ImageEffectManager
     {
         if (IsCameraMainValid())
         {
-            Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
-            Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
-            Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
+            if (Camera.main.gameObject.GetComponent(typeof(TwirlEffect)) == null)
+            {
+                Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
+                Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
+                Camera.main.gameObject.AddComponent(typeof(TwirlEffect));
+            }
             TwirlEffect ef = (TwirlEffect)Camera.main.gameObject.GetComponents(typeof(TwirlEffect))[0];
             ef.radius.y = 0.8f;
             ef.factor = 0.5f;
@@ -364,7 +367,7 @@ public class ImageEffectManager
     private static Camera m_mainCamera = null;
     public static Camera GetMainCamera()
     {
-        if(m_mainCamera == null)
+        if(m_mainCamera == null || m_mainCamera != Camera.main)
         {
             m_mainCamera = Camera.main;
         }
