@@ -36,6 +36,20 @@ public class RapidBlurEffect : ImageEffectBase
             Graphics.Blit(source, destination);
             return;
         }
-        Graphics.Blit(source, destination, material);
+        int width = Mathf.Max(1, source.width >> DownSampleNum);
+        int height = Mathf.Max(1, source.height >> DownSampleNum);
+        RenderTexture buffer = RenderTexture.GetTemporary(width, height, 0, source.format);
+        buffer.filterMode = FilterMode.Bilinear;
+        Graphics.Blit(source, buffer);
+        for (int i = 0; i < BlurIterations; i++)
+        {
+            RenderTexture next = RenderTexture.GetTemporary(width, height, 0, source.format);
+            next.filterMode = FilterMode.Bilinear;
+            Graphics.Blit(buffer, next, material);
+            RenderTexture.ReleaseTemporary(buffer);
+            buffer = next;
+        }
+        Graphics.Blit(buffer, destination);
+        RenderTexture.ReleaseTemporary(buffer);
     }
 }
