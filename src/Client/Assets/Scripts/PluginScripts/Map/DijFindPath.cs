@@ -131,6 +131,11 @@ public class DijFindPath
 		{
 			for (int i = 0; i < indexs.Length - 1; ++i)
 			{
+				if (paths[indexs[i], indexs[i + 1]] == null)
+				{
+					mResultPath.Clear();
+					break;
+				}
 				foreach (var m in paths[indexs[i], indexs[i + 1]])
 				{
 					mResultPath.Add(m);
