@@ -1562,6 +1562,7 @@ public class ResService : Singleton<ResService>
         }
 
         SQLTools.CloseDB(m_info_db);
+        m_info_db = IntPtr.Zero;
     }
 
     public void StopWriteDB()
