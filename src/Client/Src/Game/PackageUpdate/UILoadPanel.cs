@@ -515,7 +515,7 @@ public class UILoadPanel : MonoBehaviour
     public void ShowConfirmRestartButton(bool isShow, Action<bool> callback)
     {
         confirmPanel.SetActive(isShow);
-        cancelBtn.gameObject.SetActive(isShow);
+        cancelBtn.gameObject.SetActive(false);
         this.confirmRestartCallback = callback;
         confirmBtn.transform.localPosition = new Vector3(0, -80, 0);
         ButtonListener.Get(confirmBtn).onClick = (data) =>
