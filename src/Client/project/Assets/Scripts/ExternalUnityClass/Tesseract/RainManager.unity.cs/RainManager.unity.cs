@@ -17,6 +17,7 @@ public class RainManager : MonoBehaviour
     private Transform m_rainCam = null;
     private LuaFunction m_playLightSound = null;
     private LuaFunction m_playWindSound = null;
+    private bool m_loadCancelled = false;
     
     private class RainInfo
     {
@@ -48,6 +49,7 @@ public class RainManager : MonoBehaviour
         {
             splash_root = null;
             active = false;
+            times = null;
         }
     }
 
@@ -148,6 +150,7 @@ public class RainManager : MonoBehaviour
             m_tileMap.reset();
             m_wind.reset();
             m_splash.reset();
+            m_loadCancelled = false;
 
             LoadRainResource("map/weather/weather_rain");
         }
@@ -211,12 +214,14 @@ public class RainManager : MonoBehaviour
             }
         }
         m_tileMap.shaderRecordDic.Clear();
+        m_tileMap.mapChange = true;
     }
 
     public void CloseRain()
     {
         QLog.Log("ColseRain");
 
+        m_loadCancelled = true;
         SetState(eRainRunState.Release);
     }
 
@@ -320,7 +325,7 @@ public class RainManager : MonoBehaviour
             return;
         }
         DependentWWWAssetLoader loader = batch.dependentLoaderQueue[0];
-        if(loader != null)
+        if(loader != null && !m_loadCancelled)
         {
             InitInfo(loader.MainLoader);
         }
@@ -543,7 +548,7 @@ public class RainManager : MonoBehaviour
                 }
             }
         }
-        if(m_splash.open)
+        if(m_splash.open && m_splash.times != null)
         {
             float[] times = m_splash.times;
             for(int i = 0 ; i < times.Length ; i++)
@@ -708,7 +713,7 @@ public class RainManager : MonoBehaviour
             }
         }
         
-        if(m_splash.open)
+        if(m_splash.open && m_splash.times != null)
         {
             float[] times = m_splash.times;
             for(int i = times.Length - 1; i >= 0 ; i--)
