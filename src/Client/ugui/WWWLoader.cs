@@ -143,7 +143,7 @@ public class WWWLoader : UE.MonoBehaviour
     {
         get
         {
-            if (null == error && null != assetBundle && null != assetBundle.mainAsset)
+            if (string.IsNullOrEmpty(error) && null != assetBundle && null != assetBundle.mainAsset)
             {
                 
                 return assetBundle.mainAsset.name;
