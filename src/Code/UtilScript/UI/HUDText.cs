@@ -52,6 +52,7 @@ public class HUDText : MonoBehaviour
     {
         ResetToBegin();
         callBack = false;
+        all_stop = false;
     }
 
     private void Start()
