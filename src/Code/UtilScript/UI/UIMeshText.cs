@@ -89,6 +89,16 @@ public class UIMeshText : MonoBehaviour
             if (spriteMaterial && meshRenderer)
             {
                 meshRenderer.sharedMaterial = spriteMaterial;
+                if (uiAtlasHolder != null && uiAtlasHolder.uiAtlas != null)
+                {
+                    if (null == mRawMatPropertyBlock)
+                    {
+                        mRawMatPropertyBlock = new MaterialPropertyBlock();
+                    }
+                    meshRenderer.GetPropertyBlock(mRawMatPropertyBlock);
+                    mRawMatPropertyBlock.SetTexture("_MainTex", uiAtlasHolder.uiAtlas);
+                    meshRenderer.SetPropertyBlock(mRawMatPropertyBlock);
+                }
             }
         }
     }
