@@ -316,7 +316,7 @@ namespace UI
             InitLuaView(go);
             isUIViewPrefabReady = true;
 
-            if (!showUIThenLoadPrefabRes)
+            if (!showUIThenLoadPrefabRes || !m_visible)
             {
                 go.SetActive(false);
             }
