@@ -112,7 +112,7 @@ public class GenGuLightFx : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = 0; i < level; i++)
+		for (int i = 0; i < level && i < this.GenguDic.Count; i++)
 		{
 			if (this.GenguDic[i].state != GenGuLightFx.GenguPointState.active)
 			{
@@ -144,14 +144,15 @@ public class GenGuLightFx : MonoBehaviour
 			Transform boneByName = this.modelData.GetBoneByName(text, false);
 			if (boneByName != null)
 			{
+				int num = this.GenguDic.Count;
 				GenGuLightFx.GenguPoint genguPoint = new GenGuLightFx.GenguPoint();
 				genguPoint.boneName = text;
 				genguPoint.transform = boneByName;
-				if (i < this.m_currentLevel)
+				if (num < this.m_currentLevel)
 				{
 					genguPoint.state = GenGuLightFx.GenguPointState.active;
 				}
-				else if (i == this.m_currentLevel)
+				else if (num == this.m_currentLevel)
 				{
 					genguPoint.state = GenGuLightFx.GenguPointState.prepare;
 				}
@@ -159,11 +160,11 @@ public class GenGuLightFx : MonoBehaviour
 				{
 					genguPoint.state = GenGuLightFx.GenguPointState.unactive;
 				}
-				genguPoint.fx = this.InitPointFx(text, genguPoint.state, i);
-				this.GenguDic.Add(i, genguPoint);
-				if (i > 0)
+				genguPoint.fx = this.InitPointFx(text, genguPoint.state, num);
+				this.GenguDic.Add(num, genguPoint);
+				if (num > 0)
 				{
-					this.BoneIndexDic.Add(text, i);
+					this.BoneIndexDic.Add(text, num);
 					this.InitLineFx(text);
 					this.m_unInitLineder++;
 				}
