@@ -78,7 +78,10 @@ public class MaskScreenDistortionEffect : MonoBehaviour
 				QLog.LogWarning("MaskScreenDistortionEffect T1/ScreenEffect/MaskObj shader create failed", new object[0]);
 				this.mCanEnable = false;
 			}
-			this.mDistortionMaterial = new Material(shader);
+			if (shader != null)
+			{
+				this.mDistortionMaterial = new Material(shader);
+			}
 			this.mScreenMesh = ImageEffectManager.PolygonMesh;
 			this.mCanEnable &= this.InitAdditionalCam();
 			base.enabled = this.mCanEnable;
