@@ -31,7 +31,9 @@ public class ImageEffectManager {
             return;
         }
         GameObject Go = camera.gameObject;
-        Go.AddComponent<WaterWaveEffect>();
+        if (Go.GetComponent<WaterWaveEffect>() == null) {
+            Go.AddComponent<WaterWaveEffect>();
+        }
     }
 
     public static void RedScreenEffect(bool isOpen) {
@@ -144,7 +146,7 @@ public class ImageEffectManager {
         }).SetAutoKill(true);
 
         if (s_MotionBlurScreenEffect==null) {
-            s_MotionBlurScreenEffect = new MotionBlurScreenEffect();
+            s_MotionBlurScreenEffect = mbsc;
         }
 
         s_MotionBlurScreenEffect.enabled = isOpen;
