@@ -505,6 +505,7 @@ public class BetterListColor32 : BetterList<Color32>
 {
     public void AddRange(ref BetterListColor32 l)
     {
+        if (l.buffer == null) return;
         AllocateMoreWithSize(size + l.size);
         System.Array.Copy(l.buffer, 0, buffer, size, l.size);
         size += l.size;
@@ -525,6 +526,7 @@ public class BetterListVector2 : BetterList<Vector2>
 {
     public void AddRange(ref BetterListVector2 l)
     {
+        if (l.buffer == null) return;
         AllocateMoreWithSize(size + l.size);
         System.Array.Copy(l.buffer, 0, buffer, size, l.size);
         size += l.size;
@@ -588,6 +590,7 @@ public class BetterListVector3 : BetterList<Vector3>
 
     public void AddRange(ref BetterListVector3 l)
     {
+        if (l.buffer == null) return;
         AllocateMoreWithSize(size + l.size);
         System.Array.Copy(l.buffer, 0, buffer, size, l.size);
         size += l.size;
