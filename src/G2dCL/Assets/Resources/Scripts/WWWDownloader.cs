@@ -110,6 +110,10 @@ public class WWWDownloader
         catch(WebException ex)
         {
             QLog.Log("[KeyPath]Http Response WebException: {0}, status code: {1}, file: {2}", ex.Message, ex.Status, url);
+            if (ex.Status == WebExceptionStatus.RequestCanceled)
+            {
+                return;
+            }
             GetStreamComplete(null, DownloadResult.FAILED);
         }
     }
@@ -174,6 +178,11 @@ public class WWWDownloader
         catch (WebException ex)
         {
             QLog.Log("[KeyPath] ReadCallBack WebException: {0}, status code: {1}, file: {2}", ex.Message, ex.Status, url);
+            GetStreamComplete(null, DownloadResult.FAILED);
+        }
+        catch (IOException ex)
+        {
+            QLog.Log("[KeyPath] ReadCallBack IOException: {0}, file: {1}", ex.Message, url);
             GetStreamComplete(null, DownloadResult.FAILED);
         }
     }
