@@ -236,10 +236,7 @@ public class Aoi : Singleton<Aoi>
         {
             if (entity.isWatcher)
             {
-                if (mWatcherInterestMap.ContainsKey(entity))
-                {
-                    mWatcherInterestMap.Remove(entity);
-                }
+                ClearWatcherInterest(entity);
 
                 // 清理观察者在热区list中的无效对象
                 for(int i = mHotEntityPair.Count - 1; i >= 0; i--)
@@ -328,6 +325,19 @@ public class Aoi : Singleton<Aoi>
         }
     }
 
+    private void ClearWatcherInterest(Entity watcher)
+    {
+        List<Entity> interestList;
+        if (mWatcherInterestMap.TryGetValue(watcher, out interestList))
+        {
+            for (int i = 0; i < interestList.Count; i++)
+            {
+                DelFromInterestList(watcher, interestList[i]);
+            }
+            mWatcherInterestMap.Remove(watcher);
+        }
+    }
+
     public void ChangeType(int id, bool isWatcher)
     {
         Entity entity;
@@ -335,8 +345,24 @@ public class Aoi : Singleton<Aoi>
         {
             if(entity.isWatcher != isWatcher)
             {
+                if (entity.isWatcher)
+                {
+                    ClearWatcherInterest(entity);
+                }
+                else if ((entity.mode & Interest) > 0)
+                {
+                    foreach (KeyValuePair<Entity, List<Entity>> kv in mWatcherInterestMap)
+                    {
+                        if (kv.Value.Remove(entity))
+                        {
+                            DelFromInterestList(kv.Key, entity);
+                            break;
+                        }
+                    }
+                }
                 entity.isWatcher = isWatcher;
                 entity.version++;
+                entity.mode |= Move;
             }            
         }
     }
@@ -537,15 +563,16 @@ public class Aoi : Singleton<Aoi>
         {
             Entity watcher              =   enumerator.Current.Key;
 
-            if((watcher.mode & Move) >0)
+            bool watcherMoved           =   (watcher.mode & Move) > 0;
+            List<Entity> markerList     =   enumerator.Current.Value;
+            if(markerList.Count > 0)
             {
-                List<Entity> markerList     =   enumerator.Current.Value;
                 mTmpDelList2.Clear();
 
                 for(int j = 0; j < markerList.Count; j++)
                 {
                     Entity marker = markerList[j];
-                    if (Dist(watcher, marker) > GetLeaveRadis2(marker.type))
+                    if ((watcherMoved || (marker.mode & Move) > 0) && Dist(watcher, marker) > GetLeaveRadis2(marker.type))
                     {
                         DelFromInterestList(watcher, marker);
                         mTmpDelList2.Add(marker);
