@@ -130,6 +130,13 @@ public class MainStart : MonoBehaviour
         {
             Debug.LogWarning("!!!dll is broken, trying to read origin dll!!!");
             data = loadOriginBuffer();
+            m_data_encrypt.DecryptHashTableData(ref data, ENCRYPT_SEED);
+            byte[] buffer = new byte[data.Length * 10];
+            if (-1 == DataDeflate.Inflate(data, data.Length, buffer, buffer.Length))
+            {
+                Debug.LogError("Inflate dll error");
+            }
+            data = buffer;
             t = Assembly.Load(data).GetType("xClientProxy");
         }
         base.gameObject.AddComponent(t);
