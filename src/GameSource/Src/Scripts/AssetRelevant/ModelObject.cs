@@ -3622,7 +3622,7 @@ public class ModelObject : IPooledObjSupporter
                 Transform tranBone = GetBoneByName(CommonConst.ModelBindBone[i]);
                 if (tranBone != null)
                 {
-                    for (int j = 0; j < tranBone.childCount; ++j)
+                    for (int j = tranBone.childCount - 1; j >= 0; --j)
                     {
 						Transform child = tranBone.GetChild(j);
 						if (child.GetComponentInChildren<SkinnedMeshRenderer>() != null)
