@@ -538,7 +538,7 @@ namespace UI
 
             if (asyncLoadSpriteCounter > 0)
             {
-              _richElements.Clear();
+              asyncLoadSpriteCounter = 0;
             }
 
             int length = _richElements.Count;
@@ -629,6 +629,11 @@ namespace UI
 
                                 if (info.asset == null)
                                 {//加载失败
+                                    asyncLoadSpriteCounter--;
+                                    if (asyncLoadSpriteCounter <= 0 && !isResourceLaodCallback)
+                                    {
+                                        RendererData(true);
+                                    }
                                     return;
                                 }
                                 var atlas = info.asset as UIAtlasHolder;
@@ -1127,10 +1132,17 @@ namespace UI
                 {
                     var lsn = ClickLuaListener.Get(obj);
                     lsn.onClick = elem.onClick;
+                    lsn.enabled = true;
                     txt.raycastTarget = true;
                 }
                 else
                 {
+                    var oldLsn = obj.GetComponent<ClickLuaListener>();
+                    if (oldLsn != null)
+                    {
+                        oldLsn.onClick = null;
+                        oldLsn.enabled = false;
+                    }
                     txt.raycastTarget = globalRaycastTarget;
                 }
             }
@@ -1156,9 +1168,9 @@ namespace UI
                 if (gcObj == null)
                 {
                     gcObj = obj.AddComponent<GraphicColorGradientEffect>();
-                    gcObj.startColor = elem.gColorTop;
-                    gcObj.endColor = elem.gColorBottom;
                 }
+                gcObj.startColor = elem.gColorTop;
+                gcObj.endColor = elem.gColorBottom;
             }
             else if (gcObj)
             {
@@ -1184,9 +1196,9 @@ namespace UI
                 if (outlineObj == null)
                 {
                     outlineObj = obj.AddComponent<Outline>();
-                    outlineObj.effectColor = elem.oColor;
-                    outlineObj.effectDistance = new Vector2(elem.oWidth, elem.oWidth);
                 }
+                outlineObj.effectColor = elem.oColor;
+                outlineObj.effectDistance = new Vector2(elem.oWidth, elem.oWidth);
             }
             else if (outlineObj)
             {
@@ -1199,9 +1211,9 @@ namespace UI
                 if (shadowObj == null)
                 {
                     shadowObj = obj.AddComponent<Shadow>();
-                    shadowObj.effectColor = elem.sColor;
-                    shadowObj.effectDistance = new Vector2(elem.sX, elem.sY);
                 }
+                shadowObj.effectColor = elem.sColor;
+                shadowObj.effectDistance = new Vector2(elem.sX, elem.sY);
             }
             else if (shadowObj)
             {
@@ -1231,10 +1243,17 @@ namespace UI
                 {
                     var lsn = ClickLuaListener.Get(obj);
                     lsn.onClick = elem.onClick;
+                    lsn.enabled = true;
                     img.raycastTarget = true;
                 }
                 else
                 {
+                    var oldLsn = obj.GetComponent<ClickLuaListener>();
+                    if (oldLsn != null)
+                    {
+                        oldLsn.onClick = null;
+                        oldLsn.enabled = false;
+                    }
                     img.raycastTarget = globalRaycastTarget;
                 }
             }
@@ -1445,6 +1464,10 @@ namespace UI
                     for (int j = 0, sublength = subStrings.Length; j < sublength; j++)
                     {
                         string[] speAttr = SaftSplite(subStrings[j], '=');
+                        if (speAttr.Length < 2)
+                        {
+                            continue;
+                        }
 
                         string key = speAttr[0].Trim();
                         string val = speAttr[1].Trim();
