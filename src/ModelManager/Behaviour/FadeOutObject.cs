@@ -54,11 +54,13 @@ public class FadeOutObject : MonoBehaviour
             this.mCurDuration += Time.deltaTime;
             if ( this.mCurDuration < this.mDuration )
             {
-                this.mCurAlpha += this.mDeltaAlpha;
+                this.mCurAlpha = Mathf.Lerp(this.mBeginAlpha, this.mEndAlpha, this.mCurDuration / this.mDuration);
                 this.mModel.ChangeMaterialAlpha2(this.mCurAlpha);
             }
             else
             {
+                this.mCurAlpha = this.mEndAlpha;
+                this.mModel.ChangeMaterialAlpha2(this.mCurAlpha);
                 if ( this.mCallBack != null )
                 {
                     this.mCallBack.Call();
