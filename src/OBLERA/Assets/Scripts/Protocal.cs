@@ -181,6 +181,7 @@ public class Protocal {
 
     public static string g_cur_savefile_path = "";
     public static string g_cur_savefile_format = "tmp";
+    private static int m_save_file_index = 0;
 
 
     public static SByte ReadChar() {
@@ -277,7 +278,7 @@ public class Protocal {
     public static string ReadFileHelp() 
     {
         CommonConst.StringBuffer.Length = 0;
-        CommonConst.StringBuffer.AppendFormat("file_{0}.{1}", ((long)(Time.time * 1000000.0f)).ToString(), g_cur_savefile_format);
+        CommonConst.StringBuffer.AppendFormat("file_{0}_{1}.{2}", ((long)(Time.time * 1000000.0f)).ToString(), (++m_save_file_index).ToString(), g_cur_savefile_format);
         string file_name = CommonConst.StringBuffer.ToString();
         string path = Path.Combine(g_cur_savefile_path, file_name);
         byte[] byte_len = new byte[4];
@@ -371,7 +372,7 @@ public class Protocal {
 
     public static int ReadFileHelp(IntPtr L) {
         CommonConst.StringBuffer.Length = 0;
-        CommonConst.StringBuffer.AppendFormat("file_{0}.{1}", ((long)(Time.time * 1000000.0f)).ToString(), g_cur_savefile_format);
+        CommonConst.StringBuffer.AppendFormat("file_{0}_{1}.{2}", ((long)(Time.time * 1000000.0f)).ToString(), (++m_save_file_index).ToString(), g_cur_savefile_format);
         string file_name = CommonConst.StringBuffer.ToString();
         string path = Path.Combine(g_cur_savefile_path, file_name);
         byte[] byte_len = new byte[4];
@@ -553,6 +554,7 @@ public class Protocal {
             g_cur_write_length += len;
             return 1;
         }
+        g_cur_write_length += len;
         return 0;
     }
 
@@ -635,6 +637,7 @@ public class Protocal {
             g_cur_write_length += len;
             return 1;
         }
+        g_cur_write_length += len;
         return 0;
     }
 
