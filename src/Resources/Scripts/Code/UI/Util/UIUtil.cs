@@ -69,10 +69,10 @@ namespace UI
         public static void ExecuteButtonClickEvent(GameObject gameObject)
         {
             var eventData = new PointerEventData(EventSystem.current);
-            ExecuteEvents.Execute(gameObject, eventData,
-                ExecuteEvents.pointerClickHandler);
-            ExecuteEvents.Execute(gameObject, eventData,
-                ExecuteEvents.submitHandler);
+            if (!ExecuteEvents.Execute(gameObject, eventData,
+                ExecuteEvents.pointerClickHandler))
+                ExecuteEvents.Execute(gameObject, eventData,
+                    ExecuteEvents.submitHandler);
         }
 
         public static float GetTextWidth(UILib.Text text)
