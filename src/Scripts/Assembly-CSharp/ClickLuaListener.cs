@@ -106,8 +106,8 @@ namespace UI
             if (onPointerExit != null)
                 onPointerExit.Call(data);
 
+            isLongPressTriggered = isPointerDown && isLongPressTriggered;
             isPointerDown = false;
-            isLongPressTriggered = false;
         }
 
         void OnDestroy()
