@@ -84,6 +84,7 @@ public class soundManager : Singleton<soundManager>
     }
     public void SetSoundVolume(float value)
     {
+        volume = value;
         for (int i = 0; i < UISourceNum; i++)
         {
             UISourceList[i].volume = value;
@@ -131,7 +132,7 @@ public class soundManager : Singleton<soundManager>
         {
             if (UISourceList[i].clip != null)
             {
-                UISourceList[i].Play();
+                UISourceList[i].UnPause();
             }
         }
         if (BackGroundSource.clip != null)
@@ -418,7 +419,7 @@ public class soundManager : Singleton<soundManager>
         }
         if (source.clip)
         {
-            source.Play();
+            source.UnPause();
         }
     }
 
