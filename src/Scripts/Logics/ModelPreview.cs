@@ -254,13 +254,14 @@ public class ModelPreview : MonoBehaviour
             (UI.UIMiscTextureLoadInfo info) =>
             {
                 // onDone之后查询是否已经任然持有rawImage组件，否则降低miscTexture引用
-                if (!rawImages.Contains(rawImage))
+                if (rawImages == null || !rawImages.Contains(rawImage))
                 {
                     UIResManager.Instance.DecreaseMiscTextureReference(miscTexturePath);
                     return;
                 }
 
                 rawImage.texture = info.Texture2D;
+                rawImageMiscTexturePathDictionary[rawImage] = miscTexturePath;
             });
 
         return rawImage;
@@ -279,6 +280,7 @@ public class ModelPreview : MonoBehaviour
             {
                 UIResManager.Instance.DecreaseMiscTextureReference(miscTexturePath);
             }
+            rawImageMiscTexturePathDictionary.Remove(rawImage);
         }
     }
 
@@ -430,9 +432,15 @@ public class ModelPreview : MonoBehaviour
     {
         foreach (var rawImage in rawImages)
         {
+            string miscTexturePath;
+            if (rawImageMiscTexturePathDictionary.TryGetValue(rawImage, out miscTexturePath) && !string.IsNullOrEmpty(miscTexturePath))
+            {
+                UIResManager.Instance.DecreaseMiscTextureReference(miscTexturePath);
+            }
             DestroyImmediate(rawImage.gameObject);
         }
         rawImages.Clear();
+        rawImageMiscTexturePathDictionary.Clear();
     }
 
     public void Destroy()
