@@ -98,6 +98,8 @@ namespace UI
 
                     if (time > cacheInfo.delTime)
                     {
+                        if (cacheInfo.texture2D != UILib.RawImage.DefaultTransparentTexture)
+                            Destroy(cacheInfo.texture2D);
                         miscTextureCacheDictionary.Remove(miscTextureCacheToBeDeleteList[i].miscTexturePath);
                         miscTextureCacheToBeDeleteList.RemoveAt(i);
                     }
@@ -1240,7 +1242,7 @@ namespace UI
         //uiprefab download callback之后parse, 之后遍历查找该prefab依赖的资源下载状态，并下载
         private void OnUIPrefabPredownloaded(UIViewLoadInfo uiViewLoadInfo)
         {
-            GameObject uiPrefab = UnityEngine.Object.Instantiate(uiViewLoadInfo.asset as GameObject);
+            GameObject uiPrefab = uiViewLoadInfo.asset as GameObject;
             UILib.SpriteReference[] spriteReferences = uiPrefab.GetComponentsInChildren<UILib.SpriteReference>(true);
             UILib.TextureReference[] textureReferences = uiPrefab.GetComponentsInChildren<UILib.TextureReference>(true);
             UILib.StaticFontReference[] staticFontReferences = uiPrefab.GetComponentsInChildren<UILib.StaticFontReference>(true);
