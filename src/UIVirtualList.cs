@@ -828,13 +828,15 @@ namespace UI
                 return;
             }
             isMove = true;
+            Vector3 tPos = content.anchoredPosition;
             switch (dir)
             {   
                 case MoveDirType.Left:
                 {
                     Vector3 v3 = GetVectorByIndex(MoveDirType.Left);
+                    tPos.x = -v3.x;
                     if (-v3.x >= minPos.x){
-                        Vector3 tPos = minPos;
+                        tPos.x = minPos.x;
                         onMoveToMinPos(true);//已经移动到最左侧
                     }
                     else
@@ -847,9 +849,10 @@ namespace UI
                 case MoveDirType.Right:
                 {
                     Vector3 v3 = GetVectorByIndex(MoveDirType.Right);
+                    tPos.x = -v3.x;
                     if (-v3.x <= -maxPos.x)
                     {
-                        Vector3 tPos = maxPos;
+                        tPos.x = -maxPos.x;
                         onMoveToMaxPos(true);
                     }
                     else
@@ -863,6 +866,8 @@ namespace UI
                     break;
             }
             scrollRect.StopMovement();
+            isMove = false;
+            MoveTo(tPos.x, tPos.y);
             onValueChanged(content.anchoredPosition);
         }
         /// <summary>
