@@ -17,6 +17,7 @@ public class HTTPParser
         {
             state_code_str = response.Substring(0, 7);
             callback(state_code_str, "");
+            return;
         }
 
         end_index = state_str.IndexOf("=");
