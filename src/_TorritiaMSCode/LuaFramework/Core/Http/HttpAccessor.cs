@@ -387,7 +387,7 @@ public class HttpAccessor : Singleton<HttpAccessor>
                     Id = GetRequestId(),
                     Url = url,
                     Status = httpWebResponse.StatusCode, // StatusCode, for debug,
-                    Content = Encoding.UTF8.GetString(buffer),
+                    Content = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd(),
                     Request = requestData,
                     Callback = requestData.Callback
                 };
