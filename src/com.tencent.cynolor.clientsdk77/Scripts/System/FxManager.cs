@@ -832,12 +832,14 @@ public class FxManager : Singleton<FxManager>
 
             if (dependentLoader == null || !dependentLoader.IsCompleted() || dependentLoader._ContainLoadFail)
             {
+                ClearFailedLoad(psName);
                 LoaderBatch.BatchRefCount--;
                 yield break;
             }
 
             if (dependentLoader.GetMainAssetLoader() == null)
             {
+                ClearFailedLoad(psName);
                 LoaderBatch.BatchRefCount--;
                 yield break;
             }
@@ -1026,6 +1028,16 @@ public class FxManager : Singleton<FxManager>
         TryLoadSuccessCallBack(psName);
         loader_list.Clear();
         LoaderBatch.BatchRefCount--;
+    }
+
+    private void ClearFailedLoad(string psName)
+    {
+        if (string.IsNullOrEmpty(psName))
+        {
+            return;
+        }
+        LoadSuccessDic.Remove(psName);
+        TryCallPreLoadCompleteCallBack(psName, string.Empty);
     }
 
     private void LoadBundleSuccess(ParticleInstance particleInstance)
