@@ -47,6 +47,7 @@ public static class NetManaInterface
         public DelegateDisconnect onDisconnect;
         public DelegateConnect onConnect;
         public bool started;
+        public bool stopped;
         public readonly object locker = new object();
         public readonly Queue<NetEvent> events = new Queue<NetEvent>();
         public readonly Dictionary<uint, Connection> connections = new Dictionary<uint, Connection>();
@@ -101,6 +102,10 @@ public static class NetManaInterface
         Manager mgr = GetManager(manager);
         if (mgr != null)
         {
+            lock (mgr.locker)
+            {
+                mgr.stopped = false;
+            }
             mgr.started = true;
         }
     }
@@ -196,6 +201,7 @@ public static class NetManaInterface
         lock (mgr.locker)
         {
             mgr.started = false;
+            mgr.stopped = true;
             conns = new List<Connection>(mgr.connections.Values);
             listeners = new List<TcpListener>(mgr.listeners.Values);
             mgr.connections.Clear();
@@ -480,7 +486,7 @@ public static class NetManaInterface
         conn.peerName = remote == null ? string.Empty : new IPEndPoint(remote.Address.IsIPv4MappedToIPv6 ? remote.Address.MapToIPv4() : remote.Address, remote.Port).ToString();
         lock (mgr.locker)
         {
-            if (!s_managers.ContainsKey(mgr.id))
+            if (!s_managers.ContainsKey(mgr.id) || mgr.stopped)
             {
                 return null;
             }
