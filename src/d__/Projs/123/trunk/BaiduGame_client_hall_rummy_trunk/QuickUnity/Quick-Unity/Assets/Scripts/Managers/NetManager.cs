@@ -127,7 +127,16 @@ public class NetManager : Singleton<NetManager>
         IPAddress ipa;
         if (!System.Net.IPAddress.TryParse(tmpIP, out ipa))
         {
-            IPAddress[] Addresses = System.Net.Dns.GetHostAddresses(tmpIP);
+            IPAddress[] Addresses;
+            try
+            {
+                Addresses = System.Net.Dns.GetHostAddresses(tmpIP);
+            }
+            catch (Exception e)
+            {
+                QLog.Log("[KeyPath] NetManaInterface.ConnectAsyn GetHostAddresses {0} Fail {1}", tmpIP, e.Message);
+                return -1;
+            }
 
             if (Addresses.Length == 0)
             {
