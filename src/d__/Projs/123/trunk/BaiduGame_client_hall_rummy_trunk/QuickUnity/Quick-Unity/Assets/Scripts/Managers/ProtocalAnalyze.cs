@@ -44,6 +44,7 @@ public class ProtocalAnalyze
         else
         {
             int len = 0;
+            bool copied = false;
             IntPtr str = CommonInterface.xxtea_decrypt2(msg, length, out len);
 
 
@@ -53,8 +54,13 @@ public class ProtocalAnalyze
                 {
                     Array.Clear(Protocal.g_read_msg, 0, len);
                     Marshal.Copy(str, Protocal.g_read_msg, 0, len);
+                    copied = true;
                 }
                 CommonInterface.xxtea_free(str);
+            }
+            if (!copied)
+            {
+                return;
             }
         }
 
