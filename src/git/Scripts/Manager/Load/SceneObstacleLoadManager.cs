@@ -25,6 +25,7 @@ public class SceneObstacleLoadManager : Singleton<SceneObstacleLoadManager>
         if (batch.totalDependentAssetNumInQueue < 1)
         {
             WWWLoaderBatch.ClearBatch(batch);
+            OnSceneObstacleLoad();
         }
         else
         {
