@@ -211,7 +211,7 @@ public class ShaderManager : Singleton<ShaderManager>
     /// </summary>
     public void SetSingleShaderLOD(string name, int level)
     {
-        Shader shader = FindShader(name);
+        Shader shader = FindShader(name, false);
         if (shader)
         {
             shader.maximumLOD = level;
