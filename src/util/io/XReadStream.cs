@@ -34,7 +34,7 @@ public class XReadStream
 		byte[] value = new byte[workType];
 		this.m_current.Read(value, 0, (int)workType);
 		
-		buf = value;
+		Array.Copy(value, 0, buf, 0, (int)workType);
 		
 		return workType;
 	}
