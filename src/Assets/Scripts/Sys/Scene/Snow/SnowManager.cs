@@ -57,6 +57,7 @@ public class SnowManager : MonoBehaviour
         {
             ground_root = null;
             active = false;
+            times = null;
         }
         public bool open = true;
         public int groundSnowCount = 4;
@@ -424,7 +425,7 @@ public class SnowManager : MonoBehaviour
             }
         }
 
-        if (m_groundSnow.open)
+        if (m_groundSnow.open && m_groundSnow.times != null)
         {
             float[] timelist = m_groundSnow.times;
             int jj = timelist.Length;
@@ -522,7 +523,7 @@ public class SnowManager : MonoBehaviour
             }
         }
 
-        if (m_groundSnow.open)
+        if (m_groundSnow.open && m_groundSnow.times != null)
         {
             float[] timelist = m_groundSnow.times;
 
