@@ -51,6 +51,10 @@ public class SceneConfigLoadManager : Singleton<SceneConfigLoadManager>
         if (LoaderBatch.totalDependentAssetNumInQueue < 1)
         {
             WWWLoaderBatch.ClearBatch(LoaderBatch);
+            if (loadUIScene)
+                OnUISceneConfigLoad();
+            else
+                OnSceneConfigLoad();
             return;
         }
         LoaderBatch.CmpInsertElementToBatch();
