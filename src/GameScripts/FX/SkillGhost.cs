@@ -33,7 +33,7 @@ public class SkillGhost: MonoBehaviour
                             for (int j = 0; j < material.Length; j++)
                             {
                                 var oriColor = material[j].color;
-                                material[j].color = new Color(oriColor.r, oriColor.g, oriColor.b, oriColor.a - mFadeOutDeltaAlpha);
+                                material[j].color = new Color(oriColor.r, oriColor.g, oriColor.b, oriColor.a - Time.deltaTime / mFadeOutTime);
                             }
                         }
                     }
