@@ -39,5 +39,9 @@ public static class DataDeflate
         {
             return -1;
         }
+        catch (IOException)
+        {
+            return -1;
+        }
     }
 }
