@@ -329,6 +329,73 @@ public class EffectTests
     }
 
     [Fact]
+    public void RainClosedWhileItsBundleLoadsStaysClosed()
+    {
+        string rainy = "Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal";
+        for (int i = 0; i < 10; i++) rainy += "\nMesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i;
+        SetUp(new Dictionary<string, string> { { "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_rain", rainy } });
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString("RainManager.GetInstance():OpenRain() RainManager.GetInstance():CloseRain()");
+        Tick(40);
+        Assert.Null(GameObject.Find("RainCamera"));
+        Assert.Equal(0, RainManager.GetInstance().transform.childCount);
+    }
+
+    [Fact]
+    public void RainSplashTurnedOnAfterALoadWithoutItRunsWithoutErrors()
+    {
+        string rainy = "Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal";
+        for (int i = 0; i < 10; i++) rainy += "\nMesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i;
+        SetUp(new Dictionary<string, string> { { "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_rain", rainy } });
+        LuaScriptMgr lua = TestWorld.Lua();
+        int errors = 0;
+        Application.LogCallback count = (c, st, t) => { if (t == LogType.Exception || t == LogType.Error) errors++; };
+        Application.logMessageReceived += count;
+        try
+        {
+            // a first rain with splash, closed; then one without splash, and splash turned on once it runs
+            lua.DoString("RainManager.GetInstance():SetSplashArg(true, 4) RainManager.GetInstance():OpenRain()");
+            RainManager rain = RainManager.GetInstance();
+            Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20));
+            lua.DoString("RainManager.GetInstance():CloseRain()");
+            Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("RainCamera") == null; }, 100), "closed");
+            Assert.Equal(0, rain.transform.childCount);
+            lua.DoString("RainManager.GetInstance():SetSplashArg(false, 4) RainManager.GetInstance():OpenRain()");
+            Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20));
+            Tick(2);
+            errors = 0;
+            lua.DoString("RainManager.GetInstance():SetSplashArg(true, 4)");
+            Tick(5);
+            Assert.True(errors == 0, "errors " + errors);
+            lua.DoString("RainManager.GetInstance():CloseRain()");
+            Tick(40);
+        }
+        finally
+        {
+            Application.logMessageReceived -= count;
+        }
+    }
+
+    [Fact]
+    public void GenGuChainSkipsABoneTheModelLacks()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString("hero = nil ModelObjectManager.GetInstance():CreateModelObject(9, 1, 'hero', function(m) hero = m end)");
+        Tick(4);
+        ModelObject hero = (ModelObject)Lua(lua, "return hero");
+        lua.DoString("hero:OpenGenGuSystem('Bip_Spine#Bip_Tail#Bip_Head', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_hit', 'fx_bolt', 0.2, 1, 3)");
+        hero.SetPosition(new Vector3(1, 0, 1));
+        Tick(6);
+        LineRenderer link = hero.GetStaticFxList().Find(a => a.GetGameobject() != null && a.GetGameobject().name == "fx_bolt").GetGameobject().GetComponent<LineRenderer>();
+        Assert.Equal(hero.GetBoneByName("Bip_Head").position, link.GetPosition(0));
+        Assert.Equal(hero.GetBoneByName("Bip_Spine").position, link.GetPosition(1));
+        lua.DoString("hero:LightenByLevel(3)");
+        Assert.Single(hero.GetPlayOnceFxList());
+        lua.DoString("hero:Destroy() hero = nil");
+    }
+
+    [Fact]
     public void PostProcessingRunsItsChainOnTheMainCameraAndTheFloorReflects()
     {
         SetUp();
@@ -458,6 +525,32 @@ public class EffectTests
         finally
         {
             server.Close();
+        }
+    }
+
+    [Fact]
+    public void WaterWaveCutByClearDoesNotBreakTheNextPostEffect()
+    {
+        SetUp();
+        LuaScriptMgr lua = TestWorld.Lua();
+        List<string> errors = new List<string>();
+        Application.LogCallback keep = (c, st, t) => { if (t == LogType.Exception) errors.Add(c); };
+        Application.logMessageReceived += keep;
+        try
+        {
+            lua.DoString("ScreenEffectManager.OpenWaterWaveEffect(true, 60, -30, 1, 0.3, 0.6, nil)");
+            Tick(2);
+            lua.DoString("ScreenEffectManager.ClearPostEffect()");
+            Tick();
+            lua.DoString("ScreenEffectManager.OpenBloom(true, 1.5, 0.8, 0.5, 0, 7, UnityEngine.Color.white, false)");
+            Tick(2);
+            Assert.Empty(errors);
+            lua.DoString("ScreenEffectManager.ClearPostEffect()");
+            Tick();
+        }
+        finally
+        {
+            Application.logMessageReceived -= keep;
         }
     }
 }

@@ -62,6 +62,18 @@ public class MapTests
     }
 
     [Fact]
+    public void ObstacleAndConfigLoadsWithNoSceneNameStillReportTheyAreDone()
+    {
+        TestWorld.Reset();
+        int done = 0;
+        SceneObstacleLoadManager.GetInstance().OnSceneObstacleLoad = () => done++;
+        SceneObstacleLoadManager.GetInstance().LoadSceneObstacle(null, "no_such_map");
+        SceneConfigLoadManager.GetInstance().OnSceneConfigLoad = () => done++;
+        SceneConfigLoadManager.GetInstance().LoadSceneConfig(null, "no_such_map", false);
+        Assert.Equal(2, done);
+    }
+
+    [Fact]
     public void MapFileHandedOnBySceneChangeAnswersZoneQueriesFromLua()
     {
         TestWorld.Reset();
@@ -204,6 +216,22 @@ public class MapTests
             }
             // Across the areas through the jump; within reach of the jump's start, the jump is added at the end.
             Assert.Equal(new object[] { "true 0 2,3 4,3;1 4,3 8,3;0 8,3 10,5", "true 0 2,3 4,4;1 4,3 8,3" }, ((LuaTable)Lua("return map_test_plans")[0]).ToArray());
+
+            // A jump weighed but given no path list: no plan across it, and the planner still answers the next request.
+            Lua(@"local m = MapInstance.GetInstance()
+                m:InitSceneJumps(
+                    { { IsSpecialJump = false, StartPoint = Vector3.New(4, 0, 3), EndPoint = Vector3.New(8, 0, 3), PointEffect = 'fx', ContinuesPoint = {} } },
+                    { [1] = { [2] = { weight = 4, path_list = {} } } },
+                    { [1] = { [2] = { { sindex = 1, eindex = 1, weight = 4 } } } })
+                map_test_plans = {}
+                m:FindPathListAsync({x = 2, y = 3}, {x = 10, y = 5}, 0, function(ok) map_test_plans[#map_test_plans + 1] = ok end)
+                m:FindPathListAsync({x = 2, y = 3}, {x = 3, y = 5}, 0, function(ok) map_test_plans[#map_test_plans + 1] = ok end)");
+            for (int i = 0; i < 100 && (double)Lua("return #map_test_plans")[0] < 2; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                MapInstance.GetInstance().Update();
+            }
+            Assert.Equal(new object[] { false, true }, ((LuaTable)Lua("return map_test_plans")[0]).ToArray());
         }
         finally
         {
@@ -288,6 +316,18 @@ public class MapTests
             Assert.Equal("enter 2 7", step(22));
             Assert.Equal("enter 2 7,leave 2 7", step(30));
             Assert.Equal(new[] { "enter Monster 7", "leave Monster 7" }, csharp);
+            // A marker walks away from a still watcher and back; a deleted watcher's marker leaves it and enters the next.
+            csharp.Clear();
+            int marker = aoi.AddEntity(false, AoiType.Monster, 8, new Vector2(33, 0));
+            aoi.OnUpdate();
+            aoi.EntityUpdate(marker, new Vector2(60, 0));
+            aoi.OnUpdate();
+            aoi.EntityUpdate(marker, new Vector2(33, 0));
+            aoi.OnUpdate();
+            aoi.DelEntity(AoiType.MainRole, 1);
+            aoi.AddEntity(true, AoiType.MainRole, 2, new Vector2(30, 0));
+            aoi.OnUpdate();
+            Assert.Equal(new[] { "enter Monster 8", "leave Monster 8", "enter Monster 8", "leave Monster 8", "enter Monster 8" }, csharp);
         }
         finally
         {

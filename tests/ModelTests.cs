@@ -145,8 +145,23 @@ public class ModelTests
         Assert.InRange(Convert.ToDouble(Get(lua, "hits[1]")), 0.5, 0.6);
         Tick(12);
         Assert.Equal(1L, Convert.ToInt64(Get(lua, "#hits")));
+        // A once callback that unregisters itself, or that plays another clip, runs once and is gone.
+        lua.DoString(@"
+            key = spawned:RegisterAnimCallback('attack', function() hits[#hits + 1] = 0 spawned:UnRegisterAnimCallback(key) end, 1, 0.5, false)
+            spawned:SetAnimation('attack', 1, 0, 0)");
+        Tick(24);
+        Assert.Equal(2L, Convert.ToInt64(Get(lua, "#hits")));
+        lua.DoString(@"
+            spawned:RegisterAnimCallback('attack', function() hits[#hits + 1] = 0 spawned:SetAnimation('idle', 2, 0, 0) end, 1, 0.5, false)
+            spawned:SetAnimation('attack', 1, 0, 0)");
+        Tick(12);
+        Assert.Equal(3L, Convert.ToInt64(Get(lua, "#hits")));
+        lua.DoString("spawned:SetAnimation('attack', 1, 0, 0)");
+        Tick(12);
+        Assert.Equal(3L, Convert.ToInt64(Get(lua, "#hits")));
         // An unknown clip is refused; a looping one cross-fades in and leaves the loop flag on.
         Assert.Null(Get(lua, "spawned:RegisterAnimCallback('fly', function() end, 1, 0.5, false)"));
+        Assert.False(hero.SetAnimation("fly", WrapMode.Once, EAnimCrossFadeType.False, 0f));
         Assert.True(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
         Assert.False(hero.SetAnimation("run", WrapMode.Loop, EAnimCrossFadeType.True, 0f));
         Assert.True(hero.GetInstanceObj().GetComponentInChildren<Animator>().GetBool("loopPlay"));
@@ -451,5 +466,25 @@ public class ModelTests
         input.onClick = null;
         input.onDragStart = null;
         lua.DoString("calls = nil note = nil");
+    }
+
+    [Fact]
+    public void AvatarResizedThenRefreshedRendersIntoTheNewTexture()
+    {
+        SetUpModels();
+        LuaScriptMgr lua = TestWorld.Lua();
+        ModelObject hero = Spawn(lua, "hero", "hero", 1, 5);
+        UILib.RawImage image = new GameObject("portrait").AddComponent<UILib.RawImage>();
+        lua.lua["portrait"] = image;
+        lua.lua.DoString(@"
+            avatar = AvatarManager.GetInstance():CreateAvatar(hero, 256, 128, 30, false)
+            avatar:SetUiSprite(portrait, true)
+            avatar.mWidth = 512
+            avatar:RefreshAvatar()");
+        MyAvatar avatar = Get(lua, "avatar") as MyAvatar;
+        RenderTexture target = avatar.GetCamera().targetTexture;
+        Assert.Same(target, image.texture);
+        Assert.Equal(4 * target.height, target.width);
+        lua.DoString("avatar:DestroyFromMgr() avatar = nil portrait = nil hero:Destroy() hero = nil");
     }
 }

@@ -257,6 +257,60 @@ for i = 1, 3 do Protocal.WriteBegin(400) Protocal.WriteFMT('i', i) Protocal.Send
         }
     }
 
+    [Fact]
+    public void AnEncryptedMessageThatFailsToDecryptReachesNoLuaHandler()
+    {
+        LuaScriptMgr lua = Start();
+        TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
+        peer.Start();
+        try
+        {
+            int port = ((IPEndPoint)peer.LocalEndpoint).Port;
+            lua.DoString(string.Format("nt.handle = nt.client:ConnectAsyn('127.0.0.1', {0}, 3000)", port));
+            using (Socket s = peer.AcceptSocket())
+            {
+                Until(lua, "nt.connected[nt.handle] ~= nil");
+                lua.DoString(@"
+nt.handlers[200] = function(cid) nt.back = (nt.back or 0) + 1 end
+Protocal.StartEncode()
+Protocal.WriteBegin(200) Protocal.WriteInt(42)
+Protocal.Send(nt.connected[nt.handle].netid)");
+                s.ReceiveTimeout = 5000;
+                byte[] head = Receive(s, 4);
+                byte[] body = Receive(s, BitConverter.ToInt32(head, 0));
+                s.Send(head);
+                s.Send(body);
+                Until(lua, "nt.back == 1");
+                byte[] junk = new byte[body.Length];
+                s.Send(head);
+                s.Send(junk);
+                s.Send(head);
+                s.Send(body);
+                Until(lua, "nt.back >= 2");
+                Assert.Equal(2L, Convert.ToInt64(Eval(lua, "nt.count")));
+            }
+        }
+        finally
+        {
+            peer.Stop();
+            Stop(lua);
+        }
+    }
+
+    [Fact]
+    public void ConnectingToAHostNameThatDoesNotResolveReturnsMinusOne()
+    {
+        LuaScriptMgr lua = Start();
+        try
+        {
+            Assert.Equal(-1L, Convert.ToInt64(Eval(lua, "nt.client:ConnectAsyn('no-such-host.invalid', 80, 1000)")));
+        }
+        finally
+        {
+            Stop(lua);
+        }
+    }
+
     private static byte[] Receive(Socket s, int count)
     {
         byte[] buf = new byte[count];
@@ -275,5 +329,29 @@ for i = 1, 3 do Protocal.WriteBegin(400) Protocal.WriteFMT('i', i) Protocal.Send
         byte[] r = new byte[count];
         Array.Copy(a, r, count);
         return r;
+    }
+
+    [Fact]
+    public void AnOverlongFixedWidthStringKeepsTheFieldsAfterItInPlace()
+    {
+        TestWorld.Reset();
+        LuaScriptMgr lua = TestWorld.Lua();
+        lua.DoString("Protocal.WriteBegin(300) Protocal.WriteFMT('s2i', 'abc', 7) Protocal.WriteString('xyz', 2) Protocal.WriteInt(9)");
+        Assert.Equal(16, Protocal.g_cur_write_length);
+        Assert.Equal(7, BitConverter.ToInt32(Protocal.g_write_msg, 6));
+        Assert.Equal(9, BitConverter.ToInt32(Protocal.g_write_msg, 12));
+    }
+
+    [Fact]
+    public void TwoFilesReadInOneFrameAreSavedUnderTwoNames()
+    {
+        TestWorld.Reset();
+        Protocal.g_cur_savefile_path = TestWorld.PersistentData;
+        Array.Copy(new byte[] { 1, 0, 0, 0, 10, 1, 0, 0, 0, 20 }, Protocal.g_read_msg, 10);
+        Protocal.g_read_msg_length = 0;
+        string a = Protocal.ReadFileHelp();
+        string b = Protocal.ReadFileHelp();
+        Assert.NotEqual(a, b);
+        Assert.Equal(new byte[] { 10 }, File.ReadAllBytes(Path.Combine(TestWorld.PersistentData, a)));
     }
 }

@@ -372,4 +372,65 @@ public class SoundQualityTests
         Assert.False((bool)parse.Invoke(null, new object[] { "player.exe" }));
         Assert.False((bool)parse.Invoke(null, new object[] { "player.exe --windowed" }));
     }
+
+    [Fact]
+    public void PositionalSoundKeepsItsHeightAndFlipsDepth()
+    {
+        TestWorld.Reset();
+        WriteSoundBundles("env/wind");
+        FreshSoundManager();
+        Lua("soundManager.GetInstance():Play3DSound('env/wind', { x = 4, y = 2, z = 3 }, 30, 2)");
+        LoaderFrames(4);
+        Assert.Equal(new Vector3(4f, 2f, -3f), Audio3D.root.transform.GetChild(0).position);
+        Lua("soundManager.GetInstance():CleanAll3DSound()");
+        TestWorld.Frames(1);
+    }
+
+    class OrientationWatcher : IOrientationWatchable
+    {
+        public List<bool> Seen = new List<bool>();
+        public void OnOrientationChanged(bool isPortrait) { Seen.Add(isPortrait); }
+    }
+
+    [Fact]
+    public void OrientationWatchersHearALaterTurn()
+    {
+        TestWorld.Reset();
+        Singleton<OrientationManager>.DestroyInstance();
+        Screen.SetResolution(800, 600, false);
+        new GameObject("client").AddComponent<xClientProxy>().enabled = false; // its Awake makes the orientation manager
+        OrientationWatcher w = new OrientationWatcher();
+        Singleton<OrientationManager>.Instance.AddWatcher(w, false);
+        Screen.SetResolution(600, 800, false);
+        TestWorld.Frames(2);
+        Screen.SetResolution(800, 600, false);
+        Assert.Equal(new List<bool> { true }, w.Seen);
+        Singleton<OrientationManager>.Instance.RemoveWatcher(w);
+    }
+
+    [Fact]
+    public void SoundVolumeReachesObjectSoundsAndResumeReplaysNoFinishedSound()
+    {
+        TestWorld.Reset();
+        WriteSoundBundles("skill/hit");
+        FreshSoundManager();
+        GameObject monster = new GameObject("monster");
+        Lua("local s = soundManager.GetInstance() s:SetSoundVolume(0.5) s:PlayObjectSound(UnityEngine.GameObject.Find('monster'), 'skill/hit', false)");
+        LoaderFrames(4);
+        AudioSource own = monster.GetComponent<AudioSource>();
+        Assert.Equal(0.5f, own.volume);
+
+        // a 0.1 s one-shot on a UI source and on the object, both finished before the pause
+        AudioSource ui = GameObject.Find("UISound").GetComponents<AudioSource>()[3];
+        ui.clip = AudioClip.Create("click", 4410, 1, 44100, false);
+        ui.Play();
+        own.clip = AudioClip.Create("hit", 4410, 1, 44100, false);
+        own.Play();
+        TestWorld.Frames(2);
+        Assert.False(ui.isPlaying || own.isPlaying);
+        Lua("local s = soundManager.GetInstance() s:PauseAllSound() s:ResumeAllSound()");
+        Assert.False(ui.isPlaying);
+        Lua("local s, m = soundManager.GetInstance(), UnityEngine.GameObject.Find('monster') s:PauseObjectSound(m) s:ResumeObjectSound(m)");
+        Assert.False(own.isPlaying);
+    }
 }

@@ -172,4 +172,25 @@ public class StartTests
         UnityEngine.Object.Destroy(start.gameObject);
         TestWorld.Frames(1);
     }
+
+    [Fact]
+    public void StartLogicFallsBackToTheShippedPackedDllWhenTheNewOneIsBroken()
+    {
+        TestWorld.Reset();
+        string dir = Path.Combine(TestWorld.PersistentData, "misc", "windows");
+        Directory.CreateDirectory(dir);
+        Directory.CreateDirectory(Path.Combine(TestWorld.StreamingAssets, "misc", "windows"));
+        File.WriteAllBytes(Path.Combine(TestWorld.StreamingAssets, "misc", "windows", "x3d.bytes"), PackDll(File.ReadAllBytes(typeof(MainStart).Assembly.Location), 2093057u));
+        File.WriteAllBytes(Path.Combine(dir, "x3d.bytes.new"), PackDll(System.Text.Encoding.ASCII.GetBytes("not an assembly"), 2093057u));
+        File.WriteAllText(Path.Combine(TestWorld.PersistentData, "dll_status.txt"), "{\"Replace\":false,\"Update\":true}");
+
+        MainStart start = new GameObject("MainStart").AddComponent<MainStart>();
+        start.StartLogic();
+
+        Component proxy = start.GetComponent("xClientProxy");
+        Assert.NotNull(proxy);
+        Assert.NotSame(typeof(xClientProxy).Assembly, proxy.GetType().Assembly);
+        UnityEngine.Object.Destroy(start.gameObject);
+        TestWorld.Frames(1);
+    }
 }

@@ -117,6 +117,28 @@ public class UITests : System.IDisposable
         Lua("ui_calls = nil make_view = nil view_a = nil view_b = nil ui_img = nil");
     }
 
+    [Fact]
+    public void ViewHiddenBeforeItsPrefabLoadsStaysHidden()
+    {
+        ShipBundles(new Dictionary<string, string>
+        {
+            { "ugui/uiprefab/login/loginview", Prefab("loginview", ".\tUnityEngine.RectTransform") },
+        });
+        Lua(@"
+            view_h = UI.UIView.New({})
+            view_h.assetPath = 'login/loginview'
+            view_h.showUIThenLoadPrefabRes = true
+            view_h:LoadUIViewPrefab()
+            view_h:OnInvisible()");
+        Frame(3);
+        UIView v = (UIView)Lua("return view_h");
+        Assert.NotNull(v.gameObject);
+        Assert.False(v.gameObject.activeSelf);
+        Lua("view_h:OnVisible()");
+        Assert.True(v.gameObject.activeSelf);
+        Lua("view_h:CloseUI() view_h = nil");
+    }
+
     static PointerEventData Pointer(int clickCount = 1)
     {
         PointerEventData data = new PointerEventData(EventSystem.current);
@@ -472,6 +494,29 @@ public class UITests : System.IDisposable
     }
 
     [Fact]
+    public void VirtualListMoveButtonsStepTheContentACellAtATime()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        UIVirtualList list = MakeList(UIVirtualList.Arrangement.Horizontal, new Vector2(400, 100), 2);
+        TestWorld.Lua().lua["ui_list"] = list;
+        Lua(@"
+            ui_list:InitMove()
+            ui_list.onMoveToMinPos = function(on) end
+            ui_list.onMoveToMaxPos = function(on) end
+            ui_list:Init(5)");
+        Lua("ui_list:OnRightClick()");
+        TestWorld.Frames(5);
+        Assert.Equal(-200f, list.content.anchoredPosition.x, 1);
+        Lua("ui_list:OnRightClick()");
+        TestWorld.Frames(5);
+        Assert.Equal(-400f, list.content.anchoredPosition.x, 1);
+        Lua("ui_list:OnLeftClick()");
+        TestWorld.Frames(5);
+        Assert.Equal(-200f, list.content.anchoredPosition.x, 1);
+        Lua("ui_list = nil");
+    }
+
+    [Fact]
     public void HUDTextPlaysItsCurvesOnItsParentThenCallsLuaOnce()
     {
         UIManager.Instance.Init();
@@ -486,5 +531,59 @@ public class UITests : System.IDisposable
         Assert.Equal(10f, hud.transform.localPosition.y);
         Assert.Equal(1, System.Convert.ToInt32(Lua("return ui_hud_done")));
         Lua("ui_hud_done = nil");
+    }
+
+    [Fact]
+    public void RichTextReusedForTextWithoutAHandlerSendsTheClickToTheRichText()
+    {
+        ShipBundles(new Dictionary<string, string> { { "ugui/dynamicfont/mainfont", "Font\tmainfont\n" } });
+        GameObject go = new GameObject("rich");
+        go.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 0);
+        UIRichText rich = go.AddComponent<UIRichText>();
+        rich.globalRaycastTarget = true;
+        Lua("ui_clicks = {} ui_rich_click = function() table.insert(ui_clicks, 'rich') end ui_old_click = function() table.insert(ui_clicks, 'old') end");
+        LuaState lua = TestWorld.Lua().lua;
+        rich.onClick = lua.GetFunction("ui_rich_click");
+        rich.InsertElementText(Color.white, "a", 20, false, false, false, false, false, false, Color.black, 1, Color.black, 1, -1, Color.white, Color.white, null, lua.GetFunction("ui_old_click"));
+        rich.RendererData();
+        rich.ClearRenderElements();
+        rich.InsertElementText(Color.white, "b", 20, false, false, false, false, false, false, Color.black, 1, Color.black, 1, -1, Color.white, Color.white);
+        rich.RendererData();
+        UILib.Text b = null;
+        foreach (UILib.Text t in go.GetComponentsInChildren<UILib.Text>())
+            if (t.text == "b") b = t;
+        Assert.NotNull(b);
+        ExecuteEvents.ExecuteHierarchy(b.gameObject, Pointer(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal("rich", Lua("return table.concat(ui_clicks, ' ')"));
+        Lua("ui_clicks = nil ui_rich_click = nil ui_old_click = nil");
+    }
+
+    [Fact]
+    public void ClickListenerCallsLongPressUpAfterThePointerLeftWhilePressed()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject btn = new GameObject("btn");
+        TestWorld.Lua().lua["ui_btn"] = btn;
+        Lua(@"ui_calls = {}
+            local c = UI.ClickLuaListener.Get(ui_btn)
+            c.onLongPress = function() table.insert(ui_calls, 'long') end
+            c.onLongPressUp = function() table.insert(ui_calls, 'longup') end");
+        Send(btn, ExecuteEvents.pointerDownHandler);
+        TestWorld.Frames(11);
+        Send(btn, ExecuteEvents.pointerExitHandler);
+        Send(btn, ExecuteEvents.pointerUpHandler);
+        Assert.Equal("long longup", Lua("return table.concat(ui_calls, ' ')"));
+        Lua("ui_calls = nil ui_btn = nil");
+    }
+
+    [Fact]
+    public void ButtonClickHelperPressesAButtonOnce()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        UnityEngine.UI.Button button = new GameObject("btn").AddComponent<UnityEngine.UI.Button>();
+        int clicks = 0;
+        button.onClick.AddListener(() => clicks++);
+        UIUtil.ExecuteButtonClickEvent(button.gameObject);
+        Assert.Equal(1, clicks);
     }
 }

@@ -428,11 +428,36 @@ public class UpdateTests
                 Assert.False(Exists("PersistentData/pack/level60.zip"));
                 Assert.Contains(md5, Text("PersistentData/pack/remote_pack_info.json"));
                 Assert.Equal(7, Singleton<ResService>.Instance.GetLocalDBResVersion("map/level60.txt"));
+                // A pack whose md5 does not match calls back a failure and is not kept.
+                Singleton<LuaScriptMgr>.Instance.DoString(@"LevelZipManager.GetInstance():DownloadLevelZip('pack/level60.zip', '00000000000000000000000000000000',
+                    function(id, path, size, ok) LevelTest.ok = ok end)");
+                Assert.True(Until(() => LuaGlobal("LevelTest", "ok") != null, 10), "Lua's callback ran");
+                Assert.Equal(false, LuaGlobal("LevelTest", "ok"));
+                Assert.False(Exists("PersistentData/pack/level60.zip"));
             }
             finally
             {
                 Singleton<LuaScriptMgr>.Instance.DoString("LevelTest = nil");
             }
+        }
+    }
+
+    [Fact]
+    public void AnUploadHandsTheServersReplyToItsCallback()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        System.IO.File.WriteAllText(Path.Combine(folder, "reply"), "saved");
+        string file = Path.Combine(folder, "up.txt");
+        System.IO.File.WriteAllText(file, "file body");
+        string url;
+        using (HttpListener server = TestWorld.Serve(folder, out url))
+        {
+            HttpAccessor http = new HttpAccessor();
+            string content = null;
+            http.HttpUploadFile(url + "reply", file, "file", "text/plain", new System.Collections.Specialized.NameValueCollection(), r => content = r.Content);
+            http.OnUpdate();
+            Assert.Equal("saved", content);
         }
     }
 
