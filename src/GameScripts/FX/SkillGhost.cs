@@ -310,7 +310,6 @@ public class SkillGhost: MonoBehaviour
         this.mMaxCntGhostObj = maxCount;
         this.mLifeTime = lifeTime;
         this.mFadeOutTime = fadeOutTime;
-        this.mFadeOutDeltaAlpha = 1.0f / (fadeOutTime / Time.deltaTime);
         this.mCreateIntervalTime = intervalTime;
         this.mDeltaDis = intervalDis;
     }
@@ -360,7 +359,6 @@ public class SkillGhost: MonoBehaviour
     }
     private ModelObject mModel;
     private float mCurLifeTime;
-    private float mFadeOutDeltaAlpha;
     private bool mOpen;
     private int mCurIndex;
 

@@ -8,7 +8,6 @@ public class FadeOutObject : MonoBehaviour
     public float mEndAlpha = 1f; // 渐变结束的Alpha值
     public float mDuration = 2f; // 渐变持续时间
     private LuaFunction mCallBack;
-    float mDeltaAlpha; // Update检查后改变的Alpha值大小
     Material[] mRawMaterials;
     Material[] mMaterials;
     private Color mOriginalColor;
@@ -33,7 +32,6 @@ public class FadeOutObject : MonoBehaviour
         this.mEndAlpha = endAlpha;
         this.mDuration = duration;
         this.mCurAlpha = this.mBeginAlpha;
-        this.mDeltaAlpha = Time.deltaTime / this.mDuration * (this.mEndAlpha - this.mBeginAlpha);
         this.mCurDuration = 0;
         if (!mOpened)
         {

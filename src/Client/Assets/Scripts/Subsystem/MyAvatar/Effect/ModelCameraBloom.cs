@@ -351,7 +351,6 @@ public class ModelCameraBloom : MonoBehaviour
                 th = Mathf.Max(th / 2, 1);
             }
 
-            last = mBloomTextures[mRealIterations - 1];
             mBloomTextures[mRealIterations - 1] = null;
 
             for (int i = mRealIterations - 2; i >= 0; i--)
