@@ -29,14 +29,14 @@ public class XReadStream
 		if (this.m_current == null)
 			return 0;
 			
-		uint workType = Math.Min(maxsize, this.GetSpace());
+		uint readSize = Math.Min(maxsize, this.GetSpace());
 			
-		byte[] value = new byte[workType];
-		this.m_current.Read(value, 0, (int)workType);
+		byte[] value = new byte[readSize];
+		this.m_current.Read(value, 0, (int)readSize);
 		
-		Array.Copy(value, 0, buf, 0, (int)workType);
+		Array.Copy(value, 0, buf, 0, (int)readSize);
 		
-		return workType;
+		return readSize;
 	}
 	
 	public uint Read(out int value)
@@ -47,14 +47,14 @@ public class XReadStream
 			return 0;
 		}
 			
-		uint workType = Math.Min(4u, GetSpace());
+		uint readSize = Math.Min(4u, GetSpace());
 			
-		byte[] buf = new byte[workType];
-		this.m_current.Read(buf, 0, (int)workType);
+		byte[] buf = new byte[readSize];
+		this.m_current.Read(buf, 0, (int)readSize);
 		
 		value = bytesToInt(buf, 0);
 		
-		return workType;
+		return readSize;
 	}
 	
 	public uint Read(out uint value)
@@ -65,14 +65,14 @@ public class XReadStream
 			return 0;
 		}
 			
-		uint workType = Math.Min(4u, GetSpace());
+		uint readSize = Math.Min(4u, GetSpace());
 			
-		byte[] buf = new byte[workType];
-		this.m_current.Read(buf, 0, (int)workType);
+		byte[] buf = new byte[readSize];
+		this.m_current.Read(buf, 0, (int)readSize);
 		
 		value = (uint)bytesToInt(buf, 0);
 		
-		return workType;
+		return readSize;
 	}
 	
 	public uint Read(out float value)
@@ -82,11 +82,11 @@ public class XReadStream
 			value = 0;
 			return 0;
 		}
-		uint workType = Math.Min(4u, GetSpace());
-		byte[] buf = new byte[workType];
-		this.m_current.Read(buf, 0, (int)workType);
+		uint readSize = Math.Min(4u, GetSpace());
+		byte[] buf = new byte[readSize];
+		this.m_current.Read(buf, 0, (int)readSize);
 		value = BitConverter.ToSingle(buf, 0);
-		return workType;
+		return readSize;
 	}
 	
 	public uint Read(out ushort value)
@@ -97,14 +97,14 @@ public class XReadStream
 			return 0;
 		}
 			
-		uint workType = Math.Min(2u, GetSpace());
+		uint readSize = Math.Min(2u, GetSpace());
 			
-		byte[] buf = new byte[workType];
-		this.m_current.Read(buf, 0, (int)workType);
+		byte[] buf = new byte[readSize];
+		this.m_current.Read(buf, 0, (int)readSize);
 		
 		value = BitConverter.ToUInt16(buf, 0);
 		
-		return workType;
+		return readSize;
 	}
 	
 	public uint Read(out char value)
@@ -115,14 +115,14 @@ public class XReadStream
 			return 0;
 		}
 			
-		uint workType = Math.Min(1u, GetSpace());
+		uint readSize = Math.Min(1u, GetSpace());
 			
-		byte[] buf = new byte[workType];
-		this.m_current.Read(buf, 0, (int)workType);
+		byte[] buf = new byte[readSize];
+		this.m_current.Read(buf, 0, (int)readSize);
 		
 		value = (char)buf[0];
 		
-		return workType;
+		return readSize;
 		
 	}
 	
@@ -154,15 +154,14 @@ public class XReadStream
 			return 0;
 		}
 		
-		uint workType = Math.Min(2u, this.GetSpace());
-		byte[] buf = new byte[workType];
+		uint readSize = Math.Min(2u, this.GetSpace());
+		byte[] buf = new byte[readSize];
 		for (int i = 0; i < 4; ++i)
 		{
-			this.m_current.Read(buf, 0, (int)workType);
-			ushort tmp = BitConverter.ToUInt16(buf, 0);
-			value[i] = tmp;
+			this.m_current.Read(buf, 0, (int)readSize);
+			value[i] = BitConverter.ToUInt16(buf, 0);
 		}
-		return workType;
+		return readSize;
 	}
 
     public uint Read(out string str) 

@@ -548,15 +548,15 @@ public class ResService : Singleton<ResService>
                 {
                     if (((DownResInfo)ie.Value).Path == file)
                     {
-                        ulong tmysta = (ulong)ie.Key;
-                        int tmp = (int)((ulong)ie.Key >> 24);
-                        if (tmp > data.priority)
+                        ulong oldKey = (ulong)ie.Key;
+                        int oldPriority = (int)(oldKey >> 24);
+                        if (oldPriority > data.priority)
                         {
-                            m_unhandle_res_request_list.Remove((ulong)ie.Key);
+                            m_unhandle_res_request_list.Remove(oldKey);
 
                             ulong timestamp_1 = CombineLoadPriority(data.priority);
                             m_unhandle_res_request_list.Add(timestamp_1, data);
-                            QLog.Log("m_unhandle_res_request_list {0} {1} {2}", data.Path, tmysta, timestamp_1);
+                            QLog.Log("m_unhandle_res_request_list {0} {1} {2}", data.Path, oldKey, timestamp_1);
                             break;
                         }
                     }

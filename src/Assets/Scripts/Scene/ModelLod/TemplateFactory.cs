@@ -137,9 +137,9 @@ public class TemplateFactory
         }
     }
 
-    public void SetFactoryStatus(FactoryStatus spnst)
+    public void SetFactoryStatus(FactoryStatus status)
     {
-        mStatus = spnst;
+        mStatus = status;
     }
 
     public bool TrySetFactoryReady()
