@@ -305,6 +305,12 @@ public class EffectTests
         string weather = "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_";
         SetUp(new Dictionary<string, string> { { weather + "rain", rainy }, { weather + "snow", snowy } });
         LuaScriptMgr lua = TestWorld.Lua();
+        // Closed while its bundle loads, the rain stays closed.
+        lua.DoString("RainManager.GetInstance():OpenRain() RainManager.GetInstance():CloseRain()");
+        Tick(40);
+        Assert.Null(GameObject.Find("RainCamera"));
+        Assert.Equal(0, RainManager.GetInstance().transform.childCount);
+
         lua.DoString("RainManager.GetInstance():SetRainArg(2, 40) RainManager.GetInstance():OpenRain()");
         RainManager rain = RainManager.GetInstance();
         Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20), "rain objects");
@@ -318,48 +324,16 @@ public class EffectTests
         Assert.Null(GameObject.Find("RainCamera"));
         Assert.Equal(0, rain.transform.childCount);
 
-        // Snow falls in groups under its own camera, and closes the same way.
-        lua.DoString("local snow = SnowManager.GetInstance() snow:CreateSnowCamera(30, 5, 50, 10, 30, 0, 0) snow:OpenSnow()");
-        SnowManager snow = SnowManager.GetInstance();
-        Assert.True(TestWorld.FramesUntil(() => { Tick(); return snow.transform.childCount > 0; }, 20), "snow objects");
-        Assert.Equal("snow", snow.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
-        lua.DoString("SnowManager.GetInstance():CloseSnow()");
-        Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("SnowCamera") == null; }, 300), "snow closed");
-        Assert.Equal(0, snow.transform.childCount);
-    }
-
-    [Fact]
-    public void RainClosedWhileItsBundleLoadsStaysClosed()
-    {
-        string rainy = "Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal";
-        for (int i = 0; i < 10; i++) rainy += "\nMesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i;
-        SetUp(new Dictionary<string, string> { { "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_rain", rainy } });
-        LuaScriptMgr lua = TestWorld.Lua();
-        lua.DoString("RainManager.GetInstance():OpenRain() RainManager.GetInstance():CloseRain()");
-        Tick(40);
-        Assert.Null(GameObject.Find("RainCamera"));
-        Assert.Equal(0, RainManager.GetInstance().transform.childCount);
-    }
-
-    [Fact]
-    public void RainSplashTurnedOnAfterALoadWithoutItRunsWithoutErrors()
-    {
-        string rainy = "Texture2D\train\nTexture2D\tsplash\nTexture2D\tlight\nTexture2D\twater_normal";
-        for (int i = 0; i < 10; i++) rainy += "\nMesh\train_LQ" + i + "\nMesh\tsplash_LQ" + i;
-        SetUp(new Dictionary<string, string> { { "assetbundle/" + ClientInfo.GetOsType() + "/map/weather/weather_rain", rainy } });
-        LuaScriptMgr lua = TestWorld.Lua();
+        // Splash turned on for a rain loaded without it, after a rain with splash, runs without errors.
         int errors = 0;
         Application.LogCallback count = (c, st, t) => { if (t == LogType.Exception || t == LogType.Error) errors++; };
         Application.logMessageReceived += count;
         try
         {
-            // a first rain with splash, closed; then one without splash, and splash turned on once it runs
             lua.DoString("RainManager.GetInstance():SetSplashArg(true, 4) RainManager.GetInstance():OpenRain()");
-            RainManager rain = RainManager.GetInstance();
             Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20));
             lua.DoString("RainManager.GetInstance():CloseRain()");
             Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("RainCamera") == null; }, 100), "closed");
-            Assert.Equal(0, rain.transform.childCount);
             lua.DoString("RainManager.GetInstance():SetSplashArg(false, 4) RainManager.GetInstance():OpenRain()");
             Assert.True(TestWorld.FramesUntil(() => { Tick(); return rain.transform.childCount > 0; }, 20));
             Tick(2);
@@ -368,12 +342,21 @@ public class EffectTests
             Tick(5);
             Assert.True(errors == 0, "errors " + errors);
             lua.DoString("RainManager.GetInstance():CloseRain()");
-            Tick(40);
+            Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("RainCamera") == null; }, 100), "closed");
         }
         finally
         {
             Application.logMessageReceived -= count;
         }
+
+        // Snow falls in groups under its own camera, and closes the same way.
+        lua.DoString("local snow = SnowManager.GetInstance() snow:CreateSnowCamera(30, 5, 50, 10, 30, 0, 0) snow:OpenSnow()");
+        SnowManager snow = SnowManager.GetInstance();
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return snow.transform.childCount > 0; }, 20), "snow objects");
+        Assert.Equal("snow", snow.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
+        lua.DoString("SnowManager.GetInstance():CloseSnow()");
+        Assert.True(TestWorld.FramesUntil(() => { Tick(); return GameObject.Find("SnowCamera") == null; }, 300), "snow closed");
+        Assert.Equal(0, snow.transform.childCount);
     }
 
     [Fact]

@@ -262,6 +262,11 @@ public class ModelTests
         GameObject clone = GameObject.Find("avatar");
         Assert.NotSame(hero.GetInstanceObj(), clone);
         Assert.Equal(-2120f, clone.transform.position.y);
+        // A resized portrait refreshed with its camera in place renders into the new texture the image shows.
+        lua.lua.DoString("avatar.mWidth = 512 avatar:RefreshAvatar()");
+        target = avatar.GetCamera().targetTexture;
+        Assert.Same(target, image.texture);
+        Assert.Equal(4 * target.height, target.width);
         lua.DoString("copy:DestroyFromMgr() avatar:DestroyFromMgr() avatar = nil copy = nil portrait = nil");
         TestWorld.Frames(1);
         Assert.True(clone == null);
@@ -466,25 +471,5 @@ public class ModelTests
         input.onClick = null;
         input.onDragStart = null;
         lua.DoString("calls = nil note = nil");
-    }
-
-    [Fact]
-    public void AvatarResizedThenRefreshedRendersIntoTheNewTexture()
-    {
-        SetUpModels();
-        LuaScriptMgr lua = TestWorld.Lua();
-        ModelObject hero = Spawn(lua, "hero", "hero", 1, 5);
-        UILib.RawImage image = new GameObject("portrait").AddComponent<UILib.RawImage>();
-        lua.lua["portrait"] = image;
-        lua.lua.DoString(@"
-            avatar = AvatarManager.GetInstance():CreateAvatar(hero, 256, 128, 30, false)
-            avatar:SetUiSprite(portrait, true)
-            avatar.mWidth = 512
-            avatar:RefreshAvatar()");
-        MyAvatar avatar = Get(lua, "avatar") as MyAvatar;
-        RenderTexture target = avatar.GetCamera().targetTexture;
-        Assert.Same(target, image.texture);
-        Assert.Equal(4 * target.height, target.width);
-        lua.DoString("avatar:DestroyFromMgr() avatar = nil portrait = nil hero:Destroy() hero = nil");
     }
 }

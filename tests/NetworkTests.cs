@@ -159,6 +159,15 @@ Protocal.Send(nt.connected[nt.handle].netid)");
                 s.Send(body);
                 Until(lua, "nt.back ~= nil");
                 Assert.Equal("42,ok", Eval(lua, "nt.join(nt.back)"));
+                // A frame that fails to decrypt reaches no handler: only the echo sent after it does.
+                long count = Convert.ToInt64(Eval(lua, "nt.count"));
+                lua.DoString("nt.back = nil");
+                s.Send(head);
+                s.Send(new byte[len]);
+                s.Send(head);
+                s.Send(body);
+                Until(lua, "nt.back ~= nil");
+                Assert.Equal(count + 1, Convert.ToInt64(Eval(lua, "nt.count")));
             }
         }
         finally
@@ -253,46 +262,6 @@ for i = 1, 3 do Protocal.WriteBegin(400) Protocal.WriteFMT('i', i) Protocal.Send
         }
         finally
         {
-            Stop(lua);
-        }
-    }
-
-    [Fact]
-    public void AnEncryptedMessageThatFailsToDecryptReachesNoLuaHandler()
-    {
-        LuaScriptMgr lua = Start();
-        TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
-        peer.Start();
-        try
-        {
-            int port = ((IPEndPoint)peer.LocalEndpoint).Port;
-            lua.DoString(string.Format("nt.handle = nt.client:ConnectAsyn('127.0.0.1', {0}, 3000)", port));
-            using (Socket s = peer.AcceptSocket())
-            {
-                Until(lua, "nt.connected[nt.handle] ~= nil");
-                lua.DoString(@"
-nt.handlers[200] = function(cid) nt.back = (nt.back or 0) + 1 end
-Protocal.StartEncode()
-Protocal.WriteBegin(200) Protocal.WriteInt(42)
-Protocal.Send(nt.connected[nt.handle].netid)");
-                s.ReceiveTimeout = 5000;
-                byte[] head = Receive(s, 4);
-                byte[] body = Receive(s, BitConverter.ToInt32(head, 0));
-                s.Send(head);
-                s.Send(body);
-                Until(lua, "nt.back == 1");
-                byte[] junk = new byte[body.Length];
-                s.Send(head);
-                s.Send(junk);
-                s.Send(head);
-                s.Send(body);
-                Until(lua, "nt.back >= 2");
-                Assert.Equal(2L, Convert.ToInt64(Eval(lua, "nt.count")));
-            }
-        }
-        finally
-        {
-            peer.Stop();
             Stop(lua);
         }
     }
