@@ -129,14 +129,7 @@ public class MainStart : MonoBehaviour
         catch (Exception)
         {
             Debug.LogWarning("!!!dll is broken, trying to read origin dll!!!");
-            data = loadOriginBuffer();
-            m_data_encrypt.DecryptHashTableData(ref data, ENCRYPT_SEED);
-            byte[] buffer = new byte[data.Length * 10];
-            if (-1 == DataDeflate.Inflate(data, data.Length, buffer, buffer.Length))
-            {
-                Debug.LogError("Inflate dll error");
-            }
-            data = buffer;
+            data = unpackBuffer(loadOriginBuffer());
             t = Assembly.Load(data).GetType("xClientProxy");
         }
         base.gameObject.AddComponent(t);
@@ -169,6 +162,11 @@ public class MainStart : MonoBehaviour
             dll = loadOriginBuffer();
         }
 
+        return unpackBuffer(dll);
+    }
+
+    private byte[] unpackBuffer(byte[] dll)
+    {
         m_data_encrypt.DecryptHashTableData(ref dll, ENCRYPT_SEED);
 
         byte[] buffer = new byte[dll.Length * 10];
