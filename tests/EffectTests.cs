@@ -402,7 +402,7 @@ public class EffectTests
         lua.DoString("waved = nil");
 
         // Planar reflection: a mirror camera renders into the floor material's reflection texture.
-        new GameObject("floor").tag = "zudang01";
+        new GameObject("floor", typeof(PlaneReflection)).tag = "zudang01"; // placed in the scene: found, not added
         GameObject water = new GameObject("water_plane", typeof(MeshRenderer));
         Material waterMat = new Material(Shader.Find("T1/Scene/Water"));
         waterMat.SetTexture("_ReflectionTexture", new Texture2D(1, 1));
@@ -413,6 +413,7 @@ public class EffectTests
         GameObject mirrorCam = GameObject.Find("ReflectionCamera");
         Assert.Equal("ReflectionTexture", waterMat.GetTexture("_ReflectionTexture").name);
         Assert.Same(waterMat.GetTexture("_ReflectionTexture"), mirrorCam.GetComponent<Camera>().targetTexture);
+        Assert.NotEqual(0f, mirrorCam.GetComponent<Camera>().worldToCameraMatrix.determinant); // mirrored, not degenerate
         mirror.ChangeState(false);
         Tick();
         Assert.Null(GameObject.Find("ReflectionCamera"));

@@ -38,12 +38,12 @@ public class PlaneReflection : MonoBehaviour {
         PlaneReflection pr = zudang.GetComponent<PlaneReflection>();
         if (pr == null) {
             pr = zudang.AddComponent<PlaneReflection>();
-
-            reflectionMat.m00 = 1.0f;
-            reflectionMat.m11 = -1.0F;
-            reflectionMat.m22 = 1.0f;
-            reflectionMat.m33 = 1.0f;
         }
+
+        reflectionMat.m00 = 1.0f;
+        reflectionMat.m11 = -1.0F;
+        reflectionMat.m22 = 1.0f;
+        reflectionMat.m33 = 1.0f;
         return pr;
     }
 
