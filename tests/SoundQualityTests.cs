@@ -332,6 +332,7 @@ public class SoundQualityTests
             Assert.Equal("script", marks[12000000].mark_name);
             Assert.Equal(0, marks[12000000].start_count); // nested marks count as one call
             Assert.Single(marks[12000000].sil);
+            Assert.Equal(1, marks[12000000].sil[0].frame_call_count_ave); // the frame's call was folded in
             Assert.Equal("ui_update", marks[90000007].mark_name);
             Assert.Contains(log, l => l.StartsWith("[sMemMark] enter scene"));
             Assert.Contains(log, l => l.StartsWith("Unity|Lua:"));

@@ -506,6 +506,7 @@ namespace StatManager
             {
                 return;
             }
+            UpdateFrameMonitor();
 
             m_current_time = Time.realtimeSinceStartup;
             if ((m_current_time - m_last_print_log_time) > time_interval || force_flag == true)
