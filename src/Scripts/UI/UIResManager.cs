@@ -241,7 +241,7 @@ namespace UI
         {
             UIMiscTextureLoadInfo info = new UIMiscTextureLoadInfo();
             info.MiscTexturePath = miscTexturePath;
-            info.AssetLoadedCallBack = loadCallback;
+            info.AssetLoadedCallBack = loadCallback ?? (loaded => rawImage.texture = loaded.Texture2D);
             if (!GetCacheMiscTexture(info))
             {
                 LoadMiscTexture(info);
