@@ -54,7 +54,7 @@ public class LevelZipManager : Singleton<LevelZipManager>
             return;
         }
         Uri u = new Uri(ClientInfo.ConfigUrl);
-        Singleton<HttpAccessor>.Instance.StartRequestGetEx(string.Format("http://" + u.Authority + "/control/level_pack.php?os_type={0}", ClientInfo.GetOsType()),
+        Singleton<HttpAccessor>.Instance.StartRequestGetEx(string.Format(u.Scheme + "://" + u.Authority + "/control/level_pack.php?os_type={0}", ClientInfo.GetOsType()),
             result =>
             {
                 SaveAvailableJson(result.Content);
