@@ -311,7 +311,8 @@ public class SoundQualityTests
         PerformanceModule.mem_static_flag = true;
         Directory.CreateDirectory(Path.Combine(TestWorld.Root, "Resources"));
         File.WriteAllBytes(Path.Combine(TestWorld.Root, "Resources/ui_bg.png"), new byte[16]);
-        Assert.NotNull(Resources.Load<Texture2D>("ui_bg")); // a loaded texture for the texture statistics
+        Texture2D bg = Resources.Load<Texture2D>("ui_bg"); // a loaded texture for the texture statistics
+        Assert.NotNull(bg);
         try
         {
             object[] r = TestWorld.Lua().lua.DoString(@"
@@ -328,6 +329,7 @@ public class SoundQualityTests
                 return lua, tex");
             Assert.True(System.Convert.ToInt32(r[0]) > 0, "Lua memory in KB");
             Assert.True(System.Convert.ToSingle(r[1]) > 0f, "texture memory");
+            System.GC.KeepAlive(bg); // held weakly by the engine, as an unused asset
             Dictionary<int, TimeMarkInfo> marks = PerformanceModule.Instance.GetTimeMarkInfo();
             Assert.Equal("script", marks[12000000].mark_name);
             Assert.Equal(0, marks[12000000].start_count); // nested marks count as one call

@@ -645,7 +645,7 @@ namespace UnityEngine
         static List<string> ReadProjectLayers()
         {
             List<string> names = new List<string> { "Default" };
-            string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectSettings", "SortingLayers.txt");
+            string file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(SortingLayer).Assembly.Location), "ProjectSettings", "SortingLayers.txt");
             if (System.IO.File.Exists(file))
             {
                 foreach (string line in System.IO.File.ReadAllLines(file))
