@@ -28,15 +28,18 @@ public class StartTests
         return server;
     }
 
-    // Frames until Lua's start ran: the config reply comes over HTTP, so the wait is bounded in real time.
+    // Frames until Lua's start ran: the config reply comes over HTTP, so the wait is bounded in real time, and its frames
+    // take their time from the clock (the config request is sent again after 15 s).
     static bool LuaStarted()
     {
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        Time.captureDeltaTime = 0f;
         while (!(GameLoop() != null && (bool)GameLoop()["started"]) && clock.Elapsed.TotalSeconds < 30)
         {
             PlayerLoop.Step();
             System.Threading.Thread.Sleep(1);
         }
+        Time.captureDeltaTime = 0.1f;
         return GameLoop() != null && (bool)GameLoop()["started"];
     }
 

@@ -128,6 +128,7 @@ public class UpdateTests
         camera.AddComponent<Camera>();
         new GameObject("MainStart").AddComponent<MainStart>();
         TestWorld.Frames(4);    // xClientProxy.Init (frame 3) has made a new state machine
+        Time.captureDeltaTime = 0f;    // the flow's timeouts (a config request is sent again after 15 s) run on the clock, as its requests do
     }
 
     static bool Until(Func<bool> condition, int seconds = 30)
